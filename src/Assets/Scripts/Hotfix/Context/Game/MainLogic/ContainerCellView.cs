@@ -1,0 +1,199 @@
+using System;
+using UnityEngine;
+using UnityEngine.Serialization;
+using UnityEngine.UI;
+using UnityEngine.Video;
+using com.bribevex.Common;
+using com.bribevex.Context.UI;
+using com.bribevex.SDK;
+using com.bribevex.SDK.UI;
+using DG.Tweening;
+using Tween = com.bribevex.SDK.Tween;
+
+namespace com.bribevex.Context.Game.MainLogic
+{
+    public class ContainerCellElementView : AutoInjectUI
+    {
+        [AutoUIInject("BG")] public EventTriggerListener Event;
+        [AutoUIInject("BG")] public Image BG;
+        [AutoUIInject("Icon")] public Image Icon;
+        [AutoUIInject("Icon")] public Tween Tween;
+        [AutoUIInject("SmokePuff")] public ParticleSystem SmokePuff;
+        [AutoUIInject("RightPos")] public Transform RightPos;
+        
+        private int _chunkIndex;
+        [NonSerialized] public CellData CellData;
+        [NonSerialized] public MainUIView View;
+        [NonSerialized] public CellElementView FromCellElementView;
+
+        
+        private bool _isEliminating;
+        
+        public void Init(CellElementView cellElementView)
+        {
+            RectTransform.localScale = Vector3.one;
+            FromCellElementView = cellElementView;
+            this.CellData = cellElementView.CellData;
+            this.CellData.IsEliminated = false;
+            View = cellElementView.View;
+            if (this.CellData.IsExist)
+            {
+                RSpriteLoader.SetSprite(Icon, Singleton<MainLogicModel>.Instance.GetSpriteNameByIndex(this.CellData.SpriteIndex + 1));
+            }
+        }
+        
+        public bool IsReady()
+        {
+            return !_isMoving && !_isFlying && !_isEliminating;
+        }
+
+        public void Refresh()
+        {
+            if (CellData != null && CellData.IsExist)
+            {
+                RSpriteLoader.SetSprite(Icon, Singleton<MainLogicModel>.Instance.GetSpriteNameByIndex(this.CellData.SpriteIndex + 1));
+            }
+        }
+
+        public void SetIconShow()
+        {
+            if (!CellData.IsExist)
+            {
+                return;
+            }
+            Icon.color = CellData.IsExistUp ? new Color(0.5f, 0.5f, 0.5f) : Color.white;
+        }
+
+        public void Eliminate()
+        {
+            if (!_isEliminating)
+            {
+                SmokePuff.Play();
+                TweenBase.DoValueActing(value =>
+                {
+                    if (CellData == null)
+                    {
+                        return;
+                    }
+                    RectTransform.localScale = new Vector3(value, value, 1);
+                },1, 0, 0.1f, Ease.Linear, 0, () =>
+                {
+                    _isEliminating = false;
+                });
+            }
+        }
+
+        private bool _isMoving;
+        private Transform _moveToTransform;
+        
+        private bool _isFlying;
+        private int _toIndex;
+        public void Move(int index)
+        {
+            if (isFlying)
+            {
+                _flyToTransform = View.ContainerView.Points[index].transform;
+            }
+            else
+            {
+                _moveToTransform = View.ContainerView.Points[index].transform;
+                _isMoving = true;
+            }
+        }
+
+        private bool isFlying;
+        private bool _isHint;
+        private Action _endAction;
+        private Vector3 _flyToPos;
+        private Transform _flyToTransform;
+        public void Fly(int toIndex = -1, bool isHint = false, Action endAction = null)
+        {
+            _toIndex = toIndex;
+            var startFly = toIndex == -1;
+            var point = RectTransform.parent.GetComponent<RectTransform>().GetCentrePointInRectangle(FromCellElementView.RectTransform, Singleton<UIModel>.Instance.UI2DCamera);
+            
+            if (!startFly && !_isFlying)
+            {
+                gameObject.SetActiveSilent(true);
+                FromCellElementView.BG.enabled = false;
+                FromCellElementView.Icon.enabled = false;
+                RectTransform.anchoredPosition = point;
+            }
+            
+            if (!startFly)
+            {
+                _isHint = isHint;
+                _flyToTransform = _toIndex == 0 ? View.ContainerView.Points[0].transform : (_isHint ? View.ContainerView.Points[_toIndex] : View.ContainerView.AllCellViews[_toIndex - 1].RightPos.transform);
+                _endAction = endAction;
+                SmokePuff.Clear();
+                isFlying = true;
+            }
+            else
+            {
+                isFlying = false;
+                _endAction = null;
+                
+                if (!_isFlying)
+                {
+                    _isFlying = true;
+                    var formPos = RectTransform.anchoredPosition;
+                    var _toPos = point;
+                    TweenBase.DoValueActing(value =>
+                    {
+                        var toPos = point;
+                        if (_toPos != toPos)
+                        {
+                            _toPos = toPos;
+                            formPos = RectTransform.anchoredPosition;
+                        }
+                        var pos = Vector2.Lerp(formPos, toPos, value);
+                        RectTransform.anchoredPosition = pos;
+                    }, 0, 1, 0.4f, Ease.Linear, 0, () =>
+                    {
+                        _isFlying = false;
+                        if (endAction!=null)
+                        {
+                            endAction();
+                            endAction = null;
+                        }
+
+                        for (var i = 0; i < FromCellElementView.CellData.DownCellDatas.Count; i++)
+                        {
+                            FromCellElementView.CellData.DownCellDatas[i].CellView.SetIconShow(false);
+                        }
+                        
+                        FromCellElementView.BG.enabled = true;
+                        FromCellElementView.Icon.enabled = true;
+                        gameObject.SetActiveSilent(false);
+                    });
+                }
+            }
+
+        }
+
+        public void Update()
+        {
+            if (isFlying)
+            {
+                RectTransform.position = Vector3.MoveTowards(RectTransform.position, _flyToTransform.position, Time.deltaTime * 3);
+                if (RectTransform.position == _flyToTransform.position)
+                {
+                    if (_endAction != null)
+                    {
+                        _endAction();
+                        _endAction = null;
+                        isFlying = false;
+                    }
+                }
+            }
+            if (_isMoving)
+            {
+                RectTransform.position = Vector3.MoveTowards(RectTransform.position, _moveToTransform.position, Time.deltaTime * 3);
+                if (RectTransform.position == _moveToTransform.position)
+                {
+                    _isMoving = false;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using com.bribevex.SDK.UI;
+using DG.Tweening;
+using UnityEngine;
+using com.bribevex.Common;
+using com.bribevex.Context.Model;
+using UnityEngine.UI;
+using com.bribevex.Context.Game.Actor;
+using LitJson;
+
+namespace com.bribevex.Context.UI
+{
+    public class TopNoticeElementView : AutoInjectUI
+    {
+        [AutoUIInject] public Image img_icon;
+        [AutoUIInject] public Image img_border;
+        [AutoUIInject] public Image img_zhenYing;
+        [AutoUIInject] public Text txt_name;
+        [AutoUIInject] public Text txt_vip;
+        [AutoUIInject] public Text txt_content;
+        [AutoUIInject] public EventTriggerListener JionButton;
+
+        public void InitUiInfo(string conent)
+        {
+        }
+    }
+}

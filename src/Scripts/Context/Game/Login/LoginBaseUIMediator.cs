@@ -1,0 +1,20 @@
+using strange.extensions.injector.api;
+
+namespace com.bribevex.Context.Game.Login
+{
+    public abstract class LoginBaseUIMediator : UI.UIMediator
+    {
+        [Inject]
+        public LoginModel Model
+        {
+            get;
+            set;
+        }
+        [Inject]
+        public LoginSignalManager SignalManager
+        {
+            get;
+            set;
+        }
+    } 
+}

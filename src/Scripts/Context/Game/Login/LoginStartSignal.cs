@@ -1,0 +1,7 @@
+namespace com.bribevex.Context.Game.Login
+{
+    public class LoginStartSignal : strange.extensions.signal.impl.Signal
+    {
+
+    } 
+}

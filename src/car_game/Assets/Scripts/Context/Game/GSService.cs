@@ -1,0 +1,10 @@
+namespace com.bribevex.Context.Game
+{
+    public interface IGSService
+    {
+    }
+
+    public class GSService : IGSService
+    {
+    }
+}

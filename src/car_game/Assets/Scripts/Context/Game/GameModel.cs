@@ -1,0 +1,6 @@
+namespace com.bribevex.Context.Game
+{
+    public class GameModel : Common.Singleton<GameModel>
+    {
+    }
+}

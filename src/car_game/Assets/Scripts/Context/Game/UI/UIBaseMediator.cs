@@ -1,0 +1,8 @@
+namespace com.bribevex.Context.Game
+{
+    public abstract class GameBaseUIMediator : UIMediator
+    {
+        [Inject]
+        public GameModel Model { get; set; }
+    }
+}

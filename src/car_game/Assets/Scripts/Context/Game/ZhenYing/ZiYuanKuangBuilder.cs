@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.bribevex.Context.Game.ZhenYing
+{
+    public class ZiYuanKuangBuilder : Common.UnitySingletonPersistent<ZiYuanKuangBuilder>
+    {
+        public void Init()
+        {
+        }
+    }
+}

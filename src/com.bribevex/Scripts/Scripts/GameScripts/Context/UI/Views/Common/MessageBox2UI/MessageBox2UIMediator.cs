@@ -1,0 +1,32 @@
+namespace com.bribevex.Context.UI
+{
+    using System;
+    using UnityEngine;
+    using Object = UnityEngine.Object;
+
+    using com.bribevex.Common;
+    using com.bribevex.SDK.UI;
+    using com.bribevex.SDK;
+
+    public class MessageBox2UIMediator : UIBaseUIMediator
+    {
+        [Inject]
+        public MessageBox2UIView View { get; set; }
+
+        public override void OnRegister()
+        {
+            View.OnClickSignal.AddListener(OnClick);
+
+            base.OnRegister();
+        }
+      
+        public override void OnRemove()
+        {
+            base.OnRemove();
+
+            View.OnClickSignal.RemoveListener(OnClick);
+            ViewEventTriggerActions = null;
+
+        }
+    }
+}

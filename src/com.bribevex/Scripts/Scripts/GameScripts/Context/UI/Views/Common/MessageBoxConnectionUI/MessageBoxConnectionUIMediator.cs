@@ -1,0 +1,31 @@
+namespace com.bribevex.Context.UI
+{
+    using System;
+    using UnityEngine;
+    using Object = UnityEngine.Object;
+
+    using com.bribevex.Common;
+    using com.bribevex.SDK.UI;
+    using com.bribevex.SDK;
+
+    public class MessageBoxConnectionUIMediator : UIBaseUIMediator
+    {
+        [Inject]
+        public MessageBoxConnectionUIView View { get; set; }
+
+        public override void OnRegister()
+        {
+            View.OnClickSignal.AddListener(OnClick);
+
+            base.OnRegister();
+        }
+
+        public override void OnRemove()
+        {
+            base.OnRemove();
+
+            View.OnClickSignal.RemoveListener(OnClick);
+            ViewEventTriggerActions = null;
+        }
+    }
+}
