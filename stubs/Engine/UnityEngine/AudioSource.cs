@@ -1,0 +1,112 @@
+// Stand-in for UnityEngine's AudioSource: no sound output; isPlaying holds while the clip's length runs (a blank clip lasts 0 s).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        public float pitch = 1f;
+
+        private float m_Volume = 1f;
+        private bool m_Playing;
+        private bool m_Paused;
+        private double m_StartTime;
+        private double m_PausedElapsed;
+        private readonly List<double> m_OneShotEnds = new List<double>();
+
+        public float volume
+        {
+            get { return m_Volume; }
+            set { m_Volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
+        }
+
+        private static double Now
+        {
+            get { return Time.s_Realtime; }
+        }
+
+        private float Length
+        {
+            get { return clip == null ? 0f : clip.length; }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                m_OneShotEnds.RemoveAll(end => end <= Now);
+                if (m_OneShotEnds.Count > 0)
+                {
+                    return true;
+                }
+                if (!m_Playing || m_Paused)
+                {
+                    return false;
+                }
+                return loop ? Length > 0f : Now - m_StartTime < Length;
+            }
+        }
+
+        public float time
+        {
+            get
+            {
+                if (!m_Playing || Length <= 0f)
+                {
+                    return 0f;
+                }
+                double elapsed = m_Paused ? m_PausedElapsed : Now - m_StartTime;
+                return (float)(loop ? elapsed % Length : System.Math.Min(elapsed, Length));
+            }
+        }
+
+        public void Play()
+        {
+            m_Playing = true;
+            m_Paused = false;
+            m_StartTime = Now;
+        }
+
+        public void Stop()
+        {
+            m_Playing = false;
+            m_Paused = false;
+            m_OneShotEnds.Clear();
+        }
+
+        public void Pause()
+        {
+            if (m_Playing && !m_Paused)
+            {
+                m_PausedElapsed = Now - m_StartTime;
+                m_Paused = true;
+            }
+        }
+
+        public void UnPause()
+        {
+            if (m_Paused)
+            {
+                m_StartTime = Now - m_PausedElapsed;
+                m_Paused = false;
+            }
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            PlayOneShot(clip, 1f);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            if (clip != null && clip.length > 0f)
+            {
+                m_OneShotEnds.Add(Now + clip.length);
+            }
+        }
+    }
+}

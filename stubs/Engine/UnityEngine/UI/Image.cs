@@ -1,0 +1,81 @@
+// Stand-in for UnityEngine.UI's Image: a sprite with its draw type and fill settings.
+namespace UnityEngine.UI
+{
+    public class Image : MaskableGraphic
+    {
+        public enum Type
+        {
+            Simple = 0,
+            Sliced = 1,
+            Tiled = 2,
+            Filled = 3
+        }
+
+        public enum FillMethod
+        {
+            Horizontal = 0,
+            Vertical = 1,
+            Radial90 = 2,
+            Radial180 = 3,
+            Radial360 = 4
+        }
+
+        Sprite m_Sprite;
+        Type m_Type = Type.Simple;
+        FillMethod m_FillMethod = FillMethod.Radial360;
+        float m_FillAmount = 1f;
+        int m_FillOrigin;
+        bool m_FillClockwise = true;
+        bool m_PreserveAspect;
+        Sprite m_OverrideSprite;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        // The sprite drawn: the override when one is set, else sprite.
+        public Sprite overrideSprite
+        {
+            get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
+            set { m_OverrideSprite = value; }
+        }
+
+        public Type type
+        {
+            get { return m_Type; }
+            set { m_Type = value; }
+        }
+
+        public FillMethod fillMethod
+        {
+            get { return m_FillMethod; }
+            set { m_FillMethod = value; }
+        }
+
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+
+        public int fillOrigin
+        {
+            get { return m_FillOrigin; }
+            set { m_FillOrigin = value; }
+        }
+
+        public bool fillClockwise
+        {
+            get { return m_FillClockwise; }
+            set { m_FillClockwise = value; }
+        }
+
+        public bool preserveAspect
+        {
+            get { return m_PreserveAspect; }
+            set { m_PreserveAspect = value; }
+        }
+    }
+}

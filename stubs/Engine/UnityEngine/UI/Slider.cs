@@ -1,0 +1,101 @@
+// Stand-in for UnityEngine.UI's Slider: a value between min and max (whole numbers if asked) with a change event.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        RectTransform m_FillRect;
+        RectTransform m_HandleRect;
+        float m_MinValue;
+        float m_MaxValue = 1f;
+        bool m_WholeNumbers;
+        protected float m_Value;
+        SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public RectTransform fillRect
+        {
+            get { return m_FillRect; }
+            set { m_FillRect = value; }
+        }
+
+        public RectTransform handleRect
+        {
+            get { return m_HandleRect; }
+            set { m_HandleRect = value; }
+        }
+
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set { m_MinValue = value; Set(m_Value, true); }
+        }
+
+        public float maxValue
+        {
+            get { return m_MaxValue; }
+            set { m_MaxValue = value; Set(m_Value, true); }
+        }
+
+        public bool wholeNumbers
+        {
+            get { return m_WholeNumbers; }
+            set { m_WholeNumbers = value; Set(m_Value, true); }
+        }
+
+        public virtual float value
+        {
+            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            set { Set(value, true); }
+        }
+
+        public float normalizedValue
+        {
+            get
+            {
+                if (Mathf.Approximately(m_MinValue, m_MaxValue))
+                {
+                    return 0f;
+                }
+                return Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
+            }
+            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
+        }
+
+        public SliderEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+            set { m_OnValueChanged = value; }
+        }
+
+        float ClampValue(float input)
+        {
+            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            if (m_WholeNumbers)
+            {
+                newValue = Mathf.Round(newValue);
+            }
+            return newValue;
+        }
+
+        protected virtual void Set(float input, bool sendCallback)
+        {
+            float newValue = ClampValue(input);
+            if (m_Value == newValue)
+            {
+                return;
+            }
+            m_Value = newValue;
+            if (sendCallback)
+            {
+                m_OnValueChanged.Invoke(newValue);
+            }
+        }
+    }
+}

@@ -1,0 +1,202 @@
+// Stand-in for UnityEngine.UI's Text: a label's string and style, with preferred sizes measured from the font's advances.
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace UnityEngine.UI
+{
+    public class Text : MaskableGraphic
+    {
+        // Line height as a share of the font size (a typical UI font's ascent plus descent).
+        const float LineHeightFactor = 1.15f;
+
+        static readonly Regex s_RichTextTag = new Regex("</?(b|i|color|size|material)(=[^>]*)?>|<quad[^>]*>", RegexOptions.IgnoreCase);
+
+        string m_Text = string.Empty;
+        Font m_Font;
+        int m_FontSize = 14;
+        FontStyle m_FontStyle = FontStyle.Normal;
+        TextAnchor m_Alignment = TextAnchor.UpperLeft;
+        bool m_RichText = true;
+        float m_LineSpacing = 1f;
+        bool m_BestFit;
+        HorizontalWrapMode m_HorizontalOverflow = HorizontalWrapMode.Wrap;
+        VerticalWrapMode m_VerticalOverflow = VerticalWrapMode.Truncate;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? string.Empty; }
+        }
+
+        public Font font
+        {
+            get { return m_Font; }
+            set { m_Font = value; }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+
+        public FontStyle fontStyle
+        {
+            get { return m_FontStyle; }
+            set { m_FontStyle = value; }
+        }
+
+        public TextAnchor alignment
+        {
+            get { return m_Alignment; }
+            set { m_Alignment = value; }
+        }
+
+        public bool supportRichText
+        {
+            get { return m_RichText; }
+            set { m_RichText = value; }
+        }
+
+        public float lineSpacing
+        {
+            get { return m_LineSpacing; }
+            set { m_LineSpacing = value; }
+        }
+
+        public bool resizeTextForBestFit
+        {
+            get { return m_BestFit; }
+            set { m_BestFit = value; }
+        }
+
+        public HorizontalWrapMode horizontalOverflow
+        {
+            get { return m_HorizontalOverflow; }
+            set { m_HorizontalOverflow = value; }
+        }
+
+        public VerticalWrapMode verticalOverflow
+        {
+            get { return m_VerticalOverflow; }
+            set { m_VerticalOverflow = value; }
+        }
+
+        // The width of the longest line, unwrapped (a Text with no font measures with the default advances).
+        public virtual float preferredWidth
+        {
+            get
+            {
+                float widest = 0f;
+                foreach (float w in LineWidths(float.PositiveInfinity))
+                {
+                    widest = Mathf.Max(widest, w);
+                }
+                return widest;
+            }
+        }
+
+        // The height of the lines, wrapped at the rect's width when horizontalOverflow is Wrap.
+        public virtual float preferredHeight
+        {
+            get
+            {
+                float width = float.PositiveInfinity;
+                RectTransform rt = rectTransform;
+                if (m_HorizontalOverflow == HorizontalWrapMode.Wrap && rt != null && rt.rect.width > 0f)
+                {
+                    width = rt.rect.width;
+                }
+                int lines = LineWidths(width).Count;
+                return lines * m_FontSize * LineHeightFactor * m_LineSpacing;
+            }
+        }
+
+        string PlainText()
+        {
+            return m_RichText ? s_RichTextTag.Replace(m_Text, string.Empty) : m_Text;
+        }
+
+        static bool BreaksAnywhere(char ch)
+        {
+            return ch > 0x2E80;
+        }
+
+        // Lays out the text greedily: breaks at newlines, and when a line would pass maxWidth, before the word
+        // (a run of non-space characters; each CJK character is a word of its own) that does not fit.
+        List<float> LineWidths(float maxWidth)
+        {
+            List<float> lines = new List<float>();
+            string s = PlainText();
+            if (s.Length == 0)
+            {
+                return lines;
+            }
+            float line = 0f;
+            int i = 0;
+            while (i <= s.Length)
+            {
+                if (i == s.Length || s[i] == '\n')
+                {
+                    lines.Add(line);
+                    line = 0f;
+                    i++;
+                    continue;
+                }
+                if (s[i] == ' ')
+                {
+                    float space = Font.Advance(' ', m_FontSize, m_FontStyle);
+                    if (line + space > maxWidth && line > 0f)
+                    {
+                        lines.Add(line);
+                        line = 0f;
+                    }
+                    else
+                    {
+                        line += space;
+                    }
+                    i++;
+                    continue;
+                }
+                int end = i + 1;
+                if (!BreaksAnywhere(s[i]))
+                {
+                    while (end < s.Length && s[end] != ' ' && s[end] != '\n' && !BreaksAnywhere(s[end]))
+                    {
+                        end++;
+                    }
+                }
+                float word = 0f;
+                for (int k = i; k < end; k++)
+                {
+                    word += Font.Advance(s[k], m_FontSize, m_FontStyle);
+                }
+                if (line + word <= maxWidth)
+                {
+                    line += word;
+                }
+                else if (line > 0f && word <= maxWidth)
+                {
+                    lines.Add(line);
+                    line = word;
+                }
+                else
+                {
+                    // A word longer than the line: split it between characters.
+                    for (int k = i; k < end; k++)
+                    {
+                        float advance = Font.Advance(s[k], m_FontSize, m_FontStyle);
+                        if (line + advance > maxWidth && line > 0f)
+                        {
+                            lines.Add(line);
+                            line = 0f;
+                        }
+                        line += advance;
+                    }
+                }
+                i = end;
+            }
+            return lines;
+        }
+    }
+}
