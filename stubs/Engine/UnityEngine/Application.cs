@@ -17,13 +17,6 @@ namespace UnityEngine
         WebGLPlayer = 17
     }
 
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
-    }
-
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -79,11 +72,6 @@ namespace UnityEngine
             get { return s_Version; }
         }
 
-        public static string productName
-        {
-            get { return s_Identifier; }
-        }
-
         // Host set-up: the package name and version the built player would carry.
         public static void SetIdentity(string identifier, string version)
         {
@@ -109,11 +97,6 @@ namespace UnityEngine
         public static RuntimePlatform platform
         {
             get { return RuntimePlatform.LinuxPlayer; }
-        }
-
-        public static NetworkReachability internetReachability
-        {
-            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
         public static int targetFrameRate { get; set; } = -1;
@@ -199,10 +182,14 @@ namespace UnityEngine
             }
         }
 
+        // EngineLoop.Reset: the game's log handlers and quit handlers go with the game's objects.
         internal static void ResetState()
         {
             lastOpenedURL = null;
             isQuitRequested = false;
+            logMessageReceived = null;
+            logMessageReceivedThreaded = null;
+            quitting = null;
         }
     }
 }

@@ -8,14 +8,11 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
-        public float pitch = 1f;
 
         private float m_Volume = 1f;
         private bool m_Playing;
         private bool m_Paused;
         private double m_StartTime;
-        private double m_PausedElapsed;
         private readonly List<double> m_OneShotEnds = new List<double>();
 
         public float volume
@@ -24,6 +21,7 @@ namespace UnityEngine
             set { m_Volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
         }
 
+        // Sound runs in real time, not in scaled game time.
         private static double Now
         {
             get { return Time.s_Realtime; }
@@ -51,19 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public float time
-        {
-            get
-            {
-                if (!m_Playing || Length <= 0f)
-                {
-                    return 0f;
-                }
-                double elapsed = m_Paused ? m_PausedElapsed : Now - m_StartTime;
-                return (float)(loop ? elapsed % Length : System.Math.Min(elapsed, Length));
-            }
-        }
-
         public void Play()
         {
             m_Playing = true;
@@ -80,20 +65,7 @@ namespace UnityEngine
 
         public void Pause()
         {
-            if (m_Playing && !m_Paused)
-            {
-                m_PausedElapsed = Now - m_StartTime;
-                m_Paused = true;
-            }
-        }
-
-        public void UnPause()
-        {
-            if (m_Paused)
-            {
-                m_StartTime = Now - m_PausedElapsed;
-                m_Paused = false;
-            }
+            m_Paused = m_Playing;
         }
 
         public void PlayOneShot(AudioClip clip)

@@ -3,26 +3,11 @@ using System;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     public sealed class Camera : Behaviour
     {
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture;
 
         // The first enabled camera tagged "MainCamera" on an active GameObject.
@@ -39,22 +24,6 @@ namespace UnityEngine
                     }
                 }
                 return null;
-            }
-        }
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                System.Collections.Generic.List<Camera> list = new System.Collections.Generic.List<Camera>();
-                foreach (Object o in SceneRegistry.FindObjects(typeof(Camera)))
-                {
-                    if (((Camera)o).enabled)
-                    {
-                        list.Add((Camera)o);
-                    }
-                }
-                return list.ToArray();
             }
         }
 
@@ -116,16 +85,5 @@ namespace UnityEngine
             return ViewportToWorldPoint(new Vector3(w == 0f ? 0f : position.x / w, h == 0f ? 0f : position.y / h, position.z));
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            float w = pixelWidth;
-            float h = pixelHeight;
-            return new Vector3(w == 0f ? 0f : position.x / w, h == 0f ? 0f : position.y / h, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
-        }
     }
 }

@@ -165,7 +165,7 @@ namespace UnityEngine
                 bool engineType = t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal) && t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
+                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
                     {
                         continue;
                     }
@@ -279,7 +279,7 @@ namespace UnityEngine
             {
                 return true;
             }
-            return t.IsSerializable && !t.IsGenericType;
+            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && (t.Namespace == null || !t.Namespace.StartsWith("System", StringComparison.Ordinal));
         }
 
         // ---- assets ----

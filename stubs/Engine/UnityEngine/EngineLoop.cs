@@ -25,6 +25,10 @@ namespace UnityEngine
         // Raised by Reset, so that other stand-ins (DOTween...) clear their state.
         public static event Action Resetting;
 
+        // How long RunFrame waits for HTTP requests in flight before it goes on without them (default 5 s),
+        // so that an exchange with a local server completes in the next frame and runs are reproducible.
+        public static TimeSpan WebRequestWait { get; set; } = TimeSpan.FromSeconds(5);
+
         public static int FrameCount
         {
             get { return Time.s_FrameCount; }
@@ -47,10 +51,11 @@ namespace UnityEngine
             {
                 Time.Advance();
                 Input.BeginFrame();
+                UnityEngine.Networking.WebTransfer.WaitForInFlight(WebRequestWait);
                 RunMainThreadQueue();
                 PollOperations();
 
-                // Start of the behaviours that are enabled and have not started (and of those those Starts create).
+                // Start of the behaviours that are enabled and have not started (and of the ones those Starts create).
                 for (int pass = 0; pass < 8; pass++)
                 {
                     bool any = false;
@@ -207,7 +212,8 @@ namespace UnityEngine
             Lifecycle.SendApplicationMessage("OnApplicationQuit", false);
         }
 
-        // For tests: destroys every object, stops coroutines, time back to 0, PlayerPrefs re-read on next access.
+        // For tests: destroys every object, stops coroutines, time back to 0, PlayerPrefs re-read on next access,
+        // Application's log and quit handlers dropped, Input released; raises Resetting first.
         public static void Reset()
         {
             Action resetting = Resetting;
@@ -236,6 +242,7 @@ namespace UnityEngine
             Time.Reset();
             Application.ResetState();
             s_InFrame = false;
+            s_MainThreadId = Environment.CurrentManagedThreadId;
         }
     }
 }

@@ -399,17 +399,5 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in SceneRegistry.AllGameObjects())
-            {
-                if (go.activeInHierarchy && go.m_Tag == tag)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
-        }
     }
 }

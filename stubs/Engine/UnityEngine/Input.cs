@@ -91,19 +91,5 @@ namespace UnityEngine
             get { return s_MousePosition; }
         }
 
-        public static bool anyKey
-        {
-            get { return s_Held.Count > 0; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return s_Down.Count > 0; }
-        }
-
-        public static int touchCount
-        {
-            get { return 0; }
-        }
     }
 }

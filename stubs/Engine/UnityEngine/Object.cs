@@ -184,19 +184,5 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> result = new List<T>();
-            foreach (Object o in SceneRegistry.FindObjects(typeof(T)))
-            {
-                result.Add((T)o);
-            }
-            return result.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(SceneRegistry.FindObjects(type)).ToArray();
-        }
     }
 }

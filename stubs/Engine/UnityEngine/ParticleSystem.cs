@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's ParticleSystem: no particles are drawn; Play/Stop/Pause/Clear and isPlaying over the system's duration.
+// Stand-in for UnityEngine's ParticleSystem: no particles are drawn; Play/Stop/Clear and isPlaying over the system's duration.
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
@@ -8,23 +8,11 @@ namespace UnityEngine
         public bool loop;
 
         private bool m_Playing;
-        private bool m_Paused;
         private double m_StartTime;
-        private double m_PausedElapsed;
 
         public bool isPlaying
         {
-            get { return m_Playing && !m_Paused && (loop || Time.s_Time - m_StartTime < duration); }
-        }
-
-        public bool isPaused
-        {
-            get { return m_Playing && m_Paused; }
-        }
-
-        public bool isStopped
-        {
-            get { return !isPlaying && !isPaused; }
+            get { return m_Playing && (loop || Time.s_Time - m_StartTime < duration); }
         }
 
         public void Play()
@@ -34,12 +22,7 @@ namespace UnityEngine
 
         public void Play(bool withChildren)
         {
-            if (m_Paused)
-            {
-                m_StartTime = Time.s_Time - m_PausedElapsed;
-                m_Paused = false;
-            }
-            else if (!isPlaying)
+            if (!isPlaying)
             {
                 m_StartTime = Time.s_Time;
             }
@@ -58,31 +41,13 @@ namespace UnityEngine
         public void Stop(bool withChildren)
         {
             m_Playing = false;
-            m_Paused = false;
             if (withChildren)
             {
                 ForChildren(p => p.Stop(false));
             }
         }
 
-        public void Pause()
-        {
-            Pause(true);
-        }
-
-        public void Pause(bool withChildren)
-        {
-            if (isPlaying)
-            {
-                m_PausedElapsed = Time.s_Time - m_StartTime;
-                m_Paused = true;
-            }
-            if (withChildren)
-            {
-                ForChildren(p => p.Pause(false));
-            }
-        }
-
+        // Removes the particles alive; there are none to draw here.
         public void Clear()
         {
             Clear(true);

@@ -118,6 +118,19 @@ namespace UnityEngine
 
         internal Vector2 Size()
         {
+            // A root screen-space canvas is driven to the screen's size, as Unity does.
+            if (!(m_Parent is RectTransform) && !ReferenceEquals(m_GameObject, null))
+            {
+                foreach (Component c in m_GameObject.m_Components)
+                {
+                    Canvas canvas = c as Canvas;
+                    if (canvas != null && canvas.enabled && canvas.renderMode != RenderMode.WorldSpace)
+                    {
+                        float f = canvas.scaleFactor > 0f ? canvas.scaleFactor : 1f;
+                        return new Vector2(Screen.width / f, Screen.height / f);
+                    }
+                }
+            }
             Vector2 p = ParentSize();
             return new Vector2(p.x * (m_AnchorMax.x - m_AnchorMin.x) + m_SizeDelta.x, p.y * (m_AnchorMax.y - m_AnchorMin.y) + m_SizeDelta.y);
         }

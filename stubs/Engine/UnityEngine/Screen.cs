@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Screen, Resolution, ScreenOrientation and SleepTimeout: a 1080x1920 portrait screen by default, settable by the host.
+// Stand-in for UnityEngine's Screen, Resolution and SleepTimeout: a 1080x1920 portrait screen by default, settable by the host.
 namespace UnityEngine
 {
     public struct Resolution
@@ -11,15 +11,6 @@ namespace UnityEngine
         {
             return width + " x " + height + " @ " + refreshRate + "Hz";
         }
-    }
-
-    public enum ScreenOrientation
-    {
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5
     }
 
     public static class SleepTimeout
@@ -47,10 +38,6 @@ namespace UnityEngine
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-
-        public static bool fullScreen { get; set; } = true;
-
         public static Resolution currentResolution
         {
             get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; }
@@ -61,11 +48,11 @@ namespace UnityEngine
             get { return new Rect(0f, 0f, s_Width, s_Height); }
         }
 
+        // Host set-up as Unity's SetResolution: the size the game reads.
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             s_Width = width;
             s_Height = height;
-            fullScreen = fullscreen;
         }
     }
 }

@@ -10,19 +10,5 @@ namespace UnityEngine
             get { return (Environment.MachineName + "-" + Environment.UserName).ToLowerInvariant(); }
         }
 
-        public static string deviceModel
-        {
-            get { return "PC"; }
-        }
-
-        public static string deviceName
-        {
-            get { return Environment.MachineName; }
-        }
-
-        public static string operatingSystem
-        {
-            get { return Environment.OSVersion.ToString(); }
-        }
     }
 }

@@ -33,22 +33,7 @@ namespace UnityEngine
             get { return s_UnscaledDeltaTime; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_DeltaTime; }
-        }
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static float fixedTime
-        {
-            get { return (float)s_Time; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)s_Time; }
-        }
 
         public static float realtimeSinceStartup
         {

@@ -166,19 +166,6 @@ namespace UnityEngine
             return current;
         }
 
-        public Transform FindChild(string n)
-        {
-            return Find(n);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_Children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
         public int GetSiblingIndex()
         {
             return m_Parent == null ? SceneRegistry.RootIndex(m_GameObject) : m_Parent.m_Children.IndexOf(this);
@@ -289,16 +276,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 right
-        {
-            get { return TransformMath.Rotate(rotation, new Vector3(1f, 0f, 0f)); }
-        }
-
-        public Vector3 up
-        {
-            get { return TransformMath.Rotate(rotation, new Vector3(0f, 1f, 0f)); }
-        }
-
         public Vector3 forward
         {
             get { return TransformMath.Rotate(rotation, new Vector3(0f, 0f, 1f)); }
@@ -320,16 +297,6 @@ namespace UnityEngine
             Vector3 moved = new Vector3(inParent.x - local.x, inParent.y - local.y, inParent.z - local.z);
             Vector3 unrotated = TransformMath.Rotate(TransformMath.Inverse(m_LocalRotation), moved);
             return new Vector3(Div(unrotated.x, m_LocalScale.x), Div(unrotated.y, m_LocalScale.y), Div(unrotated.z, m_LocalScale.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return TransformMath.Rotate(rotation, direction);
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return TransformMath.Rotate(TransformMath.Inverse(rotation), direction);
         }
 
         // ---- RectTransform replacement (AddComponent<RectTransform> on a GameObject with a plain Transform) ----

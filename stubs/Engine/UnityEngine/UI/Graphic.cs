@@ -27,6 +27,11 @@ namespace UnityEngine.UI
             set { m_Material = value; }
         }
 
+        // Sizes the rect to the graphic's own content; a graphic with none keeps its size.
+        public virtual void SetNativeSize()
+        {
+        }
+
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }

@@ -35,6 +35,16 @@ namespace UnityEngine.UI
             set { m_Sprite = value; }
         }
 
+        // Sizes the rect to the sprite's own size, as Unity does.
+        public override void SetNativeSize()
+        {
+            Sprite drawn = overrideSprite;
+            if (drawn != null)
+            {
+                rectTransform.sizeDelta = drawn.rect.size;
+            }
+        }
+
         // The sprite drawn: the override when one is set, else sprite.
         public Sprite overrideSprite
         {
