@@ -81,7 +81,7 @@ namespace com.bribevex.Common
                         continue;
                     }
 
-                    OrderedDictionary<int, IData> rowItems = new OrderedDictionary<int, IData>();
+                    Wintellect.PowerCollections.OrderedDictionary<int, IData> rowItems = new Wintellect.PowerCollections.OrderedDictionary<int, IData>();
                     for (int j = 0, c = tableSerializer.RowCount; j < c; ++j)
                     {
                         if (tableContent == null || j < 0 || !tableSerializer.CheckRow(j))

@@ -130,7 +130,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 {
                     return;
                 }
-                Icons[i].SetSprite(tableItem.BigSpriteId);
+                RSpriteLoader.SetSprite(Icons[i], tableItem.BigSpriteId);
 
                 if (tableRow.ItemId == 2)
                 {
@@ -223,7 +223,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 GetRewardHint.text= "再抽" +(5-Model.Role.TurntableCount) +"次可领奖";
                 RewardButton.interactable=false;
             }
-            RewardSlider.fillAmount=Model.Role.TurntableCount.SafeDivideFloat(5);
+            RewardSlider.fillAmount=MathUtils.SafeDivideFloat(Model.Role.TurntableCount, 5);
             NoFree.SetActiveSilent(Model.Role.FirstTurntableIsDone);
             Free.SetActiveSilent(!Model.Role.FirstTurntableIsDone);
             StartTurn.GetComponent<RectTransform>().MakeGrey(!isCanClick || Model.Role.RemainTimesTurntable <= 0);

@@ -7,28 +7,11 @@ using UnityEngine.Networking;
 using com.bribevex.Common;
 using com.bribevex.nativecode;
 using PowerCollections;
-using Loxodon.Framework.Contexts;
-using Loxodon.Framework.Localizations;
-using Loxodon.Framework.Views;
-using com.bribevex.Context.Game.MainHall;
-using com.bribevex.Context.Game.Base;
-using com.bribevex.Context.Game.Race;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.MainHall;
-using Loxodon.Framework.Services;
-using Loxodon.Framework.Messaging;
 using System.Web;
-using com.bribevex.Context.Game.Logo;
 using com.bribevex.Context.Game.Login;
-using com.bribevex.Message;
-using com.bribevex.Context.Game.AppUpdate;
-using com.bribevex.Context.UI.AppUpdate;
 using com.bribevex.SDK;
-using com.bribevex.net;
-using com.bribevex.MHProtocol;
-using com.bribevex.net.YLoadLogic;
 using com.bribevex.ChannelSDK;
-using com.bribevex.Device;
 
 
 namespace com.bribevex.ChannelSDK

@@ -2,33 +2,14 @@ using System;
 using com.bribevex.nativecode;
 using UnityEngine;
 using com.bribevex.Common;
-using Loxodon.Framework.Observables;
-using Loxodon.Framework.Commands;
-using Loxodon.Framework.Views;
-using com.bribevex.Context.UI.Commands;
-using Loxodon.Framework.Messaging;
 using com.bribevex.Context.UI;
-using io.cocos2d;
-using com.bribevex.Context.Game.Base;
-using GOF.MVC.Command;
 using IFix.Core;
 using IFix;
-using com.bribevex.pet;
-using com.bribevex.net.YLoadLogic;
 using com.bribevex.Context.Game.Login;
-using ClientWebsocket = com.bribevex.net.ClientWebsocket;
 using com.bribevex.SDK;
-using com.bribevex.net;
 using System.Web;
-using LitJson;
-using Loxodon.Framework.ViewModels;
 
 using UnityEngine.UI;
-using Loxodon.Framework.Contexts;
-using Loxodon.Framework.Localizations;
-using Loxodon.Framework.Prefs;
-using Loxodon.Log;
-using Loxodon.Framework.Asynchronous;
 
 
 
@@ -190,7 +171,7 @@ namespace com.bribevex.ChannelSDK
         /// <summary>
         /// 展示视频广告
         /// </summary>
-        public static void showVideo(System.Action successfunc,System.Action failfunc)
+        public static void showVideo(System.Action successfunc,System.Action failfunc = null)
         {
             if(!IsShowAD)
             {
@@ -411,7 +392,7 @@ namespace com.bribevex.ChannelSDK
         /// <summary>
         /// 加载插屏广告
         /// </summary>
-        public static void loadInterstitialAd(System.Action loadsuccess)
+        public static void loadInterstitialAd(System.Action loadsuccess = null)
         {
             if(!IsShowAD)
             {
@@ -449,7 +430,7 @@ namespace com.bribevex.ChannelSDK
         /// <summary>
         /// 展示插屏广告
         /// </summary>
-        public static void showInterstalAdNow()
+        public static void showInterstitalAdNow()
         {
 
             if(!isInit)

@@ -5,9 +5,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using com.bribevex.Common.Data;
 using com.bribevex.Context.UI;
-using com.bribevex.Debugger;
 using com.bribevex.SDK;
 using IFix.Core;
 using PowerCollections;
@@ -311,9 +309,30 @@ namespace com.bribevex.Common
 			}
 		}
 
+		/// <summary>把移走的Log目录里的所有日志合并成一个文件（放在同一目录，以时间和目录名命名，同时上传两次也不重名），返回它的路径；没有日志返回空</summary>
 		private string MergeAllLogFileIntoOne (string filePath)
 		{
-            return String.Empty;
+			if (!Directory.Exists (filePath)) {
+				return String.Empty;
+			}
+			var logFiles = Directory.GetFiles (filePath, "*.log");
+			if (logFiles.Length == 0) {
+				return String.Empty;
+			}
+			Array.Sort (logFiles, StringComparer.Ordinal);
+			var dirName = Path.GetFileName (filePath);
+			var allLogPath = Path.Combine (filePath, string.Format ("{0}_{1}.log",
+				DateTime.Now.ToString ("yyyyMMddHHmmss", CultureInfo.InvariantCulture), dirName.Substring (0, Math.Min (8, dirName.Length))));
+			using (var allLog = File.Create (allLogPath)) {
+				foreach (var logFile in logFiles) {
+					var title = Encoding.UTF8.GetBytes (string.Format ("==== {0} ====\n", Path.GetFileName (logFile)));
+					allLog.Write (title, 0, title.Length);
+					using (var log = File.OpenRead (logFile)) {
+						log.CopyTo (allLog);
+					}
+				}
+			}
+			return allLogPath;
 		}
 
 		public IEnumerator CompressAllLogFiles ()

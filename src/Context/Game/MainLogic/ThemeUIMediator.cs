@@ -3,7 +3,6 @@ namespace com.bribevex.Context.Game.MainLogic
     using strange.extensions.mediation.impl;
     using com.bribevex.Common;
     using com.bribevex.Context.UI;
-    using SDK.Router;
     using UnityEngine;
 
     public class ThemeUIMediator : MainLogicBaseUIMediator
@@ -24,7 +23,7 @@ namespace com.bribevex.Context.Game.MainLogic
                     UISignalManager.CloseUISignal.Dispatch(View.UIName);
                     SignalManager.ViewSignalManager.MainPauseSignal.Dispatch(false);
 
-                    if (UIModel.GetActiveUI(UIDefine.Name.Settlement) && ChannelSDK.IdiomSDKManager.readyNative())
+                    if (UIModel.IsUIActive(UIDefine.Name.Settlement) && ChannelSDK.IdiomSDKManager.readyNative())
                     {
                         ChannelSDK.IdiomSDKManager.isShowNative = true;
                         ChannelSDK.IdiomSDKManager.showNative(-490);

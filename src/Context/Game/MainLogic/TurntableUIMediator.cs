@@ -1,7 +1,5 @@
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
-using SDK.Router;
-using SDK.UI;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.UI;

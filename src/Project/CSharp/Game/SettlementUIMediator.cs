@@ -4,17 +4,9 @@ using UnityEngine;
 using com.bribevex.SDK;
 using UnityEngine.UI;
 using com.bribevex.Common;
-using com.bribevex.SDK.Animation;
 using com.bribevex.SDK.UI;
 using com.bribevex.Context.UI;
-using com.bribevex.SDK.Logic;
-using com.bribevex.Context.UI.OpenUICommand;
-using com.bribevex.SDK.Lottery;
-using com.bribevex.SDK.UnitySystemInterface;
-using com.bribevex.SDK.Leaderboard;
-using com.bribevex.Common.Data;
-using com.bribevex.Common.Message;
-using com.bribevex.SDK.InOutUtils;
+using static com.bribevex.Context.UI.OpenUICommand;
 
 using System;
 using com.bribevex.nativecode;

@@ -1,19 +1,12 @@
 using System;
 using com.bribevex.Common;
-using com.bribevex.Common.Data;
-using com.bribevex.Common.Message;
-using com.bribevex.Context.Game.MainLogic.Message;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;
-using com.bribevex.SDK.Logic;
-using com.bribevex.SDK.Lottery;
 using com.bribevex.SDK.UI;
 using strange.extensions.context.api;
 using UnityEngine;
 using UnityEngine.UI;
-using HorizontalLayoutGroup = com.bribevex.SDK.UI.HorizontalLayoutGroup;
 using Object = System.Object;
-using VerticalLayoutGroup = com.bribevex.SDK.UI.VerticalLayoutGroup;
 
 namespace com.bribevex.Context.Game.MainLogic
 {

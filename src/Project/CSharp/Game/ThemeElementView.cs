@@ -1,15 +1,7 @@
 using com.bribevex.Common;
-using com.bribevex.Common.Data;
-using com.bribevex.Common.Message;
-using com.bribevex.Context.Game.MainLogic.Message;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;
-using com.bribevex.SDK.ColorUtils;
-using com.bribevex.SDK.Logic;
-using com.bribevex.SDK.Lottery;
 using com.bribevex.SDK.UI;
-using com.bribevex.SDK.UnitySystemInterface;
-using com.bribevex.SDK.UnitySystemInterface.Action;
 using com.bribevex.nativecode;
 using UnityEngine;
 using UnityEngine.UI;

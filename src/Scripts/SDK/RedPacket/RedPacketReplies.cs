@@ -4,7 +4,6 @@ using com.bribevex.Context.Game.Activity;
 using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK.Http;
-using com.bribevex.SDK.Remote;
 using com.bribevex.SDK.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;

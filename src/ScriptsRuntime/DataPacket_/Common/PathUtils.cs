@@ -701,19 +701,25 @@ namespace com.bribevex.Common
             return string.Empty;
         }
 
+        /// <summary>
+        /// 游戏资讯公告文件：在CDN服务器路径下
+        /// </summary>
         public static string GuangBoDownloadUrl
         {
             get
             {
-                return "http://192.168.0.165/guangbo.json";
+                return ConfigManager.AppInfoConfig.CDNServerBaseURL.TrimEnd('/') + "/guangbo.json";
             }
         }
 
+        /// <summary>
+        /// 上传日志服务器路径
+        /// </summary>
         public static string LogUploadUrl
         {
             get
             {
-                return string.Empty;
+                return ManagerMediator.ConfigManager.ClientConfig.UploadServerBaseURL;
             }
         }
 

@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -30,16 +29,16 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out _channelIdString);
-            s.Parse(LineIndex, out ChannelChineseName);
-            s.Parse(LineIndex, out ChannelEnglishName);
-            s.Parse(LineIndex, out YiJieChannelID);
-            s.Parse(LineIndex, out FValue);
+            s.Parse(LineIndex, ref _channelIdString);
+            s.Parse(LineIndex, ref ChannelChineseName);
+            s.Parse(LineIndex, ref ChannelEnglishName);
+            s.Parse(LineIndex, ref YiJieChannelID);
+            s.Parse(LineIndex, ref FValue);
 
-            s.Parse(LineIndex, out PatchVersionDownloadURI);
-            s.Parse(LineIndex, out AfficheDownloadURI);
-            s.Parse(LineIndex, out ServerListDownloadURI);
-            s.Parse(LineIndex, out LogUploadURI);
+            s.Parse(LineIndex, ref PatchVersionDownloadURI);
+            s.Parse(LineIndex, ref AfficheDownloadURI);
+            s.Parse(LineIndex, ref ServerListDownloadURI);
+            s.Parse(LineIndex, ref LogUploadURI);
         }
 
         #region ITableTemplateEnum

@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -37,15 +36,15 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out StartTime);
-            s.Parse(LineIndex, out EndTime);
-            s.Parse(LineIndex, out BonusWeight);
-            s.Parse(LineIndex, out GainTiLi);
-            s.Parse(LineIndex, out BonusTemplateId);
+            s.Parse(LineIndex, ref StartTime);
+            s.Parse(LineIndex, ref EndTime);
+            s.Parse(LineIndex, ref BonusWeight);
+            s.Parse(LineIndex, ref GainTiLi);
+            s.Parse(LineIndex, ref BonusTemplateId);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out TimeFrameNameId);
+            s.Parse(LineIndex, ref TimeFrameNameId);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out NotificationContentId);
+            s.Parse(LineIndex, ref NotificationContentId);
         }
 
         public override void PostImportData()

@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -19,8 +18,8 @@ namespace com.bribevex.Common
         public override void MapData(ITableSerializer s)
         {
             base.MapData(s);
-            s.Parse(LineIndex, out OpenLevel);
-            s.Parse(LineIndex, out Info);
+            s.Parse(LineIndex, ref OpenLevel);
+            s.Parse(LineIndex, ref Info);
         }
 
         public override void PostImportData()

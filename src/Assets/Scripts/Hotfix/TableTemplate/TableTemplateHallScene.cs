@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -26,15 +25,15 @@ namespace com.bribevex.Common
         public override void MapData(ITableSerializer s)
         {
             base.MapData(s);
-            s.Parse(LineIndex, out GroupId);
-            s.Parse(LineIndex, out SceneLevel);
-            s.Parse(LineIndex, out NameId);
+            s.Parse(LineIndex, ref GroupId);
+            s.Parse(LineIndex, ref SceneLevel);
+            s.Parse(LineIndex, ref NameId);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out TuJianTitalId);
+            s.Parse(LineIndex, ref TuJianTitalId);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out DescribeId);
+            s.Parse(LineIndex, ref DescribeId);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out Spend);
+            s.Parse(LineIndex, ref Spend);
         }
 
         public override void PostImportData()

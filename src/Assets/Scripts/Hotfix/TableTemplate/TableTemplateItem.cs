@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 using com.bribevex.Context.Game.MainLogic;
 
@@ -27,12 +26,12 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out NameId);
+            s.Parse(LineIndex, ref NameId);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out DescribeId);
-            s.Parse(LineIndex, out SpriteId);
-            s.Parse(LineIndex, out BigSpriteId);
-            s.Parse(LineIndex, out ItemType, TypeUtils.GetEnumInvalid<ItemType>());
+            s.Parse(LineIndex, ref DescribeId);
+            s.Parse(LineIndex, ref SpriteId);
+            s.Parse(LineIndex, ref BigSpriteId);
+            s.Parse(LineIndex, ref ItemType, TypeUtils.GetEnumInvalid<ItemType>());
            
         }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -22,9 +21,9 @@ namespace com.bribevex.Common
         public override void MapData(ITableSerializer s)
         {
             base.MapData(s);
-            s.Parse(LineIndex, out ItemId);
-            s.Parse(LineIndex, out Count);
-            s.Parse(LineIndex, out Price);
+            s.Parse(LineIndex, ref ItemId);
+            s.Parse(LineIndex, ref Count);
+            s.Parse(LineIndex, ref Price);
         }
 
         public override void PostImportData()

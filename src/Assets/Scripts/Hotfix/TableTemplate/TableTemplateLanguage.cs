@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -20,7 +19,7 @@ namespace com.bribevex.Common
             base.MapData(s);
             for (int i = 0; i < Contents.Length; ++i)
             {
-                s.Parse(LineIndex, out Contents[i]);
+                s.Parse(LineIndex, ref Contents[i]);
             }
         }
 

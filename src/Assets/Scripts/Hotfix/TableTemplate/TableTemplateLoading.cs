@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -19,8 +18,8 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out IconLeft);
-            s.Parse(LineIndex, out IconRight);
+            s.Parse(LineIndex, ref IconLeft);
+            s.Parse(LineIndex, ref IconRight);
         }
 
         public override void PostImportData()

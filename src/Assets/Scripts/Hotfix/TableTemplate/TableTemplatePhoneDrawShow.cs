@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 using com.bribevex.Context.Game.MainLogic;
 
@@ -20,9 +19,9 @@ namespace com.bribevex.Common
         public override void MapData(ITableSerializer s)
         {
             base.MapData(s);
-            s.Parse(LineIndex, out Name);
-            s.Parse(LineIndex, out Icon);
-            s.Parse(LineIndex, out ItemType, TypeUtils.GetEnumInvalid<ItemType>());
+            s.Parse(LineIndex, ref Name);
+            s.Parse(LineIndex, ref Icon);
+            s.Parse(LineIndex, ref ItemType, TypeUtils.GetEnumInvalid<ItemType>());
         }
 
         public override void PostImportData()

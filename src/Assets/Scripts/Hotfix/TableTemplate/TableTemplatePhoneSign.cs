@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 using com.bribevex.Context.Game.MainLogic;
 
@@ -25,10 +24,10 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out Num);
-            s.Parse(LineIndex, out Day);
-            s.Parse(LineIndex, out Desc);
-            s.Parse(LineIndex, out Icon, TypeUtils.GetEnumInvalid<SpriteId>());
+            s.Parse(LineIndex, ref Num);
+            s.Parse(LineIndex, ref Day);
+            s.Parse(LineIndex, ref Desc);
+            s.Parse(LineIndex, ref Icon, TypeUtils.GetEnumInvalid<SpriteId>());
         }
 
         public override void PostImportData()

@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -23,8 +22,8 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out Level);
-            s.Parse(LineIndex, out Describe);
+            s.Parse(LineIndex, ref Level);
+            s.Parse(LineIndex, ref Describe);
         }
 
         public override void PostImportData()

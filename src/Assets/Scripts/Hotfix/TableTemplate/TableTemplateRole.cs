@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 using static com.bribevex.Context.Game.MainLogic.MainLogicModel;
 
@@ -27,10 +26,10 @@ namespace com.bribevex.Common
         public override void MapData(ITableSerializer s)
         {
             base.MapData(s);
-            s.Parse(LineIndex, out Level);
-            s.Parse(LineIndex, out UnlockType, TypeUtils.GetEnumInvalid<UnlockType>());
-            s.Parse(LineIndex, out UnlockLevel);
-            s.Parse(LineIndex, out Index);
+            s.Parse(LineIndex, ref Level);
+            s.Parse(LineIndex, ref UnlockType, TypeUtils.GetEnumInvalid<UnlockType>());
+            s.Parse(LineIndex, ref UnlockLevel);
+            s.Parse(LineIndex, ref Index);
         }
 
         public override void PostImportData()

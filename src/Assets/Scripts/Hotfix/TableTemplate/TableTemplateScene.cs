@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -25,15 +24,15 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out SceneName);
-            s.Parse(LineIndex, out SceneConfigResourcePath);
-            s.Parse(LineIndex, out SceneType, TypeUtils.GetEnumInvalid<SceneType>());
-            s.Parse(LineIndex, out DayType, TypeUtils.GetEnumInvalid<DayType>());
-            s.Parse(LineIndex, out NormalBgmAudioId, TypeUtils.GetEnumInvalid<AudioId>());
-            s.Parse(LineIndex, out SpecialBgmAudioId, TypeUtils.GetEnumInvalid<AudioId>());
+            s.Parse(LineIndex, ref SceneName);
+            s.Parse(LineIndex, ref SceneConfigResourcePath);
+            s.Parse(LineIndex, ref SceneType, TypeUtils.GetEnumInvalid<SceneType>());
+            s.Parse(LineIndex, ref DayType, TypeUtils.GetEnumInvalid<DayType>());
+            s.Parse(LineIndex, ref NormalBgmAudioId, TypeUtils.GetEnumInvalid<AudioId>());
+            s.Parse(LineIndex, ref SpecialBgmAudioId, TypeUtils.GetEnumInvalid<AudioId>());
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out BigEntranceAnimationPath);
-            s.Parse(LineIndex, out SmallEntranceAnimationPath);
+            s.Parse(LineIndex, ref BigEntranceAnimationPath);
+            s.Parse(LineIndex, ref SmallEntranceAnimationPath);
         }
         #region ITableTemplateEnum
         public string EnumString => SceneName;

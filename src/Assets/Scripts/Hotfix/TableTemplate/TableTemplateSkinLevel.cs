@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -19,7 +18,7 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out OpenLevel);
+            s.Parse(LineIndex, ref OpenLevel);
         }
 
         public override void PostImportData()

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -23,8 +22,8 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out SpriteName);
-            s.Parse(LineIndex, out AtlasResourcePath);
+            s.Parse(LineIndex, ref SpriteName);
+            s.Parse(LineIndex, ref AtlasResourcePath);
         }
 
         #region ITableTemplateEnum

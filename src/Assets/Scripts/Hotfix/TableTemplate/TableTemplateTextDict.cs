@@ -1,7 +1,6 @@
 using System;
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -21,10 +20,10 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out Enum);
+            s.Parse(LineIndex, ref Enum);
             for (int i = 0; i < Contents.Length; ++i)
             {
-                s.Parse(LineIndex, out Contents[i]);
+                s.Parse(LineIndex, ref Contents[i]);
             }
         }
 		

@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -22,11 +21,11 @@ namespace com.bribevex.Common
         {
             base.MapData(s);
 
-            s.Parse(LineIndex, out VoiceName);
-            s.Parse(LineIndex, out VoiceId);
+            s.Parse(LineIndex, ref VoiceName);
+            s.Parse(LineIndex, ref VoiceId);
             s.SkipField(LineIndex);
-            s.Parse(LineIndex, out DelayTimes);
-            s.Parse(LineIndex, out AudioIds);
+            s.Parse(LineIndex, ref DelayTimes);
+            s.Parse(LineIndex, ref AudioIds);
         }
 
         #region ITableTemplateEnum

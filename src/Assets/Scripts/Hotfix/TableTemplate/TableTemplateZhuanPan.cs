@@ -1,6 +1,5 @@
 using PowerCollections;
 using UnityEngine;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -21,9 +20,9 @@ namespace com.bribevex.Common
         public override void MapData(ITableSerializer s)
         {
             base.MapData(s);
-            s.Parse(LineIndex, out ItemId);
-            s.Parse(LineIndex, out Count);
-            s.Parse(LineIndex, out Weight);
+            s.Parse(LineIndex, ref ItemId);
+            s.Parse(LineIndex, ref Count);
+            s.Parse(LineIndex, ref Weight);
         }
 
         public override void PostImportData()

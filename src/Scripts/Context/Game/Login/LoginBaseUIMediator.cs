@@ -2,7 +2,7 @@ using strange.extensions.injector.api;
 
 namespace com.bribevex.Context.Game.Login
 {
-    public abstract class LoginBaseUIMediator : UI.UIMediator
+    public abstract class LoginBaseUIMediator : Context.UI.UIMediator
     {
         [Inject]
         public LoginModel Model

@@ -1,5 +1,4 @@
 using com.bribevex.Common;
-using com.bribevex.Context.GameDataManager;
 using strange.extensions.injector.api;
 
 namespace com.bribevex.Context.Game.Login

@@ -1,11 +1,6 @@
 using com.bribevex.Common;
-using com.bribevex.Common.ServerListConfig;
-using com.bribevex.Common.SystemSetting;
-using com.bribevex.Context.Async;
-using com.bribevex.Context.ConfigManager;
-using com.bribevex.Context.GameDataManager;
-using com.bribevex.Context.GameDataManager.ConfigDataInfo.Game;
-using com.bribevex.Context.ResourceLoad;
+using static com.bribevex.Common.ServerListConfig;
+using static com.bribevex.Common.SystemSetting;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;
 using System.Collections;

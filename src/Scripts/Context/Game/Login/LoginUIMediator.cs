@@ -1,17 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.Common.Log;
-using com.bribevex.Context.Async;
-using com.bribevex.Context.CSPacket;
-using com.bribevex.Context.GameDataManager;
-using com.bribevex.Context.LogManager;
-using com.bribevex.Context.NetApi;
-using com.bribevex.Context.ReConnect;
-using com.bribevex.Context.ResourceLoad;
-using com.bribevex.Context.SceneManager;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.CreateHumanUI;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using DataPacker;

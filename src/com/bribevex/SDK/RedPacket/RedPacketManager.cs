@@ -735,7 +735,7 @@ namespace com.bribevex.SDK.RedPacket
             isHaveOneAnimHavePlay = true;
         }
         #endregion
-        private Tween ObjShowAnim(Transform obj, bool state)
+        private DG.Tweening.Tween ObjShowAnim(Transform obj, bool state)
         {
             if (state)
             {

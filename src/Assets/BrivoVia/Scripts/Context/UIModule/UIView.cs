@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using com.bribevex.Common;
 using com.bribevex.GameLogic.Group;
 using com.bribevex.SDK;
-using com.bribevex.SDK.AssetsLoad;
-using com.bribevex.SDK.Game;
 using com.bribevex.SDK.UI;
-using strange.extensions.pooling.api;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
@@ -637,7 +634,7 @@ namespace com.bribevex.Context.UI
                 return _params[index] is T;
             }
 
-            public T GetParam<T>(int index, T defaultValue)
+            public T GetParam<T>(int index = 0, T defaultValue = default(T))
             {
                 if (0 <= index && index < _params.Count)
                 {

@@ -11,6 +11,7 @@ namespace com.bribevex.Context.Game.MainLogic
         public override void OnRegister()
         {
             View.OnClickSignal.AddListener(OnClick);
+            View.SpriteTypeCount.onEndEdit.AddListener(text => Model.EditorLevelData.TypeCount = StringUtils.ToInt(text));
 
             ViewEventTriggerActions = new System.Collections.Generic.Dictionary<SDK.UI.EventTriggerListener, System.Action>
             {
@@ -27,7 +28,7 @@ namespace com.bribevex.Context.Game.MainLogic
                         return;
                     }
 
-                    if (string.IsNullOrEmpty(View.SpriteTypeCount.text))
+                    if (string.IsNullOrEmpty(View.SpriteTypeCount.text) || StringUtils.ToInt(View.SpriteTypeCount.text) <= 0)
                     {
                         UISignalManager.ShowPromptSignal.Dispatch("请输入图片种类！");
                         return;
@@ -74,6 +75,7 @@ namespace com.bribevex.Context.Game.MainLogic
                     }
 
                     Model.Role.Level = StringUtils.ToInt(View.Level.text);
+                    Model.SelectLevel = 0;
                     UISignalManager.OpenUISignal.Dispatch(new OpenUICommand.CommandParam{ UIName = UIDefine.Name.Main});
                 } }
             };

@@ -49,7 +49,7 @@ namespace com.bribevex.Context.Game.MainLogic
 
             ViewEventTriggerActions.Add(ChunkDown, () =>
             {
-                if (_chunkData.Index >= Singleton<MainLogicModel>.Instance.EditorLevelData.ChunkDatas.Count) return;
+                if (_chunkData.Index >= Singleton<MainLogicModel>.Instance.EditorLevelData.ChunkDatas.Count - 1) return;
 
                 Singleton<MainLogicModel>.Instance.EditorLevelData.Exchange(_chunkData.Index, _chunkData.Index + 1);
                 _view.Refresh();
@@ -100,6 +100,8 @@ namespace com.bribevex.Context.Game.MainLogic
                     _chunkData.EditorChunkView.Transform.SetSiblingIndex(index);
                 });
             }
+
+            LanguageManager.SetText(ChunkHideText, _chunkData.EditorChunkView != null && !_chunkData.EditorChunkView.gameObject.activeSelf ? "S" : "H");
         }
     }
 }

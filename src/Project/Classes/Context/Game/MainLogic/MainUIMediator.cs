@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Skin;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using com.bribevex.SDK;
 using com.bribevex.SDK.RedPacket;
 using com.bribevex.SDK.UI;

@@ -1,4 +1,5 @@
 using strange.extensions.mediation.impl;
+using com.bribevex.Context.UI;
 using com.bribevex.SDK.UI;
 
 

@@ -2,7 +2,6 @@ using System;
 using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
-using com.bribevex.SDK.UI.UnityStandardAssets._2D;
 using UnityEngine;
 using com.bribevex.Common;
 using DG.Tweening;

@@ -140,8 +140,8 @@ namespace com.bribevex.Context.Game
             // 初始化IFIX补丁
             Singleton<IFix.InjectFix>.Instance.Inject();
 
-            Context.UI.UIModel.Instance.UICanvasGo = UnityEngine.GameObject.FindWithTag(Common.Tag.UIRoot.ToString());
-            if (null == Context.UI.UIModel.Instance.UICanvasGo)
+            com.bribevex.Context.UI.UIModel.Instance.UICanvasGo = UnityEngine.GameObject.FindWithTag(Common.Tag.UIRoot.ToString());
+            if (null == com.bribevex.Context.UI.UIModel.Instance.UICanvasGo)
             {
                 LogManager.LogError("无法找到UICanvasGo");
                 yield break;

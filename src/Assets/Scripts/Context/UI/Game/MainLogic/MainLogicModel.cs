@@ -1,18 +1,15 @@
-using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using System.Text;
-using PureMVC.Patterns;
 using com.bribevex.Common;
 using DG.Tweening;
-using com.bribevex.Context.UserData;
 using com.bribevex.nativecode;
 using com.bribevex.SDK;
 using com.bribevex.ChannelSDK;
 using com.bribevex.SDK.RedPacket;
 using strange.extensions.mediation.impl;
-using UnityAdapter;
 
 namespace com.bribevex.Context.Game.MainLogic
 {
@@ -54,14 +51,14 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             var all = new List<int> { 0, 1, 2, 3 };
             if (chunkCount <= 4)
-                return all.Random(chunkCount);
-            var list = all.Random(4);
+                return MathUtils.Random(all, chunkCount);
+            var list = MathUtils.Random(new List<int>(all), 4);
             for (var i = 0; i < chunkCount - 4; i++)
             {
-                var add = all.Random(1)[0];
+                var add = MathUtils.Random(all);
                 while (add == list.Last())
                 {
-                    add = all.Random(1)[0];
+                    add = MathUtils.Random(all);
                 }
                 list.Add(add);
             }
@@ -71,6 +68,7 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             get
             {
+                if (SelectLevel != 0) return SelectLevel;
                 if (Role.Level > MaxLevel)
                 {
                     return Role.RandomTargetLevel;
@@ -200,6 +198,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 if (!b)
                 {
                     LogManager.LogError(path, " not exist !");
+                    callBack?.Invoke(null);
                     return;
                 }
 

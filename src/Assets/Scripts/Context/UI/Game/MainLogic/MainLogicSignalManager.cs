@@ -1,10 +1,7 @@
 using com.bribevex.Common;
+using com.bribevex.Context.UI;
 using strange.extensions.mediation.impl;
-using strange.extensions.mediation.impl.notify;
-using strange.extensions.mediation.impl.notify.param;
-using strange.extensions.mediation.impl.notify.param.impl;
 using strange.extensions.signal.impl;
-using UnityAdapter;
 using UnityEngine;
 
 namespace com.bribevex.Context.Game.MainLogic

@@ -1,5 +1,4 @@
 using PowerCollections;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common
@@ -11,7 +10,7 @@ namespace com.bribevex.Common
 
         public void MapData(ITableSerializer s, int lineIndex)
         {
-            s.Parse(lineIndex, out Param);
+            s.Parse(lineIndex, ref Param);
         }
         public void SkipField(ITableSerializer s, int lineIndex)
         {

@@ -1,6 +1,5 @@
 using System;
 using PowerCollections;
-using com.bribevex.Logging;
 using IFix;
 
 namespace com.bribevex.Common

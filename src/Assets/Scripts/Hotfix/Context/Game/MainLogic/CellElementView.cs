@@ -75,6 +75,8 @@ namespace com.bribevex.Context.Game.MainLogic
                 Icon.gameObject.RemoveComponent<Canvas>();
                 Icon.rectTransform.localScale = Vector3.one;
             };
+
+            Event.OnClickDelegate = (go, data) => Singleton<MainLogicSignalManager>.Instance.ViewSignalManager.MainClickElementViewSignal.Dispatch(false);
         }
 
         public void Init(MainUIView view, int chunkIndex, CellData cellData, bool isRefresh)

@@ -18,7 +18,7 @@ namespace com.bribevex.Context.Game.MainLogic
         
         [AutoUIInject("Cell?", max: 100)] public CellElementView[] CellViews;
         
-        public void Init(MainUIView view, ChunkData chunkData, bool isPlayTween, bool isRefresh)
+        public void Init(MainUIView view, ChunkData chunkData, bool isPlayTween = false, bool isRefresh = true)
         {
             Empty4Raycast.raycastTarget = false;
             gameObject.SetActiveSilent(true);

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using UnityEngine.Video;
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using com.bribevex.Common;
 using com.bribevex.SDK.UI;
-using MagicFramework;
 
 namespace com.bribevex.Context.Game.MainLogic
 {

@@ -1,6 +1,5 @@
 using System;
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Eliminate;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;

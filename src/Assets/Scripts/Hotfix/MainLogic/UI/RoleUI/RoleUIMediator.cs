@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.ConfigData.PlayerPrefs;
 using com.bribevex.SDK.UI;
-using com.bribevex.SDK.Utils;
-using MagicFramework;
 using UnityEngine;
 
 namespace com.bribevex.Context.Game.MainLogic

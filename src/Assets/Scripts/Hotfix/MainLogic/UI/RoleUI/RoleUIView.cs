@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Eliminate;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using UnityEngine;

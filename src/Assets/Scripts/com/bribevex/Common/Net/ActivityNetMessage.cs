@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using com.bribevex.Context.Game.Activity.ActivityInfo;
+using static com.bribevex.Context.Game.Activity.ActivityInfo;
 using com.bribevex.SDK.Http;
 using strange.extensions.command.impl;
 using UnityEngine;

@@ -2,7 +2,7 @@ using com.bribevex.Context.Game.Activity;
 using com.bribevex.Context.Game.MainLogic;
 using UnityEngine;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.Game.Activity.ActivityInfo;
+using static com.bribevex.Context.Game.Activity.ActivityInfo;
 
 namespace com.bribevex.Common
 {

@@ -2,10 +2,7 @@ using com.bribevex.SDK.UI;
 using DG.Tweening;
 using UnityEngine;
 using com.bribevex.Common;
-using com.bribevex.Context.Model;
 using UnityEngine.UI;
-using com.bribevex.Context.Game.Actor;
-using LitJson;
 
 namespace com.bribevex.Context.UI
 {

@@ -1,5 +1,4 @@
 using com.bribevex.Common;
-using com.bribevex.Context.Model;
 using com.bribevex.SDK;
 using strange.extensions.signal.impl;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using com.bribevex.SDK.UI;
 using UnityEngine;
-using com.bribevex.Context.Model;
-using LitJson;
 using DG.Tweening;
 using System;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using com.bribevex.Common;
-using com.bribevex.Context.Model;
 using DataPacker;
 using PowerCollections;
 using DG.Tweening;

@@ -9,9 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Generic;
 using com.bribevex.SDK.UI;
-using com.bribevex.Context.Model;
 using DG.Tweening;
-using LitJson;
 
 namespace com.bribevex.Context.UI
 {

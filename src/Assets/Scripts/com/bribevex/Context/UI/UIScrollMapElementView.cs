@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Generic;
 using com.bribevex.SDK.UI;
-using com.bribevex.Context.Model;
 using UnityEngine;
 
 namespace com.bribevex.Context.UI

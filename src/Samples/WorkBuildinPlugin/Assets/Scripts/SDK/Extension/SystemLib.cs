@@ -6,7 +6,6 @@ using System.Diagnostics;
 using Debug = UnityEngine.Debug;
 using Math = System.Math;
 using com.bribevex.Common;
-using com.bribevex.Mono;
 using com.bribevex.Context;
 using com.bribevex.Context.UI;
 using UnityEngine;

@@ -238,7 +238,7 @@ namespace com.bribevex.Context.Game.MainLogic
 					bool flag = false;
 					for (int i = 0; i < activeCellDatas.Count; i++)
 					{
-						if (dictionary.Count == 0 && !dictionary.ContainsKey(activeCellDatas[i].SpriteIndex))
+						if (!dictionary.ContainsKey(activeCellDatas[i].SpriteIndex))
 						{
 							dictionary.Add(activeCellDatas[i].SpriteIndex, new List<CellData>());
 						}
@@ -335,15 +335,15 @@ namespace com.bribevex.Context.Game.MainLogic
 					{
 						cellData = cellDatas[j];
 					}
-					index++;
 				}
+				index++;
 				list.Add(cellData);
 				cellDatas.Remove(cellData);
 			}
 			foreach (CellData item in list)
 			{
 				_view.ClickElementViewPre(item.CellView, item.ChunkIndex);
-				_view.ClickElementView(isAdd: true);
+				_view.ClickElementView(isHint: true);
 			}
 		}
 

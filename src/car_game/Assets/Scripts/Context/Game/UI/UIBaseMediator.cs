@@ -1,3 +1,4 @@
+using com.bribevex.Context.UI;
 namespace com.bribevex.Context.Game
 {
     public abstract class GameBaseUIMediator : UIMediator

@@ -2,7 +2,6 @@ using System;
 using com.bribevex.Common;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
-using com.bribevex.UIModel;
 using UnityEngine.UI;
 
 namespace com.bribevex.Context.UI

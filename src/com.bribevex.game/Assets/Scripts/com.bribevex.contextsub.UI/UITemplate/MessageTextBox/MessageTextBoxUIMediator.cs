@@ -1,5 +1,4 @@
 using com.bribevex.Common;
-using com.bribevex.UIModel;
 
 namespace com.bribevex.Context.UI
 {

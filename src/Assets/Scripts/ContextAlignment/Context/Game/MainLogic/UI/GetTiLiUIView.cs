@@ -101,6 +101,7 @@ namespace com.bribevex.Context.Game.MainLogic
 
         void showVideoSuccess()
         {
+            Model.SetTiLi(1);
             UISignalManager.Instance.CloseUISignal.Dispatch(UIName);
         }
         void showVideoFail()

@@ -1,4 +1,3 @@
-using Context;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,9 +35,9 @@ namespace com.bribevex.Context.Game.MainLogic
                 {View.Music,()=>
                 {
                     ManagerMediator.AudioManager.PlayAudio(AudioId.Button);
-                    ManagerMediator.GameRecord.System.IsSoundEffectOn = !ManagerMediator.GameRecord.System.IsSoundEffectOn;
+                    ManagerMediator.GameRecord.System.IsMusicOn = !ManagerMediator.GameRecord.System.IsMusicOn;
                     ManagerMediator.GameRecord.SaveSystem();
-                    GameObjectHelper.SetActiveSilent(View.MusicClose,!ManagerMediator.GameRecord.System.IsSoundEffectOn);
+                    GameObjectHelper.SetActiveSilent(View.MusicClose,!ManagerMediator.GameRecord.System.IsMusicOn);
                 } },
                 {View.SoundEffect,()=>
                 {

@@ -85,7 +85,8 @@ namespace com.bribevex.Context.Game.MainLogic
             RedPacketButtonView.Refresh(new RedPacketButtonParameter() { IsCanPlayRedPacketAnimation = false, IsRefreshButton = true });
 
             // 音效
-            GameObjectHelper.SetActiveSilent(MusicClose, !ManagerMediator.GameRecord.System.IsSoundEffectOn);
+            GameObjectHelper.SetActiveSilent(MusicClose, !ManagerMediator.GameRecord.System.IsMusicOn);
+            GameObjectHelper.SetActiveSilent(SoundEffectClose, !ManagerMediator.GameRecord.System.IsSoundEffectOn);
 
             RefreshScene(false);
 

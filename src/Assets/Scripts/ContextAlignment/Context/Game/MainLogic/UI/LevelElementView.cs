@@ -4,10 +4,9 @@ using UnityEngine.EventSystems;
 using com.bribevex.Common;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
-using ResourceLibrary;
 using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.Context;
-using LevelToolEditor;
+using com.bribevex.Context.UI;
 
 namespace com.bribevex.Context.Game.MainLogic
 {

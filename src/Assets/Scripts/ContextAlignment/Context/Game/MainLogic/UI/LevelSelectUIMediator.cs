@@ -1,4 +1,3 @@
-using Context;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 using System;
 using UnityEngine;
 using Random = UnityEngine.Random;

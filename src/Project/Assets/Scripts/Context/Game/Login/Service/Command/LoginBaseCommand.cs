@@ -1,5 +1,4 @@
 using com.bribevex.Common;
-using com.bribevex.Context.Game.Common;
 using com.bribevex.Context.UI;
 using UnityEngine;
 

@@ -1,4 +1,5 @@
 using strange.extensions.signal.impl;
+using com.bribevex.Context.UI;
 using com.bribevex.SDK.UI;
 using UnityEngine;
 using UnityEngine.UI;

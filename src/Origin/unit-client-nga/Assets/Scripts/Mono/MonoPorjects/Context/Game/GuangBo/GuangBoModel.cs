@@ -2,11 +2,11 @@
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.Login;
 using com.bribevex.Context.Game.Scene;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.UIUnitTool;
 using com.bribevex.SDK;
 using com.bribevex.SDK.UI;
 using UnityEngine;

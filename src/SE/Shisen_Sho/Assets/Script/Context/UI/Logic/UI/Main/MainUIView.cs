@@ -944,7 +944,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 }
             }
             //放入容器
-            var toIndex = ContainerView.Add(_selectedCellElementView);
+            var toIndex = ContainerView.Add(_selectedCellElementView, true);
             if (toIndex < 0 || toIndex >= ContainerView.AllCellViews.Count)
             {
                 LogManager.LogError("toIndex < 0 || toIndex >= AllCellViews.Count toIndex = ",toIndex);

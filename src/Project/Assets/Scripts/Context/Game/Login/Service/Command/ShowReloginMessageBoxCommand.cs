@@ -1,17 +1,13 @@
 using com.bribevex.Common;
-using com.bribevex.ConstDefine;
-using com.bribevex.Context.Game.Common;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.CloseUICommand;
-using com.bribevex.Context.UI.OpenUICommand;
-using UnityEngine;
+using static com.bribevex.Context.UI.OpenUICommand;
 
 namespace com.bribevex.Context.Game.Login
 {
     /// <summary>
-    /// 开始登录的命令类
+    /// 展示重登录遮罩的命令类
     /// </summary>
-    public class LoginStartCommand : CommandBase
+    public class ShowReloginMessageBoxCommand : LoginBaseCommand
     {
         /// <summary>
         /// 命令执行时调用的函数

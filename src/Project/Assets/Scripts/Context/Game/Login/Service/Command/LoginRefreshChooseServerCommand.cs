@@ -1,20 +1,20 @@
 using com.bribevex.Common;
 using com.bribevex.Context.UI;
-using com.bribevex.Context.UI.OpenUICommand;
+using static com.bribevex.Context.UI.OpenUICommand;
 
 namespace com.bribevex.Context.Game.Login
 {
     /// <summary>
-    /// 展示重登录遮罩的命令类
+    /// 刷新选择服务的命令类
     /// </summary>
-    public class ShowReloginMessageBoxCommand : LoginBaseCommand
+    public class LoginRefreshChooseServerCommand : LoginBaseCommand
     {
         /// <summary>
         /// 命令执行时调用的函数
         /// </summary>
         public override void Execute()
         {
-            
+
         }
     }
 }
