@@ -216,6 +216,7 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             if(Model.Role.TurntableCount==5)
             {
+                GetRewardHint.text= "可领奖";
                 RewardButton.interactable=true;
             }
             else

@@ -135,20 +135,33 @@ namespace Player
             }
         }
 
-        // The first scene, as the Unity player loads it: the main camera, the UI root canvas and the game's root.
-        private static void BuildScene()
+        // The first scene, as the Unity player loads it (with the built player's identity): the main camera, the UI
+        // root canvas and the game's root.
+        public static void BuildScene()
         {
+            Application.SetIdentity(NativeCodeGlobalInterface.PackageName, "1.0.0");
             GameObject camera = new GameObject("Main Camera");
             camera.tag = Tag.MainCamera.ToString();
             camera.AddComponent<Camera>();
 
-            // The UIRoot-tagged root overlay canvas (UIModel.UICanvasGo): Unity sizes it to the screen and centres it.
+            // The UIRoot-tagged canvas root (UIModel.UICanvasGo), sized to the screen and centred on it, drawn by its
+            // UI2DCamera (which the game's UIStartCommand looks up by name): an orthographic camera in front of the
+            // canvas whose view is the screen, so that one canvas unit is one screen pixel, as Unity's
+            // screen-space-camera canvas.
             GameObject uiRoot = new GameObject("UICanvas", typeof(RectTransform));
             uiRoot.tag = Tag.UIRoot.ToString();
             RectTransform rect = (RectTransform)uiRoot.transform;
             rect.sizeDelta = new Vector2(Screen.width, Screen.height);
             rect.anchoredPosition = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-            uiRoot.AddComponent<Canvas>();
+            GameObject uiCameraObject = new GameObject("UI2DCamera");
+            uiCameraObject.transform.SetParent(uiRoot.transform, false);
+            Camera uiCamera = uiCameraObject.AddComponent<Camera>();
+            uiCamera.orthographic = true;
+            uiCamera.orthographicSize = Screen.height * 0.5f;
+            Canvas canvas = uiRoot.AddComponent<Canvas>();
+            canvas.renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.worldCamera = uiCamera;
+            uiCameraObject.transform.localPosition = new Vector3(0f, 0f, -canvas.planeDistance);
 
             GameObject eventSystem = new GameObject("EventSystem");
             eventSystem.AddComponent<EventSystem>();

@@ -7,6 +7,7 @@ using System.IO;
 using System.Text;
 using com.bribevex.Common;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Player
@@ -15,15 +16,61 @@ namespace Player
     {
         private const int MaxSimilar = 20;
 
-        // "Root/child/grandchild".
+        // The object's name; among siblings of the same name, with its place among them: "Cell[0]", "Cell[1]"...
+        public static string Segment(Transform t)
+        {
+            Transform parent = t.parent;
+            if (parent == null)
+            {
+                return t.gameObject.name;
+            }
+            int index = 0;
+            int count = 0;
+            for (int i = 0; i < parent.childCount; i++)
+            {
+                Transform sibling = parent.GetChild(i);
+                if (sibling.gameObject.name == t.gameObject.name)
+                {
+                    if (sibling == t)
+                    {
+                        index = count;
+                    }
+                    count++;
+                }
+            }
+            return count > 1 ? t.gameObject.name + "[" + index + "]" : t.gameObject.name;
+        }
+
+        // "Root/child/grandchild", each part a Segment.
         public static string PathOf(Transform t)
         {
-            string path = t.gameObject.name;
+            string path = Segment(t);
             for (Transform p = t.parent; p != null; p = p.parent)
             {
-                path = p.gameObject.name + "/" + path;
+                path = Segment(p) + "/" + path;
             }
             return path;
+        }
+
+        // Whether the path ends with the wanted parts (is all of them, when whole); a wanted part with no "[i]"
+        // fits every object of that name.
+        private static bool Fits(string path, string[] wanted, bool whole)
+        {
+            string[] parts = path.Split('/');
+            if (parts.Length < wanted.Length || (whole && parts.Length != wanted.Length))
+            {
+                return false;
+            }
+            for (int i = 1; i <= wanted.Length; i++)
+            {
+                string part = parts[parts.Length - i];
+                string want = wanted[wanted.Length - i];
+                if (part != want && !(part.StartsWith(want + "[", StringComparison.Ordinal) && part.EndsWith("]", StringComparison.Ordinal)))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         // The one active object whose path ends with the name (a whole path from the root when it starts with "/"),
@@ -31,8 +78,12 @@ namespace Player
         public static GameObject FindOne(string name, bool inputField, TextWriter output)
         {
             bool whole = name.StartsWith("/", StringComparison.Ordinal);
-            string wanted = whole ? name.Substring(1) : name;
-            string last = wanted.Substring(wanted.LastIndexOf('/') + 1);
+            string[] wanted = (whole ? name.Substring(1) : name).Split('/');
+            string last = wanted[wanted.Length - 1];
+            if (last.IndexOf('[') > 0)
+            {
+                last = last.Substring(0, last.IndexOf('['));
+            }
             List<Transform> matches = new List<Transform>();
             List<Transform> similar = new List<Transform>();
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
@@ -41,8 +92,7 @@ namespace Player
                 {
                     continue;
                 }
-                string path = PathOf(t);
-                if (path == wanted || (!whole && path.EndsWith("/" + wanted, StringComparison.Ordinal)))
+                if (Fits(PathOf(t), wanted, whole))
                 {
                     matches.Add(t);
                 }
@@ -113,17 +163,24 @@ namespace Player
             {
                 return;
             }
-            output.WriteLine(new string(' ', 2 * depth) + Describe(t.gameObject));
+            output.WriteLine(new string(' ', 2 * depth) + Describe(t));
             for (int i = 0; i < t.childCount; i++)
             {
                 Print(t.GetChild(i), depth + 1, output);
             }
         }
 
-        // The name, then what the player sees on it: [button], [toggle on|off], [input], <sprite>, "text".
-        private static string Describe(GameObject go)
+        // The name (as a Segment), then what the player sees on it: [button], [toggle on|off], [input], [tap] (another pointer
+        // handler, e.g. the game's EventTriggerListener), <sprite>, "text".
+        private static string Describe(Transform t)
         {
-            StringBuilder line = new StringBuilder(go.name);
+            GameObject go = t.gameObject;
+            StringBuilder line = new StringBuilder(Segment(t));
+            if (go.GetComponents<Selectable>().Length == 0
+                && (go.GetComponents<IPointerClickHandler>().Length > 0 || go.GetComponents<IPointerDownHandler>().Length > 0))
+            {
+                line.Append(" [tap]");
+            }
             foreach (Button button in go.GetComponents<Button>())
             {
                 line.Append(button.interactable ? " [button]" : " [button, disabled]");

@@ -24,6 +24,11 @@ namespace UnityEngine
             set { m_GameObject.tag = value; }
         }
 
+        // A component added to a blank placeholder object starts as the prefab's would (e.g. an Image with a sprite).
+        internal virtual void InitOnPlaceholder()
+        {
+        }
+
         internal override string GetName()
         {
             return ReferenceEquals(m_GameObject, null) ? base.GetName() : m_GameObject.name;

@@ -134,6 +134,10 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Components.Add(c);
+            if (m_Placeholder)
+            {
+                c.InitOnPlaceholder();
+            }
             if (sendMessages)
             {
                 Lifecycle.ComponentAdded(c);

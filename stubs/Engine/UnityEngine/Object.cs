@@ -184,5 +184,15 @@ namespace UnityEngine
             return null;
         }
 
+        // The active objects of a type, in creation order (the host lists the scene with it).
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (Object o in SceneRegistry.FindObjects(typeof(T)))
+            {
+                found.Add((T)o);
+            }
+            return found.ToArray();
+        }
     }
 }

@@ -35,6 +35,15 @@ namespace UnityEngine.UI
             set { m_Sprite = value; }
         }
 
+        // An Image on a blank placeholder prefab shows a blank sprite, as a prefab's Image shows its art.
+        internal override void InitOnPlaceholder()
+        {
+            if (m_Sprite == null)
+            {
+                m_Sprite = Sprite.Create(null, new Rect(0, 0, 100, 100), new Vector2(0.5f, 0.5f));
+            }
+        }
+
         // Sizes the rect to the sprite's own size, as Unity does.
         public override void SetNativeSize()
         {

@@ -66,7 +66,7 @@ namespace com.bribevex.Context.Game.MainLogic
                         ManagerMediator.AudioManager.PlayAudio(AudioId.Button);
                         ManagerMediator.GameRecord.System.IsSoundEffectOn =
                             !ManagerMediator.GameRecord.System.IsSoundEffectOn;
-                        ManagerMediator.GameRecord.System.IsMusicOn = !ManagerMediator.GameRecord.System.IsMusicOn;
+                        ManagerMediator.GameRecord.System.IsMusicOn = ManagerMediator.GameRecord.System.IsSoundEffectOn;
                         View.MusicClose.SetActiveSilent(!ManagerMediator.GameRecord.System.IsSoundEffectOn);
 
                         if (ManagerMediator.GameRecord.System.IsMusicOn)
