@@ -146,8 +146,8 @@ namespace Player
 
             // The UIRoot-tagged canvas root (UIModel.UICanvasGo), sized to the screen and centred on it, drawn by its
             // UI2DCamera (which the game's UIStartCommand looks up by name): an orthographic camera in front of the
-            // canvas whose view is the screen, so that one canvas unit is one screen pixel, as Unity's
-            // screen-space-camera canvas.
+            // canvas whose view is the screen. As Unity drives a screen-space-camera canvas, the canvas is scaled so
+            // that its height is the camera's view height (2 x orthographicSize world units).
             GameObject uiRoot = new GameObject("UICanvas", typeof(RectTransform));
             uiRoot.tag = Tag.UIRoot.ToString();
             RectTransform rect = (RectTransform)uiRoot.transform;
@@ -157,11 +157,12 @@ namespace Player
             uiCameraObject.transform.SetParent(uiRoot.transform, false);
             Camera uiCamera = uiCameraObject.AddComponent<Camera>();
             uiCamera.orthographic = true;
-            uiCamera.orthographicSize = Screen.height * 0.5f;
+            uiCamera.orthographicSize = 5f;
+            rect.localScale = Vector3.one * (2f * uiCamera.orthographicSize / Screen.height);
             Canvas canvas = uiRoot.AddComponent<Canvas>();
             canvas.renderMode = RenderMode.ScreenSpaceCamera;
             canvas.worldCamera = uiCamera;
-            uiCameraObject.transform.localPosition = new Vector3(0f, 0f, -canvas.planeDistance);
+            uiCameraObject.transform.localPosition = new Vector3(0f, 0f, -canvas.planeDistance / rect.localScale.z);
 
             GameObject eventSystem = new GameObject("EventSystem");
             eventSystem.AddComponent<EventSystem>();

@@ -13,7 +13,7 @@ namespace com.bribevex.SDK
         public enum TweenType
         {
             /// <summary>
-            /// 节点上有图形就变颜色，没有就变位置
+            /// 节点上有可见图形就变颜色，没有就变位置
             /// </summary>
             Auto,
             AnchoredPosition,
@@ -78,9 +78,16 @@ namespace com.bribevex.SDK
             var type = TweenData.Type;
             if (TweenType.Auto == type)
             {
-                type = GetComponents<Graphic>().Length > 0 ? TweenType.Color : TweenType.AnchoredPosition;
+                type = Array.Exists(GetComponents<Graphic>(), graphic => !(graphic is UI.Empty4Raycast)) ? TweenType.Color : TweenType.AnchoredPosition;
             }
-            _tweener = DoValueActing(value => Apply(type, Vector4.LerpUnclamped(from, to, value)),
+            // From与To相同的补间不改变节点，只占用时间
+            _tweener = DoValueActing(value =>
+                {
+                    if (from != to)
+                    {
+                        Apply(type, Vector4.LerpUnclamped(from, to, value));
+                    }
+                },
                 0, 1, TweenData.Time, TweenData.DoTweenType, TweenData.Delay, () =>
                 {
                     _tweener = null;

@@ -128,6 +128,8 @@ namespace com.bribevex.Context.Game.MainLogic
 		            }, 0.5f);
 	            }
             }, 60,false,"SettlementUIView");
+            GameObjectHelper.SetActiveSilent(BeginnerGuids[0], false);
+            GameObjectHelper.SetActiveSilent(BeginnerGuids[1], false);
             UnlockType = Model.SetUnlockSceneAndSkin();
             bool unlock = UnlockType != TypeUtils.GetEnumInvalid<MainLogicModel.UnlockType>();
             GameObjectHelper.SetActiveSilent(UnlockThemeOrSkin, unlock);

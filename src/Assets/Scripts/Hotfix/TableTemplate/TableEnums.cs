@@ -46,6 +46,9 @@ namespace com.bribevex.Common
         Image_HuanZhuTi_Title = 934,
         Image_HuanBeiJing_Title = 937,
         Image_Item_PhoneChip = 3009,
+        Cell_1_1 = 1001,
+        Cell_2_1 = 1025,
+        Cell_3_1 = 1049,
     }
 
     /// <summary>

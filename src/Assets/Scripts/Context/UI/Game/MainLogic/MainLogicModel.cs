@@ -339,7 +339,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 case 4:
                     if (!isExtra)
                     {
-                        Role.TiLi = Math.Min(ManagerMediator.ConfigManager.GameConstantsConfig.MaxTiLiCount, Role.TiLi + (int)count);
+                        SetTiLi((int)count);
                     }
                     else
                     {

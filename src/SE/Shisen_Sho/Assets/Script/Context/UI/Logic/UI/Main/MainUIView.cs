@@ -195,6 +195,10 @@ namespace com.bribevex.Context.Game.MainLogic
                 GameObjectHelper.SetActiveSilent(GetCashValue.transform.parent.gameObject, !ConfigManager.AppInfoConfig.IsNextVersion());
                 GameObjectHelper.SetActiveSilent(RedPacketEffect.gameObject, !ConfigManager.AppInfoConfig.IsNextVersion());
             GameObjectHelper.SetActiveSilent(TakePhone.gameObject, !ConfigManager.AppInfoConfig.IsNextVersion());
+            GameObjectHelper.SetActiveSilent(BeginnerGuid.gameObject, false);
+            GameObjectHelper.SetActiveSilent(RedPacketOpen.gameObject, false);
+            GameObjectHelper.SetActiveSilent(RedPacketClose.gameObject, false);
+            GameObjectHelper.SetActiveSilent(RevocationHint, false);
             
             StaticStartCoroutine(ProLoad());
 
