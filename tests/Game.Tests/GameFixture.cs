@@ -1,4 +1,6 @@
 using System;
+using com.bribevex;
+using com.bribevex.Common;
 using com.bribevex.Context.UI;
 using Player.Server;
 using UnityEngine;
@@ -19,9 +21,15 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             Servers = new GameServers(1);
-            Servers.Start();
+            var baseUrl = Servers.Start(0);
             Player.Program.BuildScene();
-            RunUntil(() => UIModel.Instance.IsUIActive(UIDefine.Name.Main), 600);
+            // The shipped settings name the player's port; this run's server listens on a free one.
+            RunUntil(() => null != ConfigManager.AppInfoConfig);
+            ConfigManager.AppInfoConfig.CDNServerBaseURL = baseUrl + "cdn/";
+            ConfigManager.AppInfoConfig.DownloadServerBaseURL = baseUrl + "redpack/";
+            ConfigManager.AppInfoConfig.ServerBaseURL = baseUrl;
+            ManagerMediator.ConfigManager.ClientConfig.UploadServerBaseURL = baseUrl + "upload";
+            RunUntil(() => UIModel.Instance.IsUIActive(UIDefine.Name.Main));
         }
 
         public void RunFrames(int count)
@@ -67,6 +75,18 @@ namespace Game.Tests
         public T View<T>(UIDefine.Name name) where T : UIView
         {
             return UIModel.Instance.GetActiveUI(name) as T;
+        }
+
+        /// <summary>
+        /// Opens a screen as the game does and runs until its view has started (its first InitAfterShow runs in the
+        /// frame after it turns on).
+        /// </summary>
+        public T Open<T>(UIDefine.Name name, params object[] showParams) where T : UIView
+        {
+            UISignalManager.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = name, ShowParams = showParams });
+            RunUntil(() => UIModel.Instance.IsUIActive(name));
+            RunFrames(1);
+            return View<T>(name);
         }
 
         public void Dispose()

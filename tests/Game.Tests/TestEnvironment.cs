@@ -19,15 +19,26 @@ namespace Game.Tests
         [ModuleInitializer]
         internal static void Init()
         {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-            {
-                dir = dir.Parent;
-            }
+            var dir = FindRepository(SourceFile());
             SourcePath = Path.Combine(dir.FullName, "src");
             Directory.SetCurrentDirectory(SourcePath);
             PersistentDataPath = Path.Combine(Path.GetTempPath(), "bribevex-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", PersistentDataPath);
+        }
+
+        private static string SourceFile([CallerFilePath] string path = "")
+        {
+            return path;
+        }
+
+        private static DirectoryInfo FindRepository(string from)
+        {
+            var dir = new DirectoryInfo(from);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Game.sln")))
+            {
+                dir = dir.Parent;
+            }
+            return dir;
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's AudioSource: no sound output; isPlaying holds while the clip's length runs (a blank clip lasts 0 s).
+// Stand-in for UnityEngine's AudioSource: no sound output; isPlaying holds while the clip's length runs (a blank clip lasts 0 s),
+// or, looping, until the source is stopped.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -45,7 +46,8 @@ namespace UnityEngine
                 {
                     return false;
                 }
-                return loop ? Length > 0f : Now - m_StartTime < Length;
+                // A looping source plays until it is stopped, whatever its clip's length.
+                return loop || Now - m_StartTime < Length;
             }
         }
 
