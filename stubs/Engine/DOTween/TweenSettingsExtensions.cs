@@ -26,21 +26,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
-        {
-            t.autoKill = autoKillOnCompletion;
-            return t;
-        }
-
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onComplete = action;
-            return t;
-        }
-
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onUpdate = action;
             return t;
         }
 
@@ -70,11 +58,6 @@ namespace DG.Tweening
             return s;
         }
 
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            s.AddCallback(s.Duration, callback);
-            return s;
-        }
     }
 
     public static class TweenExtensions
@@ -109,20 +92,5 @@ namespace DG.Tweening
             return t;
         }
 
-        public static bool IsPlaying(this Tween t)
-        {
-            return t.isActive && t.isPlaying;
-        }
-
-        /// <summary>Jumps to the end and fires OnComplete (no effect with infinite loops).</summary>
-        public static void Complete(this Tween t)
-        {
-            t.GotoEnd();
-        }
-
-        public static void Restart(this Tween t)
-        {
-            t.RestartFromStart();
-        }
     }
 }

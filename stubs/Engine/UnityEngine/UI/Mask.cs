@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Mask and RectMask2D: mark a rect that clips its children (nothing is drawn here).
+// Stand-in for UnityEngine.UI's Mask: marks a rect that clips its children (nothing is drawn here).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -31,14 +31,6 @@ namespace UnityEngine.UI
         public virtual bool MaskEnabled()
         {
             return IsActive() && graphic != null;
-        }
-    }
-
-    public class RectMask2D : UIBehaviour
-    {
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform; }
         }
     }
 }
