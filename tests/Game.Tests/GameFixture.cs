@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using com.bribevex;
 using com.bribevex.Common;
+using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.Context.UI;
+using com.bribevex.SDK.RedPacket;
 using Player.Server;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -17,6 +20,11 @@ namespace Game.Tests
     {
         public GameServers Servers { get; private set; }
 
+        /// <summary>
+        /// The prompts the game has shown (ShowPromptSignal), latest last.
+        /// </summary>
+        public List<string> Prompts { get; } = new List<string>();
+
         public GameFixture()
         {
             EngineLoop.Reset();
@@ -30,6 +38,7 @@ namespace Game.Tests
             ConfigManager.AppInfoConfig.ServerBaseURL = baseUrl;
             ManagerMediator.ConfigManager.ClientConfig.UploadServerBaseURL = baseUrl + "upload";
             RunUntil(() => UIModel.Instance.IsUIActive(UIDefine.Name.Main));
+            UISignalManager.Instance.ShowPromptSignal.AddListener(Prompts.Add);
         }
 
         public void RunFrames(int count)
@@ -78,15 +87,48 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Opens a screen as the game does and runs until its view has started (its first InitAfterShow runs in the
-        /// frame after it turns on).
+        /// Opens a screen as the game's callers do (OpenUISignal) and lets it settle.
         /// </summary>
         public T Open<T>(UIDefine.Name name, params object[] showParams) where T : UIView
         {
             UISignalManager.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = name, ShowParams = showParams });
             RunUntil(() => UIModel.Instance.IsUIActive(name));
-            RunFrames(1);
+            RunSeconds(0.5f);
             return View<T>(name);
+        }
+
+        /// <summary>
+        /// Closes every open screen but Main, and the red-packet window.
+        /// </summary>
+        public void CloseAllButMain()
+        {
+            var ui = UIModel.Instance.GetTopActiveUI();
+            for (var i = 0; i < 20 && ui != null && ui.UIName != UIDefine.Name.Main; ++i, ui = UIModel.Instance.GetTopActiveUI())
+            {
+                UISignalManager.Instance.CloseUISignal.Dispatch(ui.UIName);
+                RunSeconds(0.1f);
+            }
+            if (RedPacketManager.Instance.mask.activeSelf)
+            {
+                RedPacketManager.Instance.CloseRedEnvelope();
+            }
+            RunSeconds(0.5f);
+        }
+
+        /// <summary>
+        /// Main alone on the screen playing the role's level (as Settlement's Restart starts it), the guide done.
+        /// </summary>
+        public MainUIView PlayLevel(int level, int selectLevel = 0)
+        {
+            CloseAllButMain();
+            var main = UIModel.Instance.IsUIActive(UIDefine.Name.Main) ? View<MainUIView>(UIDefine.Name.Main) : Open<MainUIView>(UIDefine.Name.Main);
+            var model = MainLogicModel.Instance;
+            model.Role.Level = level;
+            model.SelectLevel = selectLevel;
+            model.Role.BeginnerGuidFirstPlayGameDone = true;
+            MainLogicSignalManager.Instance.ViewSignalManager.MainInitSignal.Dispatch(true);
+            RunSeconds(2);
+            return main;
         }
 
         public void Dispose()

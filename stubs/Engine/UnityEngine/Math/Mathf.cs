@@ -6,51 +6,9 @@ namespace UnityEngine
     public struct Mathf
     {
         public const float PI = (float)Math.PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
         public static readonly float Epsilon = float.Epsilon;
-
-        public static float Sin(float f)
-        {
-            return (float)Math.Sin(f);
-        }
-
-        public static float Cos(float f)
-        {
-            return (float)Math.Cos(f);
-        }
-
-        public static float Tan(float f)
-        {
-            return (float)Math.Tan(f);
-        }
-
-        public static float Asin(float f)
-        {
-            return (float)Math.Asin(f);
-        }
-
-        public static float Acos(float f)
-        {
-            return (float)Math.Acos(f);
-        }
-
-        public static float Atan(float f)
-        {
-            return (float)Math.Atan(f);
-        }
-
-        public static float Atan2(float y, float x)
-        {
-            return (float)Math.Atan2(y, x);
-        }
-
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
-        }
 
         public static float Abs(float f)
         {
@@ -150,34 +108,9 @@ namespace UnityEngine
             return m;
         }
 
-        public static float Pow(float f, float p)
-        {
-            return (float)Math.Pow(f, p);
-        }
-
-        public static float Exp(float power)
-        {
-            return (float)Math.Exp(power);
-        }
-
-        public static float Log(float f)
-        {
-            return (float)Math.Log(f);
-        }
-
-        public static float Log10(float f)
-        {
-            return (float)Math.Log10(f);
-        }
-
         public static float Ceil(float f)
         {
             return (float)Math.Ceiling(f);
-        }
-
-        public static float Floor(float f)
-        {
-            return (float)Math.Floor(f);
         }
 
         // Unity rounds halves to the even neighbour (it uses System.Math.Round).
@@ -191,19 +124,9 @@ namespace UnityEngine
             return (int)Math.Ceiling(f);
         }
 
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-
         public static int RoundToInt(float f)
         {
             return (int)Math.Round(f);
-        }
-
-        public static float Sign(float f)
-        {
-            return f >= 0f ? 1f : -1f;
         }
 
         public static float Clamp(float value, float min, float max)
@@ -264,34 +187,9 @@ namespace UnityEngine
             return 0f;
         }
 
-        public static float LerpAngle(float a, float b, float t)
-        {
-            float delta = Repeat(b - a, 360f);
-            if (delta > 180f)
-            {
-                delta -= 360f;
-            }
-            return a + delta * Clamp01(t);
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
-        }
-
         public static float Repeat(float t, float length)
         {
-            return Clamp(t - Floor(t / length) * length, 0f, length);
-        }
-
-        public static float PingPong(float t, float length)
-        {
-            t = Repeat(t, length * 2f);
-            return length - Abs(t - length);
+            return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
         }
 
         public static float DeltaAngle(float current, float target)
@@ -309,27 +207,5 @@ namespace UnityEngine
             return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
         }
 
-        // A critically damped spring towards target (Game Programming Gems 4, 1.10), as Unity's SmoothDamp.
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            smoothTime = Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float x = omega * deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            float change = current - target;
-            float originalTo = target;
-            float maxChange = maxSpeed * smoothTime;
-            change = Clamp(change, -maxChange, maxChange);
-            target = current - change;
-            float temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            float output = target + (change + temp) * exp;
-            if (originalTo - current > 0f == output > originalTo)
-            {
-                output = originalTo;
-                currentVelocity = (output - originalTo) / deltaTime;
-            }
-            return output;
-        }
     }
 }
