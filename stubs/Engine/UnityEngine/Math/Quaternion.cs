@@ -54,16 +54,6 @@ namespace UnityEngine
             return Euler(euler.x, euler.y, euler.z);
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            Vector3 n = axis.normalized;
-            if (n.sqrMagnitude == 0f)
-            {
-                return identity;
-            }
-            return AngleAxisRadians(angle * Mathf.Deg2Rad, n.x, n.y, n.z);
-        }
-
         static Quaternion AngleAxisRadians(float radians, float ax, float ay, float az)
         {
             float s = (float)Math.Sin(radians * 0.5f);
@@ -147,30 +137,6 @@ namespace UnityEngine
                 a.z + (sign * b.z - a.z) * t,
                 a.w + (sign * b.w - a.w) * t);
             return r.normalized;
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            float dot = Dot(a, b);
-            if (dot < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                dot = -dot;
-            }
-            if (dot > 0.9995f)
-            {
-                return LerpUnclamped(a, b, t);
-            }
-            float theta = (float)Math.Acos(dot);
-            float sinTheta = (float)Math.Sin(theta);
-            float wa = (float)Math.Sin((1f - t) * theta) / sinTheta;
-            float wb = (float)Math.Sin(t * theta) / sinTheta;
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)

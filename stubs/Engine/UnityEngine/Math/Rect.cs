@@ -90,11 +90,6 @@ namespace UnityEngine
             set { m_Height = value - m_YMin; }
         }
 
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
-        {
-            return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-        }
-
         public bool Contains(Vector2 point)
         {
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
@@ -103,11 +98,6 @@ namespace UnityEngine
         public bool Contains(Vector3 point)
         {
             return Contains(new Vector2(point.x, point.y));
-        }
-
-        public bool Overlaps(Rect other)
-        {
-            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
         }
 
         public static bool operator ==(Rect lhs, Rect rhs)

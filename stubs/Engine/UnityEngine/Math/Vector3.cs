@@ -112,11 +112,6 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static float Magnitude(Vector3 v)
-        {
-            return v.magnitude;
-        }
-
         public static float Angle(Vector3 from, Vector3 to)
         {
             float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
