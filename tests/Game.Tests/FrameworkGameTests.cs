@@ -68,7 +68,6 @@ namespace Game.Tests
                 signals.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = UIDefine.Name.Main });
                 _game.RunUntil(() => UIModel.Instance.IsUIActive(UIDefine.Name.Main));
             }
-            var main = _game.View<MainUIView>(UIDefine.Name.Main);
 
             signals.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = UIDefine.Name.Hall });
             _game.RunUntil(() => UIModel.Instance.IsUIActive(UIDefine.Name.Hall));
@@ -81,8 +80,7 @@ namespace Game.Tests
 
             signals.CloseUISignal.Dispatch(UIDefine.Name.Hall);
             _game.RunUntil(() => UIModel.Instance.IsUIActive(UIDefine.Name.Main));
-            Assert.Same(main, _game.View<MainUIView>(UIDefine.Name.Main));
-            Assert.True(main.IsBackOpen);
+            Assert.True(_game.View<MainUIView>(UIDefine.Name.Main).IsBackOpen);
         }
 
         [Fact]

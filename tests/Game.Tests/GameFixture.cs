@@ -98,13 +98,19 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Closes every open screen but Main, and the red-packet window.
+        /// Closes every open screen but Main (opening Main from the Hall if it is closed), and the red-packet window.
         /// </summary>
         public void CloseAllButMain()
         {
             var ui = UIModel.Instance.GetTopActiveUI();
             for (var i = 0; i < 20 && ui != null && ui.UIName != UIDefine.Name.Main; ++i, ui = UIModel.Instance.GetTopActiveUI())
             {
+                if (ui.UIName == UIDefine.Name.Hall)
+                {
+                    // The Hall is home: from it, Main opens as a level tile opens it.
+                    Open<MainUIView>(UIDefine.Name.Main);
+                    continue;
+                }
                 UISignalManager.Instance.CloseUISignal.Dispatch(ui.UIName);
                 RunSeconds(0.1f);
             }
@@ -116,7 +122,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Main alone on the screen playing the role's level (as Settlement's Restart starts it), the guide done.
+        /// Main alone on the screen playing the role's level (started as StartGame or Settlement's Restart starts it), the guide done.
         /// </summary>
         public MainUIView PlayLevel(int level, int selectLevel = 0)
         {
@@ -126,7 +132,14 @@ namespace Game.Tests
             model.Role.Level = level;
             model.SelectLevel = selectLevel;
             model.Role.BeginnerGuidFirstPlayGameDone = true;
-            MainLogicSignalManager.Instance.ViewSignalManager.MainInitSignal.Dispatch(true);
+            if (main.StartPanel.activeSelf)
+            {
+                Tap(main.StartGame);
+            }
+            else
+            {
+                MainLogicSignalManager.Instance.ViewSignalManager.MainInitSignal.Dispatch(true);
+            }
             RunSeconds(2);
             return main;
         }

@@ -31,9 +31,5 @@ namespace UnityEngine
             get { return m_Playing != null && Time.s_Time < m_EndTime; }
         }
 
-        public bool IsPlaying(string name)
-        {
-            return m_Playing == name && isPlaying;
-        }
     }
 }

@@ -187,8 +187,6 @@ namespace UnityEngine
         {
             lastOpenedURL = null;
             isQuitRequested = false;
-            logMessageReceived = null;
-            logMessageReceivedThreaded = null;
             quitting = null;
         }
     }

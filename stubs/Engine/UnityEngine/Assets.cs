@@ -185,15 +185,6 @@ namespace UnityEngine
             m_Keywords.Add(keyword);
         }
 
-        public void DisableKeyword(string keyword)
-        {
-            m_Keywords.Remove(keyword);
-        }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return m_Keywords.Contains(keyword);
-        }
     }
 
     public sealed class AudioClip : Object

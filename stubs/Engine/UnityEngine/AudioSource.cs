@@ -70,17 +70,5 @@ namespace UnityEngine
             m_Paused = m_Playing;
         }
 
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip != null && clip.length > 0f)
-            {
-                m_OneShotEnds.Add(Now + clip.length);
-            }
-        }
     }
 }

@@ -12,16 +12,6 @@ namespace UnityEngine
 
         public string sortingLayerName { get; set; } = "Default";
 
-        public Material sharedMaterial
-        {
-            get { return m_SharedMaterial; }
-            set
-            {
-                m_SharedMaterial = value;
-                m_OwnMaterial = false;
-            }
-        }
-
         public Material material
         {
             get

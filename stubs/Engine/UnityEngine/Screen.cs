@@ -48,11 +48,5 @@ namespace UnityEngine
             get { return new Rect(0f, 0f, s_Width, s_Height); }
         }
 
-        // Host set-up as Unity's SetResolution: the size the game reads.
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            s_Width = width;
-            s_Height = height;
-        }
     }
 }

@@ -57,18 +57,6 @@ namespace UnityEngine.UI
         List<OptionData> m_Options = new List<OptionData>();
         DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public Text captionText
-        {
-            get { return m_CaptionText; }
-            set { m_CaptionText = value; RefreshShownValue(); }
-        }
-
-        public Image captionImage
-        {
-            get { return m_CaptionImage; }
-            set { m_CaptionImage = value; RefreshShownValue(); }
-        }
-
         public List<OptionData> options
         {
             get { return m_Options; }
@@ -136,11 +124,5 @@ namespace UnityEngine.UI
             RefreshShownValue();
         }
 
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
-        }
     }
 }

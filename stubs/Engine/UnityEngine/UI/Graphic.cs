@@ -63,10 +63,5 @@ namespace UnityEngine.UI
     {
         bool m_Maskable = true;
 
-        public bool maskable
-        {
-            get { return m_Maskable; }
-            set { m_Maskable = value; }
-        }
     }
 }

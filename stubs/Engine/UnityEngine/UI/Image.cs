@@ -67,34 +67,11 @@ namespace UnityEngine.UI
             set { m_Type = value; }
         }
 
-        public FillMethod fillMethod
-        {
-            get { return m_FillMethod; }
-            set { m_FillMethod = value; }
-        }
-
         public float fillAmount
         {
             get { return m_FillAmount; }
             set { m_FillAmount = Mathf.Clamp01(value); }
         }
 
-        public int fillOrigin
-        {
-            get { return m_FillOrigin; }
-            set { m_FillOrigin = value; }
-        }
-
-        public bool fillClockwise
-        {
-            get { return m_FillClockwise; }
-            set { m_FillClockwise = value; }
-        }
-
-        public bool preserveAspect
-        {
-            get { return m_PreserveAspect; }
-            set { m_PreserveAspect = value; }
-        }
     }
 }

@@ -50,12 +50,6 @@ namespace UnityEngine.UI
         SubmitEvent m_OnEndEdit = new SubmitEvent();
         OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
-        public Text textComponent
-        {
-            get { return m_TextComponent; }
-            set { m_TextComponent = value; UpdateLabel(); }
-        }
-
         public Graphic placeholder
         {
             get { return m_Placeholder; }
@@ -66,24 +60,6 @@ namespace UnityEngine.UI
         {
             get { return m_ContentType; }
             set { m_ContentType = value; }
-        }
-
-        public LineType lineType
-        {
-            get { return m_LineType; }
-            set { m_LineType = value; }
-        }
-
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = Math.Max(0, value); }
-        }
-
-        public bool readOnly
-        {
-            get { return m_ReadOnly; }
-            set { m_ReadOnly = value; }
         }
 
         public SubmitEvent onEndEdit

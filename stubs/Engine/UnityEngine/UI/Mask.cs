@@ -7,12 +7,6 @@ namespace UnityEngine.UI
     {
         bool m_ShowMaskGraphic = true;
 
-        public bool showMaskGraphic
-        {
-            get { return m_ShowMaskGraphic; }
-            set { m_ShowMaskGraphic = value; }
-        }
-
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }

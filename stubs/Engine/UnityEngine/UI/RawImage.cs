@@ -12,10 +12,5 @@ namespace UnityEngine.UI
             set { m_Texture = value; }
         }
 
-        public Rect uvRect
-        {
-            get { return m_UVRect; }
-            set { m_UVRect = value; }
-        }
     }
 }

@@ -17,12 +17,6 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set { m_TargetGraphic = value; }
-        }
-
         protected bool isPointerDown
         {
             get { return m_PointerDown; }

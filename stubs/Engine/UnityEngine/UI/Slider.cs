@@ -19,53 +19,10 @@ namespace UnityEngine.UI
         protected float m_Value;
         SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public RectTransform fillRect
-        {
-            get { return m_FillRect; }
-            set { m_FillRect = value; }
-        }
-
-        public RectTransform handleRect
-        {
-            get { return m_HandleRect; }
-            set { m_HandleRect = value; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value, true); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value, true); }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { m_WholeNumbers = value; Set(m_Value, true); }
-        }
-
         public virtual float value
         {
             get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
             set { Set(value, true); }
-        }
-
-        public float normalizedValue
-        {
-            get
-            {
-                if (Mathf.Approximately(m_MinValue, m_MaxValue))
-                {
-                    return 0f;
-                }
-                return Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
-            }
-            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
         }
 
         public SliderEvent onValueChanged

@@ -40,48 +40,6 @@ namespace UnityEngine.UI
             set { m_FontSize = value; }
         }
 
-        public FontStyle fontStyle
-        {
-            get { return m_FontStyle; }
-            set { m_FontStyle = value; }
-        }
-
-        public TextAnchor alignment
-        {
-            get { return m_Alignment; }
-            set { m_Alignment = value; }
-        }
-
-        public bool supportRichText
-        {
-            get { return m_RichText; }
-            set { m_RichText = value; }
-        }
-
-        public float lineSpacing
-        {
-            get { return m_LineSpacing; }
-            set { m_LineSpacing = value; }
-        }
-
-        public bool resizeTextForBestFit
-        {
-            get { return m_BestFit; }
-            set { m_BestFit = value; }
-        }
-
-        public HorizontalWrapMode horizontalOverflow
-        {
-            get { return m_HorizontalOverflow; }
-            set { m_HorizontalOverflow = value; }
-        }
-
-        public VerticalWrapMode verticalOverflow
-        {
-            get { return m_VerticalOverflow; }
-            set { m_VerticalOverflow = value; }
-        }
-
         // The width of the longest line, unwrapped (a Text with no font measures with the default advances).
         public virtual float preferredWidth
         {

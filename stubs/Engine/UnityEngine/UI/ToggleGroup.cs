@@ -51,20 +51,5 @@ namespace UnityEngine.UI
             return m_Toggles.Exists(t => t.isOn);
         }
 
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.FindAll(t => t.isOn);
-        }
-
-        public void SetAllTogglesOff()
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle toggle in m_Toggles.ToArray())
-            {
-                toggle.isOn = false;
-            }
-            m_AllowSwitchOff = old;
-        }
     }
 }
