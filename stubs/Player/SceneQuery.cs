@@ -128,7 +128,8 @@ namespace Player
             return null;
         }
 
-        // Prints the active UI tree: the UIRoot-tagged root first, then every other active root with a Canvas.
+        // Prints the active UI tree (what the player sees or can touch of it): the UIRoot-tagged root first, then every
+        // other active root with a Canvas.
         public static void Show(TextWriter output)
         {
             List<Transform> roots = new List<Transform>();
@@ -159,7 +160,7 @@ namespace Player
 
         private static void Print(Transform t, int depth, TextWriter output)
         {
-            if (!t.gameObject.activeSelf)
+            if (!Shows(t))
             {
                 return;
             }
@@ -168,6 +169,36 @@ namespace Player
             {
                 Print(t.GetChild(i), depth + 1, output);
             }
+        }
+
+        // Whether the player sees or can touch anything of the object: it is active and not shrunk to nothing, and
+        // it or a child has an enabled image or text, or a pointer handler that a tap reaches.
+        private static bool Shows(Transform t)
+        {
+            GameObject go = t.gameObject;
+            if (!go.activeSelf || t.localScale.x == 0f || t.localScale.y == 0f || OffScreen(t))
+            {
+                return false;
+            }
+            foreach (Graphic graphic in go.GetComponents<Graphic>())
+            {
+                if (graphic.enabled && (graphic is Image || graphic is RawImage || graphic is Text))
+                {
+                    return true;
+                }
+            }
+            if (go.GetComponents<IEventSystemHandler>().Length > 0 && PointerInput.IsReachable(go))
+            {
+                return true;
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                if (Shows(t.GetChild(i)))
+                {
+                    return true;
+                }
+            }
+            return t.parent == null;
         }
 
         // The name (as a Segment), then what the player sees on it: [button], [toggle on|off], [input], [tap] (another pointer
@@ -217,15 +248,31 @@ namespace Player
             return line.ToString();
         }
 
-        // The centre of the object's rect in screen pixels, as the canvas it sits on puts it on the screen.
-        public static bool ScreenCentre(GameObject go, out Vector2 screen)
+        // Whether the object's rect lies wholly outside the screen.
+        private static bool OffScreen(Transform t)
         {
-            screen = new Vector2(0f, 0f);
-            RectTransform rect = go.transform as RectTransform;
-            if (rect == null)
+            RectTransform rect = t as RectTransform;
+            Camera camera;
+            if (rect == null || t.parent == null || !CanvasCamera(rect, out camera))
             {
                 return false;
             }
+            Vector3[] corners = new Vector3[4];
+            rect.GetWorldCorners(corners);
+            Vector2 min = new Vector2(float.MaxValue, float.MaxValue);
+            Vector2 max = new Vector2(float.MinValue, float.MinValue);
+            foreach (Vector3 corner in corners)
+            {
+                Vector2 point = RectTransformUtility.WorldToScreenPoint(camera, corner);
+                min = Vector2.Min(min, point);
+                max = Vector2.Max(max, point);
+            }
+            return max.x < 0f || max.y < 0f || min.x > Screen.width || min.y > Screen.height;
+        }
+
+        // The camera that draws the canvas the rect sits on (null for an overlay canvas); false when it is on none.
+        private static bool CanvasCamera(RectTransform rect, out Camera camera)
+        {
             Canvas root = null;
             for (Transform t = rect; t != null; t = t.parent)
             {
@@ -237,7 +284,21 @@ namespace Player
                     }
                 }
             }
-            Camera camera = root == null || root.renderMode == RenderMode.ScreenSpaceOverlay ? null : root.worldCamera;
+            camera = root == null || root.renderMode == RenderMode.ScreenSpaceOverlay ? null : root.worldCamera;
+            return root != null;
+        }
+
+        // The centre of the object's rect in screen pixels, as the canvas it sits on puts it on the screen.
+        public static bool ScreenCentre(GameObject go, out Vector2 screen)
+        {
+            screen = new Vector2(0f, 0f);
+            RectTransform rect = go.transform as RectTransform;
+            if (rect == null)
+            {
+                return false;
+            }
+            Camera camera;
+            CanvasCamera(rect, out camera);
             Vector2 centre = rect.rect.center;
             screen = RectTransformUtility.WorldToScreenPoint(camera, rect.TransformPoint(new Vector3(centre.x, centre.y, 0f)));
             return true;

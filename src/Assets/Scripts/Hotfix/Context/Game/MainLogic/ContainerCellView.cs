@@ -70,7 +70,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 SmokePuff.Play();
                 TweenBase.DoValueActing(value =>
                 {
-                    if (CellData == null)
+                    if (CellData != null)
                     {
                         return;
                     }
