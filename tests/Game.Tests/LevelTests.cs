@@ -202,6 +202,7 @@ namespace Game.Tests
             _game.RunSeconds(0.5f);
             Assert.Empty(Tray(main));
             Assert.InRange(main.RemainTime, 118.5f, 120f);
+            Assert.All(main.ContainerView.AllCellViews, view => Assert.False(view.gameObject.activeInHierarchy && view.RectTransform.localScale.x > 0));
         }
 
         [Fact]
