@@ -13,6 +13,7 @@ namespace com.bribevex.Common
         public int FeiDouThirdRegGameId;
         public int FeiDouThirdRegServerId;
         public string FeiDouThirdRegKey;
+        public string FeiDouServerBaseURL;
         #endregion Variables
     }
 }

@@ -115,7 +115,7 @@ namespace com.bribevex.ChannelSDK
 
 				
 				
-			var request = UnityWebRequest.Post("http://api.feidou.com/client.thirdreg.php", form);
+			var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.thirdreg.php", form);
 			yield return request.Send();
 
 			if (request.isNetworkError)
@@ -221,7 +221,7 @@ namespace com.bribevex.ChannelSDK
 			
 
 
-	        var request = UnityWebRequest.Post("http://api.feidou.com/client.starts.php", form);
+	        var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.starts.php", form);
 	        yield return request.Send();
 	        if (request.isNetworkError)
 	        {
@@ -310,7 +310,7 @@ namespace com.bribevex.ChannelSDK
 			string sign=StringUtils.GetMD5(""+ timestamp+username+ip+gameId+serverid+password+logintype+key);
 			form.AddField("sign", sign);
 			 
-	        var request = UnityWebRequest.Post("http://api.feidou.com/local.login.php", form);
+	        var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "local.login.php", form);
 
 	        yield return request.Send();
 	        if (request.isNetworkError)
@@ -382,7 +382,7 @@ namespace com.bribevex.ChannelSDK
 			 
 		
 			
-			var request = UnityWebRequest.Post("http://api.feidou.com/client.getdata.php", form);
+			var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.getdata.php", form);
 			yield return request.Send();
 			if (request.isNetworkError)
 			{
