@@ -10,14 +10,12 @@ namespace DG.Tweening
         internal bool isActive = true;
         internal bool isPlaying = true;
         internal bool isComplete;
-        internal bool autoKill = true;
         internal float delay;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease;
         internal Sequence sequenceParent;
         internal TweenCallback onComplete;
-        internal TweenCallback onUpdate;
 
         // Times within this much of a boundary count as on it (frame deltas add up with rounding errors).
         private const float Epsilon = 1e-5f;
@@ -68,7 +66,6 @@ namespace DG.Tweening
             {
                 return;
             }
-            DOTween.Invoke(onUpdate);
             if (done)
             {
                 Finish();
@@ -138,7 +135,6 @@ namespace DG.Tweening
             _lastNestedPosition = position;
             if (reached)
             {
-                DOTween.Invoke(onUpdate);
             }
             if (completes)
             {
@@ -151,7 +147,7 @@ namespace DG.Tweening
             isComplete = true;
             isPlaying = false;
             DOTween.Invoke(onComplete);
-            if (autoKill && isActive)
+            if (isActive)
             {
                 isActive = false;
                 DOTween.Remove(this);
@@ -169,7 +165,6 @@ namespace DG.Tweening
             {
                 return;
             }
-            DOTween.Invoke(onUpdate);
             Finish();
         }
 
