@@ -103,12 +103,9 @@ namespace UnityEngine
 
         public static bool runInBackground { get; set; }
 
-        // The last URL the game asked to open (no browser here); the host may show it.
-        public static string lastOpenedURL { get; private set; }
-
+        // No browser here: the URL the game asked to open goes to the log.
         public static void OpenURL(string url)
         {
-            lastOpenedURL = url;
             Debug.Log("Application.OpenURL: " + url);
         }
 
@@ -185,7 +182,6 @@ namespace UnityEngine
         // EngineLoop.Reset: the game's log handlers and quit handlers go with the game's objects.
         internal static void ResetState()
         {
-            lastOpenedURL = null;
             isQuitRequested = false;
             quitting = null;
         }

@@ -29,11 +29,6 @@ namespace UnityEngine
         // so that an exchange with a local server completes in the next frame and runs are reproducible.
         public static TimeSpan WebRequestWait { get; set; } = TimeSpan.FromSeconds(5);
 
-        public static int FrameCount
-        {
-            get { return Time.s_FrameCount; }
-        }
-
         internal static bool IsMainThread
         {
             get { return Environment.CurrentManagedThreadId == s_MainThreadId; }
@@ -196,17 +191,7 @@ namespace UnityEngine
 
         // ---- host helpers ----
 
-        // The player's focus/pause/quit notices, sent to every active MonoBehaviour as Unity does.
-        public static void SendApplicationPause(bool paused)
-        {
-            Lifecycle.SendApplicationMessage("OnApplicationPause", paused);
-        }
-
-        public static void SendApplicationFocus(bool focused)
-        {
-            Lifecycle.SendApplicationMessage("OnApplicationFocus", focused);
-        }
-
+        // The player's quit notice, sent to every active MonoBehaviour as Unity does.
         public static void SendApplicationQuit()
         {
             Lifecycle.SendApplicationMessage("OnApplicationQuit", false);
