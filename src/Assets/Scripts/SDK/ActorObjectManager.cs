@@ -94,8 +94,6 @@ namespace com.bribevex.SDK
     /// </summary>
     public class ActorObjectManager
     {
-        private readonly List<IActorController> _actors = new List<IActorController>();
-
         public IActorController CreateUI3DActor(int modelId, Camera camera, TransformHelper.TransformData transformData)
         {
             return CreateUI3DActor(PathUtils.CombinePath(PathUtils.PrefabsRolesTankResourcePath, modelId.ToString()), camera, transformData);
@@ -103,9 +101,7 @@ namespace com.bribevex.SDK
 
         public IActorController CreateUI3DActor(string prefabResourcePath, Camera camera, TransformHelper.TransformData transformData)
         {
-            var actor = new UI3DActorController(prefabResourcePath, camera, transformData);
-            _actors.Add(actor);
-            return actor;
+            return new UI3DActorController(prefabResourcePath, camera, transformData);
         }
 
         public void DestroyObjectImmediately(IActorController actorController)
@@ -114,7 +110,6 @@ namespace com.bribevex.SDK
             {
                 return;
             }
-            _actors.Remove(actorController);
             actorController.Destroy();
         }
     }

@@ -13,11 +13,8 @@ namespace com.bribevex.SDK
     /// </summary>
     public class ResourceManager
     {
-        public bool IsInited { get; private set; }
-
         public IEnumerator InitAsync()
         {
-            IsInited = true;
             yield break;
         }
     }

@@ -3,19 +3,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FontStyle
-    {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldAndItalic = 3
-    }
-
     public struct CharacterInfo
     {
         public int index;
         public int size;
-        public FontStyle style;
 
         public int advance { get; set; }
     }
@@ -36,9 +27,9 @@ namespace UnityEngine
             this.name = name;
         }
 
-        static long Key(char ch, int size, FontStyle style)
+        static long Key(char ch, int size)
         {
-            return ((long)ch << 32) | ((long)size << 4) | (long)style;
+            return ((long)ch << 32) | (uint)size;
         }
 
         static int EffectiveSize(int size)
@@ -47,8 +38,8 @@ namespace UnityEngine
         }
 
         // A glyph's advance in pixels: full width for CJK and other wide characters, half for the rest,
-        // a quarter plus one for a space; bold adds a tenth. Control characters have none.
-        public static int Advance(char ch, int size, FontStyle style)
+        // a quarter plus one for a space. Control characters have none.
+        internal static int Advance(char ch, int size)
         {
             size = EffectiveSize(size);
             float width;
@@ -68,10 +59,6 @@ namespace UnityEngine
             {
                 width = size * 0.5f;
             }
-            if (style == FontStyle.Bold || style == FontStyle.BoldAndItalic)
-            {
-                width *= 1.1f;
-            }
             return Mathf.CeilToInt(width);
         }
 
@@ -86,17 +73,7 @@ namespace UnityEngine
                 || (ch >= 0xFFE0 && ch <= 0xFFE6);
         }
 
-        public void RequestCharactersInTexture(string characters)
-        {
-            RequestCharactersInTexture(characters, 0, FontStyle.Normal);
-        }
-
         public void RequestCharactersInTexture(string characters, int size)
-        {
-            RequestCharactersInTexture(characters, size, FontStyle.Normal);
-        }
-
-        public void RequestCharactersInTexture(string characters, int size, FontStyle style)
         {
             if (characters == null)
             {
@@ -105,33 +82,22 @@ namespace UnityEngine
             size = EffectiveSize(size);
             foreach (char ch in characters)
             {
-                m_Requested.Add(Key(ch, size, style));
+                m_Requested.Add(Key(ch, size));
             }
         }
 
-        // As Unity: only characters requested before (at that size and style) are answered.
-        public bool GetCharacterInfo(char ch, out CharacterInfo info)
-        {
-            return GetCharacterInfo(ch, out info, 0, FontStyle.Normal);
-        }
-
+        // As Unity: only characters requested before (at that size) are answered.
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
-        {
-            return GetCharacterInfo(ch, out info, size, FontStyle.Normal);
-        }
-
-        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {
             info = new CharacterInfo();
             size = EffectiveSize(size);
-            if (!m_Requested.Contains(Key(ch, size, style)))
+            if (!m_Requested.Contains(Key(ch, size)))
             {
                 return false;
             }
             info.index = ch;
             info.size = size;
-            info.style = style;
-            info.advance = Advance(ch, size, style);
+            info.advance = Advance(ch, size);
             return true;
         }
     }

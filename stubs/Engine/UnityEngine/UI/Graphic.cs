@@ -61,7 +61,6 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        bool m_Maskable = true;
 
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Image: a sprite with its draw type and fill settings.
+// Stand-in for UnityEngine.UI's Image: a sprite with its draw type and fill amount.
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
@@ -11,22 +11,9 @@ namespace UnityEngine.UI
             Filled = 3
         }
 
-        public enum FillMethod
-        {
-            Horizontal = 0,
-            Vertical = 1,
-            Radial90 = 2,
-            Radial180 = 3,
-            Radial360 = 4
-        }
-
         Sprite m_Sprite;
         Type m_Type = Type.Simple;
-        FillMethod m_FillMethod = FillMethod.Radial360;
         float m_FillAmount = 1f;
-        int m_FillOrigin;
-        bool m_FillClockwise = true;
-        bool m_PreserveAspect;
         Sprite m_OverrideSprite;
 
         public Sprite sprite

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's InputField: validated, length-limited text with change and end-edit events,
+// Stand-in for UnityEngine.UI's InputField: validated text with change and end-edit events,
 // plus the host hook SetTextAsPlayer.
 using System;
 using UnityEngine.Events;
@@ -40,12 +40,9 @@ namespace UnityEngine.UI
 
         const string EmailSpecialCharacters = "!#$%&'*+-/=?^_`{|}~";
 
-        Text m_TextComponent;
         Graphic m_Placeholder;
         ContentType m_ContentType = ContentType.Standard;
         LineType m_LineType = LineType.SingleLine;
-        int m_CharacterLimit;
-        bool m_ReadOnly;
         string m_Text = string.Empty;
         SubmitEvent m_OnEndEdit = new SubmitEvent();
         OnChangeEvent m_OnValueChanged = new OnChangeEvent();
@@ -93,10 +90,6 @@ namespace UnityEngine.UI
                 string result = string.Empty;
                 foreach (char ch in clean)
                 {
-                    if (m_CharacterLimit > 0 && result.Length >= m_CharacterLimit)
-                    {
-                        break;
-                    }
                     char accepted = Validate(result, result.Length, ch);
                     if (accepted != '\0')
                     {
@@ -113,11 +106,11 @@ namespace UnityEngine.UI
             }
         }
 
-        // Host hook: a player types this text into the field and leaves it. Only while the field is active,
-        // interactable and not read-only; returns whether the player could type.
+        // Host hook: a player types this text into the field and leaves it. Only while the field is active and
+        // interactable; returns whether the player could type.
         public bool SetTextAsPlayer(string value)
         {
-            if (!IsActive() || !IsInteractable() || m_ReadOnly)
+            if (!IsActive() || !IsInteractable())
             {
                 return false;
             }
@@ -134,11 +127,6 @@ namespace UnityEngine.UI
 
         void UpdateLabel()
         {
-            if (m_TextComponent != null)
-            {
-                bool hidden = m_ContentType == ContentType.Password || m_ContentType == ContentType.Pin;
-                m_TextComponent.text = hidden ? new string('*', m_Text.Length) : m_Text;
-            }
             if (m_Placeholder != null)
             {
                 m_Placeholder.enabled = string.IsNullOrEmpty(m_Text);

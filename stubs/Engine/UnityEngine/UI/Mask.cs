@@ -5,8 +5,6 @@ namespace UnityEngine.UI
 {
     public class Mask : UIBehaviour
     {
-        bool m_ShowMaskGraphic = true;
-
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }

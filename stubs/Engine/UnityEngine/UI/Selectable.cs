@@ -6,7 +6,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
     {
         bool m_Interactable = true;
-        Graphic m_TargetGraphic;
 
         bool m_PointerDown;
         bool m_PointerInside;

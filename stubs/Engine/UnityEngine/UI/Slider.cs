@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Slider: a value between min and max (whole numbers if asked) with a change event.
+// Stand-in for UnityEngine.UI's Slider: a value between 0 and 1 with a change event.
 using System;
 using UnityEngine.Events;
 
@@ -11,17 +11,12 @@ namespace UnityEngine.UI
         {
         }
 
-        RectTransform m_FillRect;
-        RectTransform m_HandleRect;
-        float m_MinValue;
-        float m_MaxValue = 1f;
-        bool m_WholeNumbers;
         protected float m_Value;
         SliderEvent m_OnValueChanged = new SliderEvent();
 
         public virtual float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value, true); }
         }
 
@@ -31,19 +26,9 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        float ClampValue(float input)
-        {
-            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers)
-            {
-                newValue = Mathf.Round(newValue);
-            }
-            return newValue;
-        }
-
         protected virtual void Set(float input, bool sendCallback)
         {
-            float newValue = ClampValue(input);
+            float newValue = Mathf.Clamp01(input);
             if (m_Value == newValue)
             {
                 return;

@@ -14,13 +14,6 @@ namespace UnityEngine.UI
         string m_Text = string.Empty;
         Font m_Font;
         int m_FontSize = 14;
-        FontStyle m_FontStyle = FontStyle.Normal;
-        TextAnchor m_Alignment = TextAnchor.UpperLeft;
-        bool m_RichText = true;
-        float m_LineSpacing = 1f;
-        bool m_BestFit;
-        HorizontalWrapMode m_HorizontalOverflow = HorizontalWrapMode.Wrap;
-        VerticalWrapMode m_VerticalOverflow = VerticalWrapMode.Truncate;
 
         public virtual string text
         {
@@ -54,25 +47,25 @@ namespace UnityEngine.UI
             }
         }
 
-        // The height of the lines, wrapped at the rect's width when horizontalOverflow is Wrap.
+        // The height of the lines, wrapped at the rect's width.
         public virtual float preferredHeight
         {
             get
             {
                 float width = float.PositiveInfinity;
                 RectTransform rt = rectTransform;
-                if (m_HorizontalOverflow == HorizontalWrapMode.Wrap && rt != null && rt.rect.width > 0f)
+                if (rt != null && rt.rect.width > 0f)
                 {
                     width = rt.rect.width;
                 }
                 int lines = LineWidths(width).Count;
-                return lines * m_FontSize * LineHeightFactor * m_LineSpacing;
+                return lines * m_FontSize * LineHeightFactor;
             }
         }
 
         string PlainText()
         {
-            return m_RichText ? s_RichTextTag.Replace(m_Text, string.Empty) : m_Text;
+            return s_RichTextTag.Replace(m_Text, string.Empty);
         }
 
         static bool BreaksAnywhere(char ch)
@@ -103,7 +96,7 @@ namespace UnityEngine.UI
                 }
                 if (s[i] == ' ')
                 {
-                    float space = Font.Advance(' ', m_FontSize, m_FontStyle);
+                    float space = Font.Advance(' ', m_FontSize);
                     if (line + space > maxWidth && line > 0f)
                     {
                         lines.Add(line);
@@ -127,7 +120,7 @@ namespace UnityEngine.UI
                 float word = 0f;
                 for (int k = i; k < end; k++)
                 {
-                    word += Font.Advance(s[k], m_FontSize, m_FontStyle);
+                    word += Font.Advance(s[k], m_FontSize);
                 }
                 if (line + word <= maxWidth)
                 {
@@ -143,7 +136,7 @@ namespace UnityEngine.UI
                     // A word longer than the line: split it between characters.
                     for (int k = i; k < end; k++)
                     {
-                        float advance = Font.Advance(s[k], m_FontSize, m_FontStyle);
+                        float advance = Font.Advance(s[k], m_FontSize);
                         if (line + advance > maxWidth && line > 0f)
                         {
                             lines.Add(line);

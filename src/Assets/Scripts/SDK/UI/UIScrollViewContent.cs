@@ -19,7 +19,6 @@ namespace com.bribevex.SDK.UI
         [NonSerialized] private Action<GameObject, int> _onDestroyElement;
         [NonSerialized] private Action _setUpdateContentSize;
         [NonSerialized] private Func<int, int> _getElementIndexFunc;
-        [NonSerialized] private bool _isNeedDestroyWhenDespawn;
         [NonSerialized] private bool _isInitializing;
         [NonSerialized] private readonly List<UIContentElement> _elements = new List<UIContentElement>();
         [NonSerialized] private ScrollRect _scrollRect;
@@ -60,7 +59,6 @@ namespace com.bribevex.SDK.UI
             _onDestroyElement = onDestroyElement;
             _setUpdateContentSize = setUpdateContentSize;
             _getElementIndexFunc = getElementIndexFunc;
-            _isNeedDestroyWhenDespawn = isNeedDestroyWhenDespawn;
             AddElements(elementCount);
         }
 

@@ -1,39 +1,20 @@
 namespace com.bribevex.Common
 {
     /// <summary>
-    /// 每日刷新时间管理器：记录当天的开始时间，跨天时刷新
+    /// 每日刷新时间管理器：表格加载后、每帧、角色登出时调用；本游戏没有按天刷新的数据，没有要做的事
     /// </summary>
     public class DailyRefreshTimeManager
     {
-        private long _todayStartTime = -1;
-
-        protected virtual SystemTimeManager TimeManager
-        {
-            get { return ManagerMediator.SystemTimeManager; }
-        }
-
         public void OnLoadTable()
         {
-            _todayStartTime = TimeManager.GetStartTimeOfToday();
         }
 
         public void OnHumanLogout()
         {
-            _todayStartTime = -1;
         }
 
         public void Tick()
         {
-            if (_todayStartTime < 0)
-            {
-                return;
-            }
-
-            var todayStartTime = TimeManager.GetStartTimeOfToday();
-            if (todayStartTime != _todayStartTime)
-            {
-                _todayStartTime = todayStartTime;
-            }
         }
     }
 
@@ -42,10 +23,6 @@ namespace com.bribevex.Common
     /// </summary>
     public class CentreServerDailyRefreshTimeManager : DailyRefreshTimeManager
     {
-        protected override SystemTimeManager TimeManager
-        {
-            get { return Common.CommonManager.Instance.CentreServerSystemTimeManager; }
-        }
     }
 
     /// <summary>
@@ -56,15 +33,12 @@ namespace com.bribevex.Common
     }
 
     /// <summary>
-    /// 唯一Id生成器：从启动时刻开始递增
+    /// 唯一Id生成器：本游戏没有要生成的Id，初始化没有要做的事
     /// </summary>
     public class GuidGenerator
     {
-        private long _lastId;
-
         public void Init()
         {
-            _lastId = System.DateTime.UtcNow.Ticks;
         }
     }
 }
