@@ -1,9 +1,10 @@
 // Host stand-in for the Unity player: builds the first scene's objects in code, starts the stand-in for the game's
-// servers, runs frames of 1/60 s and reads a player's commands from standard input, printing what the player sees.
+// servers, runs frames of 1/60 s, 60 to a second of the clock, and reads a player's commands from standard input, printing what the player sees.
 using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using com.bribevex.Common;
 using com.bribevex.Context.Game;
 using com.bribevex.nativecode;
@@ -171,9 +172,11 @@ namespace Player
             game.AddComponent<GameRoot>();
         }
 
-        // Runs frames until done or until the game asks to quit.
+        // Runs frames until done or until the game asks to quit, 60 to a second of the clock as the Unity player does:
+        // the game keeps some rules on DateTime.Now and others on frame time.
         private static void RunFrames(int count)
         {
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             for (int i = 0; i < count && !s_Ended; i++)
             {
                 try
@@ -188,6 +191,11 @@ namespace Player
                 {
                     Console.WriteLine("The game asked to quit.");
                     s_Ended = true;
+                }
+                TimeSpan ahead = TimeSpan.FromTicks((i + 1L) * TimeSpan.TicksPerSecond / FramesPerSecond) - clock.Elapsed;
+                if (ahead > TimeSpan.Zero)
+                {
+                    Thread.Sleep(ahead);
                 }
             }
         }
