@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using com.bribevex;
 using com.bribevex.Common;
@@ -5,6 +6,7 @@ using com.bribevex.Context.Game.Activity;
 using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK.RedPacket;
+using Player.Server;
 using Xunit;
 
 namespace Game.Tests
@@ -35,6 +37,32 @@ namespace Game.Tests
             return ManagerMediator.TextDict.GetString(type, args);
         }
 
+        private static int[] MainCounts()
+        {
+            var role = MainLogicModel.Instance.Role;
+            return new[] { role.HintCount, role.RefreshCount, role.TiLi + role.ExtraTiLi };
+        }
+
+        // The reward shown is the #item row of the reward's type; only hints and refreshes are Main's to count.
+        private void AssertGranted(string itemType, int count, int[] before)
+        {
+            string icon = null;
+            ManagerMediator.DataManager.TableTemplatesForeach<TableTemplateItem>(row =>
+            {
+                if (row.ItemType.ToString() == itemType)
+                {
+                    icon = row.BigSpriteId;
+                }
+            });
+            var success = _game.View<GetSomethingSuccessUIView>(UIDefine.Name.GetSomethingSuccess);
+            Assert.Equal(icon, success.Icon.sprite.name);
+            Assert.Equal(Dict(TextDictType.Multiply, (float)count), success.Value.text);
+            var after = (int[])before.Clone();
+            after[0] += itemType == "TiShi" ? count : 0;
+            after[1] += itemType == "ShuaXin" ? count : 0;
+            Assert.Equal(after, MainCounts());
+        }
+
         [Fact]
         public void The_phone_activity_signs_the_day_draws_the_servers_slot_and_quits()
         {
@@ -42,6 +70,7 @@ namespace Game.Tests
             var server = _game.Servers.State.Find(RedPacketManager.Instance.playerId);
             var view = OpenFromMain();
             var day = model.phoneSignDay;
+            var counts = MainCounts();
             Assert.Equal(7, view.DailySignNames.Length);
             Assert.True(view.DailySignQianDao.gameObject.activeInHierarchy);
             Assert.False(view.DailySignSelects[day].activeSelf);
@@ -51,6 +80,7 @@ namespace Game.Tests
             _game.RunUntil(() => model.phoneSignDay == day + 1 && UIModel.Instance.IsUIActive(UIDefine.Name.GetSomethingSuccess));
             Assert.Equal(day + 1, server.SignDay);
             Assert.Equal(server.PhoneChip, model.PhoneChip);
+            AssertGranted("PHONE_CHIP", GameServerState.SignRewards[day], counts);
             Assert.Equal(Dict(TextDictType.PhoneReceivedTitle), view.DailySignNames[day].text);
             Assert.True(view.DailySignSelects[day].activeSelf);
             Assert.False(view.DailySignQianDao.gameObject.activeInHierarchy);
@@ -61,11 +91,15 @@ namespace Game.Tests
 
             var chances = model.HaveChouJiangTimes;
             Assert.True(chances > 0, "no draw left");
+            counts = MainCounts();
             _game.Tap(view.StartTurn);
             _game.RunUntil(() => view.Pointer.Spinning);
             _game.RunUntil(() => !view.Pointer.Spinning, 1200);
             _game.RunFrames(10);
             Assert.True(UIModel.Instance.IsUIActive(UIDefine.Name.GetSomethingSuccess));
+            var angle = ((-view.Pointer.transform.localEulerAngles.z % 360) + 360) % 360;
+            var slot = GameServerState.DrawSlots[(int)Math.Round(angle / 45) % 8];
+            AssertGranted(slot.RewardType, slot.RewardNum, counts);
             Assert.Equal(chances - 1, model.HaveChouJiangTimes);
             Assert.Equal(server.DrawCount, model.phoneDrawCount);
             Assert.Equal(server.PhoneChip, model.PhoneChip);

@@ -183,12 +183,34 @@ namespace Game.Tests
         [Fact]
         public void Theme_applies_an_unlocked_scene_or_skin_at_once_and_saves_it_refuses_one_locked_by_level_and_Quit_resumes_Main()
         {
-            var main = _game.PlayLevel(5);
+            // A skin picked on Main's start panel, before any board is loaded, is the one StartGame lays.
+            _game.CloseAllButMain();
+            UISignalManager.Instance.CloseUISignal.Dispatch(UIDefine.Name.Main);
+            _game.RunFrames(1);
+            Model.Role.Level = 5;
+            Model.SelectLevel = 0;
+            Model.Role.BeginnerGuidFirstPlayGameDone = true;
             Model.Role.CurrentThemeIndex = 0;
             Model.Role.CurrentSkinIndex = 0;
+            Model.LevelData = null;
+            var main = _game.Open<MainUIView>(UIDefine.Name.Main);
+            TapAndOpen(main.Theme, UIDefine.Name.Theme);
+            var theme = _game.View<ThemeUIView>(UIDefine.Name.Theme);
+            _game.Tap(theme.UIMenu.transform.Find("ToggleGroup/Toggle2"));
+            var skins = Items<ThemeElementView>(theme);
+            _game.Tap(skins[1]);
+            Assert.Equal(1, Model.Role.CurrentSkinIndex);
+            Assert.Single(skins, s => s.UIToggleContentElement.Toggle.isOn);
+            _game.Tap(theme.Quit);
+            _game.RunSeconds(1);
+            _game.Tap(main.StartGame);
+            _game.RunSeconds(2);
+            var tile = Model.LevelData.ChunkDatas.Last().GetCellDatas()[0];
+            Assert.Equal("Cell_2_" + (tile.SpriteIndex + 1), tile.CellView.Icon.sprite.name);
+
             TapAndOpen(main.Theme, UIDefine.Name.Theme);
             Assert.True(main.IsPause);
-            var theme = _game.View<ThemeUIView>(UIDefine.Name.Theme);
+            theme = _game.View<ThemeUIView>(UIDefine.Name.Theme);
 
             // Scenes unlock at levels 1, 4 and 8; skins at 1, 3 and 6.
             var scenes = Items<ThemeElementView>(theme);
@@ -201,16 +223,15 @@ namespace Game.Tests
             Assert.Equal(1, Model.Role.CurrentThemeIndex);
 
             _game.Tap(theme.UIMenu.transform.Find("ToggleGroup/Toggle2"));
-            var skins = Items<ThemeElementView>(theme);
+            skins = Items<ThemeElementView>(theme);
             Assert.Equal(new[] { false, false, true }, skins.Select(s => s.Lock.activeSelf));
-            _game.Tap(skins[1]);
+            _game.Tap(skins[0]);
             _game.RunSeconds(1);
-            Assert.Equal(1, Model.Role.CurrentSkinIndex);
-            Assert.Equal(1, Saved().Role.CurrentSkinIndex);
-            var tile = Model.LevelData.ChunkDatas.Last().GetCellDatas()[0];
-            Assert.Equal("Cell_2_" + (tile.SpriteIndex + 1), tile.CellView.Icon.sprite.name);
+            Assert.Equal(0, Model.Role.CurrentSkinIndex);
+            Assert.Equal(0, Saved().Role.CurrentSkinIndex);
+            Assert.Equal("Cell_1_" + (tile.SpriteIndex + 1), tile.CellView.Icon.sprite.name);
             _game.Tap(skins[2]);
-            Assert.Equal(1, Model.Role.CurrentSkinIndex);
+            Assert.Equal(0, Model.Role.CurrentSkinIndex);
 
             _game.Tap(theme.Quit);
             _game.RunSeconds(1);

@@ -95,9 +95,9 @@ namespace com.bribevex.Common
     public enum ItemType
     {
         TiShi = 1,
-        ShuaXin = 2,
-        PHONE_CHIP = 3,
-        RED_PACK_CHIP = 4,
+        ShuaXin = 3,
+        PHONE_CHIP = 5,
+        RED_PACK_CHIP = 6,
     }
 
     /// <summary>

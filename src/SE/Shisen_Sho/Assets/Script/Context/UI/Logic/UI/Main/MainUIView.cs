@@ -690,7 +690,7 @@ namespace com.bribevex.Context.Game.MainLogic
         /// </summary>
         public void RefreshSkin()
         {
-            for (int i = 0; i < Model.LevelData.ChunkDatas.Count; i++)
+            for (int i = 0; i < Model.LevelData?.ChunkDatas.Count; i++) // 关卡未载入前没有棋盘
             {
                 ChunkData chunkData = Model.LevelData.ChunkDatas[i];
                 if (chunkData.ChunkView != null)
