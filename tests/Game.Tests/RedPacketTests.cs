@@ -57,15 +57,30 @@ namespace Game.Tests
             return _game.View<MainUIView>(UIDefine.Name.Main);
         }
 
+        private void WaitForPacket()
+        {
+            typeof(RedPacketManager).GetField("LastCashADTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Manager, DateTime.MinValue);
+            RedPacket.CheckRedPackage();
+            _game.RunUntil(() => Manager.isHaveRedCash && Server.Packet > 0);
+        }
+
+        private void TapAndClose(Component button, string panel)
+        {
+            _game.Tap(button);
+            _game.RunFrames(30);
+            Assert.True(Part(panel).gameObject.activeInHierarchy, panel + " is not shown");
+            _game.Tap(Part(panel + "/Close"));
+            _game.RunFrames(30);
+            Assert.False(Part(panel).gameObject.activeInHierarchy);
+        }
+
         /// <summary>
         /// A packet pops as during play (the client's wall-clock wait between two packet requests is cleared first);
         /// the player opens it from the red-packet button and closes it.
         /// </summary>
         private void OpenPacket(MainUIView main)
         {
-            typeof(RedPacketManager).GetField("LastCashADTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Manager, DateTime.MinValue);
-            RedPacket.CheckRedPackage();
-            _game.RunUntil(() => Manager.isHaveRedCash && Server.Packet > 0);
+            WaitForPacket();
             var button = main.RedPacketButtonView;
             Assert.False(button.GetCash.gameObject.activeInHierarchy);
             _game.Tap(button.GetAD);
@@ -98,7 +113,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A_packet_opens_first_free_then_through_the_video_and_the_balance_shows_on_the_button_and_the_withdraw_screen()
+        public void A_packet_opens_first_free_then_through_the_video_and_the_balance_shows_on_the_buttons_and_the_withdraw_screen()
         {
             var main = Home();
             MainLogicModel.Instance.Role.FirstRedPackageIsGet = false;
@@ -117,6 +132,19 @@ namespace Game.Tests
             Assert.Equal((float)Server.Balance / 100, Manager.playerMoney);
             Assert.Equal("当前余额：" + Manager.playerMoney, screen.Money.text);
             CloseWithdraw(screen);
+
+            // The top layer's own buttons: GetCash shows the balance, GetAD the waiting packet; the moving packet
+            // opens it too, and once that is closed it hides until Main refreshes it.
+            TapAndClose(Part("GetCash"), "HaveOpen");
+            Assert.Equal("余额：" + Manager.playerMoney + "元", Text("HaveOpen/AllRedNum"));
+            WaitForPacket();
+            Assert.True(main.MoveRedPacket.gameObject.activeSelf);
+            TapAndClose(Part("GetAD"), "WaitOpen");
+            Assert.True(main.MoveRedPacket.gameObject.activeSelf);
+            TapAndClose(main.GetADIcon, "WaitOpen");
+            Assert.False(main.MoveRedPacket.gameObject.activeSelf);
+            OpenPacket(main);
+            Assert.True(main.MoveRedPacket.gameObject.activeSelf);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Reflection;
 using com.bribevex.Common;
 using com.bribevex.nativecode;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace com.bribevex.SDK.RedPacket
 {
@@ -132,6 +133,9 @@ namespace com.bribevex.SDK.RedPacket
                     field.SetValue(manager, string.Empty);
                 }
             }
+            // 预制体中 GetCash、GetAD 按钮的点击事件（在 Inspector 里连到管理器）
+            root.transform.Find("GetCash").GetComponent<Button>().onClick.AddListener(manager.GetCashHandler);
+            root.transform.Find("GetAD").GetComponent<Button>().onClick.AddListener(() => manager.GetADHandler(true));
             root.SetActive(active);
             return manager;
         }

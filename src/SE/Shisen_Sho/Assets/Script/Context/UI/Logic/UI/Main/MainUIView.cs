@@ -1100,7 +1100,7 @@ namespace com.bribevex.Context.Game.MainLogic
 
         public void SetMoveRedPacket(bool isShow)
         {
-
+            GameObjectHelper.SetActiveSilent(MoveRedPacket.gameObject, isShow);
         }
 
         IEnumerator StartBeginnerGuid()
