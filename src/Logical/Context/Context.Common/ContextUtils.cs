@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using com.bribevex.Common;
 using strange.extensions.command.impl;
 using strange.extensions.context.api;
 using UnityEngine;
@@ -67,6 +68,26 @@ namespace com.bribevex.Context
             var root = new GameObject(typeof(T).Name);
             root.transform.SetParent(parent, false);
             return root.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// 玩家登录：依次执行各模块Model的登录回调
+        /// </summary>
+        public static void HumanLogin()
+        {
+            foreach (var model in AllModelSingletons)
+            {
+                try
+                {
+                    model.OnHumanLoginBefore();
+                    model.OnHumanLogin();
+                    model.OnHumanLoginAfter();
+                }
+                catch (Exception e)
+                {
+                    LogManager.LogException(e);
+                }
+            }
         }
 
         public static void TickModel(float deltaTimeInSecond)

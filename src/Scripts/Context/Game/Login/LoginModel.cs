@@ -220,6 +220,7 @@ namespace com.bribevex.Context.Game.Login
         /// </summary>
         public void GotoLogin()
         {
+            ContextUtils.HumanLogin();
             Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = UIDefine.Name.Main });
             ManagerMediator.TaskQueueManager.DelayAction(() =>
             {

@@ -65,6 +65,8 @@ namespace com.bribevex.Context.UI
             Model.UIBlockRaycast = TouchMask(topCanvas, UIBlockRaycastName);
             Model.WaitServerResponse = TouchMask(topCanvas, WaitServerResponseName);
             Model.GuangBoColumn = TouchChild(topCanvas, GuangBoColumnName).gameObject;
+            // 公告栏里显示公告内容的文字
+            TouchChild(Model.GuangBoColumn.transform, "Text").gameObject.TouchComponent<Text>();
             Model.GuangBoColumn.SetActiveSilent(false);
             Model.UIPrefabRoot = TouchChild(root.transform, UIPrefabRootName);
             Model.UIPrefabRoot.gameObject.SetActiveSilent(false);

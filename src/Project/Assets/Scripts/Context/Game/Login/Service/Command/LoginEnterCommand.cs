@@ -25,6 +25,7 @@ namespace com.bribevex.Context.Game.Login
             ManagerMediator.GameRecord.System.SetServerIds(Model.ServerId);
             ManagerMediator.GameRecord.SaveAccoundInfo(Model.AccountId, Model.Password ?? string.Empty, Model.Channel, Model.SDKData);
 
+            ContextUtils.HumanLogin();
             Singleton<UISignalManager>.Instance.CloseUISignal.Dispatch(UIDefine.Name.Login);
             Singleton<UISignalManager>.Instance.OpenUISignal.Dispatch(new OpenUICommand.CommandParam { UIName = UIDefine.Name.Main });
         }

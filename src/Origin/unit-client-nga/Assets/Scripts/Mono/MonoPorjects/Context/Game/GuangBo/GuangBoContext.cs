@@ -16,6 +16,7 @@ namespace com.bribevex.Context.Game.GuangBo
         {
             MapBindings<GuangBoSignalManager, GuangBoModel, GuangBoStartCommand>(
                 Singleton<GuangBoSignalManager>.Instance, Singleton<GuangBoModel>.Instance);
+            CommandBinder.Bind(Singleton<GuangBoSignalManager>.Instance.CommandSignalManager.GuangBoColumnSignal).To<GuangBoColumnCommand>();
         }
     }
 }
