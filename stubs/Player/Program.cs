@@ -1,5 +1,6 @@
 // Host stand-in for the Unity player: builds the first scene's objects in code, starts the stand-in for the game's
-// servers, runs frames of 1/60 s, 60 to a second of the clock, and reads a player's commands from standard input, printing what the player sees.
+// servers, runs frames of 1/60 s, 60 to a second of the clock, and reads a player's commands from standard input,
+// printing what the player sees.
 using System;
 using System.Globalization;
 using System.IO;

@@ -134,8 +134,8 @@ namespace com.bribevex.SDK.RedPacket
                 }
             }
             // 预制体中 GetCash、GetAD 按钮的点击事件（在 Inspector 里连到管理器）
-            root.transform.Find("GetCash").GetComponent<Button>().onClick.AddListener(manager.GetCashHandler);
-            root.transform.Find("GetAD").GetComponent<Button>().onClick.AddListener(() => manager.GetADHandler(true));
+            ((Button)Resolve(root.transform, PrefabBindings["getCashButton"], typeof(Button))).onClick.AddListener(manager.GetCashHandler);
+            ((Button)Resolve(root.transform, PrefabBindings["getAdButton"], typeof(Button))).onClick.AddListener(() => manager.GetADHandler(true));
             root.SetActive(active);
             return manager;
         }
