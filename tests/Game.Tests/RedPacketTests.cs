@@ -220,6 +220,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void A_full_withdrawal_leaves_a_zero_balance_shown_and_saved()
+        {
+            var main = Home();
+            OpenPacket(main);
+            var cents = Server.Balance;
+            Assert.Equal((float)cents / 100, Manager.playerMoney);
+            // The answer a server gives to a withdrawal of the whole balance, through the game's message queue.
+            var answer = "{\"success\":true,\"amount\":" + cents + ",\"orderId\":\"20240101000001\",\"redPackTotal\":0}";
+            var queue = (System.Collections.Generic.Queue<com.bribevex.SDK.Http.Message>)typeof(com.bribevex.SDK.Http.NetworkManager)
+                .GetField("_bufferedMessages", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            lock (queue)
+            {
+                queue.Enqueue(new com.bribevex.SDK.Http.Message("redPackDraw", System.Text.Encoding.UTF8.GetBytes(answer)));
+            }
+            _game.RunFrames(30);
+            Assert.True(Part("SubInfo").gameObject.activeInHierarchy);
+            Assert.Equal(0f, Manager.playerMoney);
+            Assert.Equal("0元", Manager.cashNum.text);
+            _game.Tap(Part("SubInfo/Close"));
+            _game.RunFrames(30);
+            Assert.False(Part("SubInfo").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void The_record_button_opens_the_record_screen_without_a_withdrawal_and_the_record_panel_with_one()
         {
             var main = Home();

@@ -274,7 +274,7 @@ namespace com.bribevex.SDK.RedPacket
         private void SetPlayerMoney(float _num)
         {
             string playerID = PlayerPrefs.GetString("PlayerId", "");
-            if (_num <= 0)
+            if (_num < 0)
             {
                 cashNum.text = PlayerPrefs.GetFloat(playerID + "PlayerMoney") + "元";
                 playerMoney = PlayerPrefs.GetFloat(playerID + "PlayerMoney");
@@ -327,7 +327,7 @@ namespace com.bribevex.SDK.RedPacket
             getADAnim.AppendInterval(1);
             getADAnim.SetLoops(-1, LoopType.Yoyo);
             getADAnim.Pause();
-            SetPlayerMoney(0);
+            SetPlayerMoney(-1);
             Hide();
         }
 
@@ -412,7 +412,7 @@ namespace com.bribevex.SDK.RedPacket
                 {
                     msgHandleDic[msg.Type].Invoke(draw);
                 }
-                SetPlayerMoney((float)draw.amount / 100);
+                SetPlayerMoney((float)draw.redPackTotal / 100);
             }
             else if (msg.Type == "redPackDrawRecord")
             {
@@ -882,7 +882,7 @@ namespace com.bribevex.SDK.RedPacket
                 return;
             }
             isHaveSub = true;
-            CGRedPackDraw cashInfo = new CGRedPackDraw((int)(playerMoney * 100), acountInput.text, nameInput.text, phoneInput.text);
+            CGRedPackDraw cashInfo = new CGRedPackDraw(Mathf.RoundToInt(playerMoney * 100), acountInput.text, nameInput.text, phoneInput.text);
             cashInfo.SendMessage(5000);
         }
         #endregion
@@ -905,7 +905,7 @@ namespace com.bribevex.SDK.RedPacket
         {
             mask.SetActive(false);
             haveOpen.SetActive(false);
-            ObjShowAnim(cashTipsObj, false).OnComplete(() =>
+            ObjShowAnim(cashRecord.transform, false).OnComplete(() =>
             {
                 cashRecord.SetActive(false);
             });
