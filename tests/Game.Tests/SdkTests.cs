@@ -10,8 +10,11 @@ using com.bribevex.Context.Game.Activity;
 using com.bribevex.Context.Game.Login;
 using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.Context.UI;
+using com.bribevex.SDK;
+using com.bribevex.SDK.RedPacket;
 using Player.Server;
 using SharpCompress.Compressors.LZMA;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -75,6 +78,69 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Channel_symbols_and_sorted_children_follow_the_request()
+        {
+            Assert.Equal("CHANNEL_SDK_DEFAULT", ChannelSDKInterfaceGlobal.GetChannelSDKDefineSymbol("NoSuchChannel"));
+
+            var parent = new GameObject("Row", typeof(RectTransform)).GetComponent<RectTransform>();
+            var items = new System.Collections.Generic.List<Transform>();
+            for (var i = 0; i < 3; ++i)
+            {
+                var item = new GameObject("Item" + i, typeof(RectTransform)).GetComponent<RectTransform>();
+                item.SetParent(parent, false);
+                item.sizeDelta = new Vector2(100, 40);
+                items.Add(item);
+            }
+            parent.SortChildrenPositionHorizontally(true, 10);
+            Assert.Equal(new[] { 0f, 110f, 220f }, items.Select(item => ((RectTransform)item).anchoredPosition.x));
+            RectTransformHelper.SortChildrenListPositionVertically(true, items, 10);
+            Assert.Equal(new[] { -100f, -50f, 0f }, items.Select(item => ((RectTransform)item).anchoredPosition.y));
+            UnityEngine.Object.Destroy(parent.gameObject);
+        }
+
+        [Fact]
+        public void A_FeiDou_registration_answered_with_an_empty_body_fails()
+        {
+            var listener = new System.Net.HttpListener();
+            var url = "http://127.0.0.1:" + FreePort() + "/";
+            listener.Prefixes.Add(url);
+            listener.Start();
+            listener.BeginGetContext(result =>
+            {
+                var response = listener.EndGetContext(result).Response;
+                response.StatusCode = 500;
+                response.Close();
+            }, null);
+            var channel = ManagerMediator.ConfigManager.ChannelConfig;
+            var baseUrl = channel.FeiDouServerBaseURL;
+            channel.FeiDouServerBaseURL = url;
+            var failed = false;
+            var sdkData = LoginModel.Instance.SDKData;
+            // Registration follows the channel's sign-in, which leaves its SDK data.
+            LoginModel.Instance.SDKData = new SDKData();
+            try
+            {
+                RedPacketManager.Instance.StartCoroutine(ChannelSDKInterfaceGlobal.RegisterFeiDouBeforeLogin("guest", (name, password) => Assert.Fail("registered"), () => failed = true));
+                RunUntilInRealTime(() => failed);
+            }
+            finally
+            {
+                channel.FeiDouServerBaseURL = baseUrl;
+                LoginModel.Instance.SDKData = sdkData;
+                listener.Close();
+            }
+        }
+
+        private static int FreePort()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        [Fact]
         public void A_log_written_by_LogManager_reaches_the_upload_server_lzma_compressed()
         {
             var marker = "upload check " + Guid.NewGuid().ToString("N");
@@ -125,11 +191,7 @@ namespace Game.Tests
             _game.RunUntil(() => LoginModel.Instance.IsGuangBoShow);
             Assert.Equal(fetched + 1, _game.Servers.Requests.Count(request => request == "guangbo.json"));
 
-            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            var closedPort = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            config.CDNServerBaseURL = "http://127.0.0.1:" + closedPort + "/cdn/";
+            config.CDNServerBaseURL = "http://127.0.0.1:" + FreePort() + "/cdn/";
             try
             {
                 LoginModel.Instance.Init();

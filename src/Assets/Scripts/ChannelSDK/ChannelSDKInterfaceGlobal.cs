@@ -52,7 +52,7 @@ namespace com.bribevex.ChannelSDK
 
 			if (ChannelSDKDict.Count > 0)
 			{
-				return ContainerUtils.First(ChannelSDKDict).Key;
+				return ContainerUtils.First(ChannelSDKDict).Value.DefineSymbol;
 			}
 
 			LogManager.LogWarning("GetChannelSDKDefineSymbol : ChannelSDKDict is empty!!");
@@ -115,7 +115,7 @@ namespace com.bribevex.ChannelSDK
 
 				
 				
-			var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.thirdreg.php", form);
+			using var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.thirdreg.php", form);
 			yield return request.Send();
 
 			if (request.isNetworkError)
@@ -161,6 +161,7 @@ namespace com.bribevex.ChannelSDK
 				yield break;
  
 			} 
+			failAction();
 
 		}
 
@@ -221,7 +222,7 @@ namespace com.bribevex.ChannelSDK
 			
 
 
-	        var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.starts.php", form);
+	        using var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.starts.php", form);
 	        yield return request.Send();
 	        if (request.isNetworkError)
 	        {
@@ -310,7 +311,7 @@ namespace com.bribevex.ChannelSDK
 			string sign=StringUtils.GetMD5(""+ timestamp+username+ip+gameId+serverid+password+logintype+key);
 			form.AddField("sign", sign);
 			 
-	        var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "local.login.php", form);
+	        using var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "local.login.php", form);
 
 	        yield return request.Send();
 	        if (request.isNetworkError)
@@ -382,7 +383,7 @@ namespace com.bribevex.ChannelSDK
 			 
 		
 			
-			var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.getdata.php", form);
+			using var request = UnityWebRequest.Post(ManagerMediator.ConfigManager.ChannelConfig.FeiDouServerBaseURL + "client.getdata.php", form);
 			yield return request.Send();
 			if (request.isNetworkError)
 			{

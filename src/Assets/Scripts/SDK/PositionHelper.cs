@@ -21,8 +21,8 @@ namespace com.bribevex.SDK
 				return false;
 			}
 			LogManager.LogWarning("viewportPoint", viewportPoint);
-			screenPosition.x = Screen.currentResolution.width * viewportPoint.x;
-			screenPosition.y = Screen.currentResolution.height * viewportPoint.y;
+			screenPosition.x = Screen.width * viewportPoint.x;
+			screenPosition.y = Screen.height * viewportPoint.y;
 			LogManager.LogWarning("screenPosition", screenPosition);
 			return true;
 		}

@@ -227,7 +227,6 @@ namespace com.bribevex.SDK
             float preHight = 0;
             RectTransform preChildRectTransform = null;
             float viewHight = topPadding + bottomPadding;
-            int beloworder = 0;
             for (int i = childCount - 1; i >= 0; i--)
             {           
                 Transform curChild = childlist[i];
@@ -253,7 +252,7 @@ namespace com.bribevex.SDK
                 else
                 {
                     float x = preChildRectTransform.anchoredPosition.x + horizontalAbsDistance;
-                    float y = preChildRectTransform.anchoredPosition.y + (fromTopToBottom ? -1 : 1) * (preHight + verticalExtraDistance * beloworder);
+                    float y = preChildRectTransform.anchoredPosition.y + (fromTopToBottom ? -1 : 1) * (preHight + verticalExtraDistance);
                     curChildRectTransform.anchoredPosition = new Vector3(x, y, 0);
                     viewHight += curChildHeight + verticalExtraDistance;
                 }
@@ -296,7 +295,7 @@ namespace com.bribevex.SDK
                 }
                 else
                 {
-                    float x = preChildRectTransform.anchoredPosition.x + (fromLeftToRight ? -1 : 1) * (preHight + horizontalExtraDistance);
+                    float x = preChildRectTransform.anchoredPosition.x + (fromLeftToRight ? 1 : -1) * (preHight + horizontalExtraDistance);
                     float y = preChildRectTransform.anchoredPosition.y + verticalAbsDistance;
                     curChildRectTransform.anchoredPosition = new Vector3(x, y, 0);
                     viewHight += curChildHeight + horizontalExtraDistance;
@@ -384,7 +383,7 @@ namespace com.bribevex.SDK
             Image[] imges = rectTransform.GetComponentsInChildren<Image>(true);
             foreach (Image image in imges)
             {
-                ImageHelper.HalfBlack(image, isBlack, 0.3f);
+                ImageHelper.HalfBlack(image, isBlack, power);
             }
         }
 
