@@ -154,7 +154,7 @@ namespace com.bribevex.ChannelSDK
             {
                 return ;
             }
-            if(isVideoReady())
+            if(_manager.isVideoReady())
             {
                 
                

@@ -101,6 +101,8 @@ namespace com.bribevex.SDK.UI
                     return;
                 }
 
+                // 再次播放时先销毁上一次的特效
+                _manager.Destroy(this);
                 var loader = RInstancePrefabLoader.Load(_data.PrefabPath, true, _parent);
                 GameObject = null == loader ? null : loader.InstanceAsset;
                 if (null == GameObject)
