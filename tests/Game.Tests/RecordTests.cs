@@ -29,5 +29,22 @@ namespace Game.Tests
             next.RoleId = 4243;
             Assert.Equal(0, next.Role.Level);
         }
+
+        [Fact]
+        public void Saving_the_login_keeps_no_password_and_each_account_its_own_settings()
+        {
+            var record = new GameRecord();
+            record.SaveAccoundInfo("rec-a", "secret-a");
+            record.SaveAccoundInfo("rec-a", "secret-a", "7", null);
+            var first = record.Account;
+            record.SaveAccoundInfo("rec-b", "secret-b", "8", null);
+
+            Assert.Equal("7", first.LastChannel);
+            Assert.Equal("8", record.Account.LastChannel);
+            var saved = Singleton<PlayerPrefsSystem>.Instance.GetString("rec-a", "");
+            Assert.Contains("\"7\"", saved);
+            Assert.DoesNotContain("secret", saved);
+            Assert.DoesNotContain("secret", Singleton<PlayerPrefsSystem>.Instance.GetString("rec-b", ""));
+        }
     }
 }

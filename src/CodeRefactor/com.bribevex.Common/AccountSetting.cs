@@ -9,6 +9,7 @@ namespace com.bribevex.Common
     [Serializable]
     public class AccountSetting : JsonData
     {
+        [NonSerialized]
         public string LastPassword = string.Empty;
         public string LastChannel = string.Empty;
         public SDKData SDKData;

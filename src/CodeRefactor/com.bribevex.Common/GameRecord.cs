@@ -27,7 +27,7 @@ namespace com.bribevex.Common
         }
         public void SaveAccoundInfo(string account, string password)
         {
-            SaveAccoundInfo(account, password, _account.LastChannel, _account.SDKData);
+            SaveAccoundInfo(account, password, Account.LastChannel, Account.SDKData);
         }
         public void SaveAccoundInfo(string account, string password, string channelID, SDKData sDKData)
         {
@@ -40,6 +40,7 @@ namespace com.bribevex.Common
             if (this.System.LastAccount != account)
             {
                 this.System.LastAccount = account;
+                LoadAccount(account);
                 if (_role != null)
                 {
                     LoadRole();
