@@ -32,7 +32,7 @@ namespace com.bribevex.Common
 
         public bool ExistBundleID(string bundleID)
         {
-            return _bundleIDInfoDict.ContainsKey(bundleID);
+            return _bundleIDInfoDict != null && _bundleIDInfoDict.ContainsKey(bundleID);
         }
 
         public AppInfo GetAppByBundleID(string bundleID)
@@ -49,7 +49,7 @@ namespace com.bribevex.Common
         public string GetAppFValue()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).FValue.Trim();
+            return GetAppByBundleID(packageName.Trim())?.FValue.Trim();
         }
 
         public int GetAppVersion()
@@ -71,65 +71,65 @@ namespace com.bribevex.Common
         public string GetAppDownloadUrl()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).DownloadUrl;
+            return GetAppByBundleID(packageName.Trim())?.DownloadUrl;
         }
 
         public string GetAppDownloadInfo()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).DownloadInfo;
+            return GetAppByBundleID(packageName.Trim())?.DownloadInfo;
         }
 
         public string GetAppServerList()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).List;
+            return GetAppByBundleID(packageName.Trim())?.List;
         }
 
         public int GetAppAdRate()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).ShowRate;
+            return GetAppByBundleID(packageName.Trim())?.ShowRate ?? 0;
         }
 
         public int GetAppRedTime()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).RedTime;
+            return GetAppByBundleID(packageName.Trim())?.RedTime ?? 0;
         }
 
         public int GetTiliTime()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).TiliTime;
+            return GetAppByBundleID(packageName.Trim())?.TiliTime ?? ManagerMediator.ConfigManager.GameConstantsConfig.EveryoneTiLiRecoverTime;
         }
 
         public int GetMaxTiLiCount()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).MaxTiLiCount;
+            return GetAppByBundleID(packageName.Trim())?.MaxTiLiCount ?? ManagerMediator.ConfigManager.GameConstantsConfig.MaxTiLiCount;
         }
 
         public string GetAppDebugVersion()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).DebugVersion.Trim();
+            return GetAppByBundleID(packageName.Trim())?.DebugVersion.Trim();
         }
 
         public string GetAppNextVersion()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).NextVersion.Trim();
+            return GetAppByBundleID(packageName.Trim())?.NextVersion.Trim();
         }
 
         public bool GetAppIsQuick() {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).IsQuick.Trim() =="1";
+            return GetAppByBundleID(packageName.Trim())?.IsQuick.Trim() =="1";
         }
         public string Parameters()
         {
             string packageName = com.bribevex.nativecode.NativeCodeGlobalInterface.GetPackageName();
-            return GetAppByBundleID(packageName.Trim()).Parameters.Trim();
+            return GetAppByBundleID(packageName.Trim())?.Parameters.Trim() ?? string.Empty;
         }
 
         public bool IsForceUpdate()

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using com.bribevex.Common;
 using com.bribevex.Context;
 using strange.extensions.signal.impl;
@@ -123,6 +125,19 @@ namespace Game.Tests
             root.Context.InjectionBinder.GetInstance<TestStartSignal>().Dispatch();
             Assert.Equal(1, TestModel.Instance.Starts);
             Assert.Same(TestModel.Instance, root.Context.InjectionBinder.GetInstance<TestModel>());
+        }
+
+        [Fact]
+        public void An_app_list_without_this_package_answers_the_defaults()
+        {
+            foreach (var config in new[] { new AppInfoConfig(), JsonUtility.FromJson<AppInfoConfig>("{\"_appMap\":[{\"BundleID\":\"other.app\"}]}") })
+            {
+                config.Init();
+                Assert.Equal(0, config.GetAppRedTime());
+                Assert.Equal(string.Empty, config.Parameters());
+                Assert.False(config.IsUpdateByBrowser());
+                Assert.False(config.IsForceUpdate());
+            }
         }
     }
 }
