@@ -128,6 +128,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void An_error_log_past_one_megabyte_moves_to_a_numbered_file()
+        {
+            Assert.NotNull(Singleton<LogManager>.Instance);
+            var dir = Path.Combine(Application.persistentDataPath, "log");
+            Directory.CreateDirectory(dir);
+            foreach (var old in Directory.GetFiles(dir, "Error*.log"))
+            {
+                File.Delete(old);
+            }
+            File.WriteAllText(Path.Combine(dir, "Error.log"), new string('x', 1048577));
+
+            Debug.LogError("one more line");
+
+            var rotated = Directory.GetFiles(dir, "Error_*.log");
+            Assert.Single(rotated);
+            Assert.Contains("one more line", File.ReadAllText(rotated[0]));
+        }
+
+        [Fact]
         public void An_app_list_without_this_package_answers_the_defaults()
         {
             foreach (var config in new[] { new AppInfoConfig(), JsonUtility.FromJson<AppInfoConfig>("{\"_appMap\":[{\"BundleID\":\"other.app\"}]}") })

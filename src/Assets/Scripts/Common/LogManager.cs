@@ -267,7 +267,7 @@ namespace com.bribevex.Common
 					var myFile = new FileInfo(_logFilePath[(int)type]);                                     //  读取指定文件
 					if(myFile.Length > 1048576)
 					{
-						FileMove (_logFilePath[(int)type], Path.ChangeExtension(String.Format("{0}_{1}", Path.ChangeExtension(_logFilePath[(int)type], ""), _logFileCount[(int)type]++), "log"));
+						FileMove (_logFilePath[(int)type], Path.ChangeExtension(String.Format("{0}_{1}", Path.ChangeExtension(_logFilePath[(int)type], null), _logFileCount[(int)type]++), "log"));
 					}
 				}
 			} catch (IOException e) {
@@ -1174,7 +1174,7 @@ namespace com.bribevex.Common
 			}
 
 			StringBuilder sb = new StringBuilder();
-			sb.AppendLine("图片名字" + "\t" + "预设体总数" + "\t" + "预设体名字" + "\t");
+			sb.AppendLine("图集名字" + "\t" + "预设体总数" + "\t" + "预设体名字" + "\t");
 			foreach (var item in atlasNameList)
 			{
 				string temp = item.Key + "\t" + item.Value.Count;
@@ -1185,7 +1185,7 @@ namespace com.bribevex.Common
 
 				sb.AppendLine(temp);
 			}
-			FileUtils.WriteAllText(_watchLogPath + "SpriteName.csv", sb.ToString());
+			FileUtils.WriteAllText(_watchLogPath + "AtlasName.csv", sb.ToString());
 		}
 	}
 }
