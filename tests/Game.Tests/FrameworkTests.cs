@@ -128,6 +128,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Utilities_keep_ints_numbers_and_times_exact()
+        {
+            Assert.Equal(16777217, 16777217.MinMax(0, int.MaxValue));
+            Assert.Equal(int.MaxValue - 1, (int.MaxValue - 1).MinMax(0, int.MaxValue));
+            Assert.Equal("一百二十三", StringUtils.ArabNumberToChn(123));
+            Assert.Equal("一万零五", StringUtils.ArabNumberToChn(10005));
+            Assert.InRange(SystemTimeManager.GetTimeStampBeforeGetServerTime() - SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now) / 1000, -1, 0);
+
+            var time = new SystemTimeManager();
+            time.ServerTime = time.GetStartTimeOfToday() + 12 * SystemTimeManager.MilliSecondsPerHour;
+            Assert.Equal(TimeSpan.FromHours(15), time.GetNearestTime(new List<TimeSpan> { TimeSpan.FromHours(8), TimeSpan.FromHours(20), TimeSpan.FromHours(15) }));
+            Assert.Equal(TimeSpan.FromHours(8), time.GetNearestTime(new List<TimeSpan> { TimeSpan.FromHours(9), TimeSpan.FromHours(8) }));
+        }
+
+        [Fact]
         public void An_error_log_past_one_megabyte_moves_to_a_numbered_file()
         {
             Assert.NotNull(Singleton<LogManager>.Instance);

@@ -260,7 +260,7 @@ namespace com.bribevex.Common
         }
 
         /// <summary>
-        ///     溢出返回最大值
+        ///     溢出返回最大值，负向溢出返回最小值
         /// </summary>
         /// <param name="a"></param>
         /// <param name="b"></param>
@@ -271,7 +271,7 @@ namespace com.bribevex.Common
             {
                 return (short)(a + b);
             }
-            return short.MaxValue;
+            return a < 0 ? short.MinValue : short.MaxValue;
         }
 
         /// <summary>
@@ -287,7 +287,7 @@ namespace com.bribevex.Common
         }
 
         /// <summary>
-        ///     溢出返回最大值
+        ///     溢出返回最大值，负向溢出返回最小值
         /// </summary>
         /// <param name="a"></param>
         /// <param name="b"></param>
@@ -298,7 +298,7 @@ namespace com.bribevex.Common
             {
                 return a + b;
             }
-            return IntMaxValue;
+            return a < 0 ? int.MinValue : IntMaxValue;
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace com.bribevex.Common
         }
 
         /// <summary>
-        ///     溢出返回最大值
+        ///     溢出返回最大值，负向溢出返回最小值
         /// </summary>
         /// <param name="a"></param>
         /// <param name="b"></param>
@@ -325,7 +325,7 @@ namespace com.bribevex.Common
             {
                 return a + b;
             }
-            return long.MaxValue;
+            return a < 0 ? long.MinValue : long.MaxValue;
         }
 
         #endregion
@@ -448,7 +448,7 @@ namespace com.bribevex.Common
         [IDTag(2)]
         public static int MinMax(this int value, int left, int right)
         {
-            return (int)MinMax((float)value, (float)left, (float)right);
+            return (int)MinMax((long)value, (long)left, (long)right);
         }
 
         #endregion

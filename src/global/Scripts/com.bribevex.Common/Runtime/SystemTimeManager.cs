@@ -197,7 +197,7 @@ namespace com.bribevex.Common
         }
         public static long GetTimeStampBeforeGetServerTime()
         {
-            return (long)(ConvertDateTimeToUTC(System.DateTime.Now) * SecondsPerMilliSecond);
+            return ConvertDateTimeToUTC(System.DateTime.Now) / MilliSecondsPerSecond;
         }
 
         // 获取今天的开始时间
@@ -435,7 +435,7 @@ namespace com.bribevex.Common
         }
 
         /// <summary>
-        /// 取时间列表中最近的时间，如没有，则取
+        /// 取时间列表中还没到的最近的时间，如没有，则取最早的时间
         /// </summary>
         /// <param name="timeSpans"></param>
         /// <returns></returns>
@@ -446,11 +446,12 @@ namespace com.bribevex.Common
                 return TimeSpan.MinValue;
             }
             var time = TimeSpan.MaxValue;
+            var first = TimeSpan.MaxValue;
             foreach (TimeSpan timeSpan in timeSpans)
             {
-                if (time > timeSpan)
+                if (first > timeSpan)
                 {
-                    time = timeSpan;
+                    first = timeSpan;
                 }
 
                 if (!IsArriveTargerTime(timeSpan) && time > timeSpan)
@@ -458,7 +459,7 @@ namespace com.bribevex.Common
                     time = timeSpan;
                 }
             }
-            return time;
+            return time == TimeSpan.MaxValue ? first : time;
         }
         // 获取当前距离今天指定时刻的偏移
         public int GetCurrentTimeInSecondsToTargerTime(TimeSpan timeSpan)
