@@ -629,7 +629,7 @@ namespace com.bribevex.Common
 
         public static string GetArchivePathFromAssetPath(string assetPath)
         {
-            return CombinePath(DownloadArchivePath, assetPath).ToLower();
+            return CombinePath(DownloadArchivePath, assetPath.ToLower());
         }
 
         public static string GetResourcePathFromAssetPath(string assetPath)
@@ -961,7 +961,7 @@ namespace com.bribevex.Common
                 if (!IsDirectory(directoryInfo.FullName))
                 {
                     LogManager.LogError("GetFilesInDirectory path is not directory : ", directoryInfo.FullName);
-                    break;
+                    continue;
                 }
 
                 if(!directoryInfo.Exists && pattern.Trim() == string.Empty)
@@ -1180,7 +1180,7 @@ namespace com.bribevex.Common
 
             // 找到最后一个“.”符号的位置
             int dotIndex = path.LastIndexOf('.');
-            if (dotIndex < 0 || dotIndex >= path.Length)
+            if (dotIndex < 0 || dotIndex < path.LastIndexOfAny(new[] { '/', '\\' }))
                 return path; // 未找到后缀名，返回原路径
 
             return path.Substring(0, dotIndex);
@@ -1224,7 +1224,7 @@ namespace com.bribevex.Common
         public static void DeleteUnityDirectory(string path)
         {
             DirectoryDelete(path);
-            FileUtils.FileDelete(Path.ChangeExtension(path, "meta"));
+            FileUtils.FileDelete(path + ".meta");
         }
         
         /// <summary>
