@@ -178,7 +178,7 @@ namespace com.bribevex.Common
 
         public bool Remove(KeyValuePair<TKey, TValue> item)
         {
-            return Remove(item.Key);
+            return Contains(item) && Remove(item.Key);
         }
 
         public int Count { get { return this.Forward.Count; } }
@@ -197,6 +197,8 @@ namespace com.bribevex.Common
 
         public void Add(TKey key, TValue value)
         {
+            if (ContainsValue(value))
+                throw new ArgumentException("An item with the same value has already been added.", "value");
             this.Forward.Add(key, value);
             this.Reverse.Add(value, key);
         }
@@ -232,6 +234,8 @@ namespace com.bribevex.Common
             }
             set
             {
+                if (ContainsValue(value) && !EqualityComparer<TKey>.Default.Equals(this.Reverse[value], key))
+                    throw new ArgumentException("An item with the same value has already been added.", "value");
                 if (ContainsKey(key))
                     Remove(key);
 

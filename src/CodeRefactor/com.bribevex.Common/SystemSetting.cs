@@ -24,7 +24,7 @@ namespace com.bribevex.Common
                         }
                     }
                 }
-                if (_lastServerId == 0)
+                if (!ManagerMediator.ConfigManager.ServerListConfig.ExistId(_lastServerId))
                 {
                     _lastServerId = GetDefaultServerID();
                 }

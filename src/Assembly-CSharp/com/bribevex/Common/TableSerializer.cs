@@ -420,7 +420,7 @@ namespace com.bribevex.Common
 					value = 0;
 					return;
 				}
-				value = StringUtils.ToFloat(s);
+				value = double.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception e)
 			{

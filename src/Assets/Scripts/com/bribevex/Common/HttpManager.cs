@@ -60,6 +60,7 @@ namespace com.bribevex.Common
                         System.IO.File.Delete(localFilePath);
                     }
                 }
+                request.Dispose();
             }
         }
 
