@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using com.bribevex.Common;
 using com.bribevex.Context;
 using strange.extensions.signal.impl;
@@ -123,6 +125,53 @@ namespace Game.Tests
             root.Context.InjectionBinder.GetInstance<TestStartSignal>().Dispatch();
             Assert.Equal(1, TestModel.Instance.Starts);
             Assert.Same(TestModel.Instance, root.Context.InjectionBinder.GetInstance<TestModel>());
+        }
+
+        [Fact]
+        public void Utilities_keep_ints_numbers_and_times_exact()
+        {
+            Assert.Equal(16777217, 16777217.MinMax(0, int.MaxValue));
+            Assert.Equal(int.MaxValue - 1, (int.MaxValue - 1).MinMax(0, int.MaxValue));
+            Assert.Equal("一百二十三", StringUtils.ArabNumberToChn(123));
+            Assert.Equal("一万零五", StringUtils.ArabNumberToChn(10005));
+            Assert.InRange(SystemTimeManager.GetTimeStampBeforeGetServerTime() - SystemTimeManager.ConvertDateTimeToUTC(DateTime.Now) / 1000, -1, 0);
+
+            var time = new SystemTimeManager();
+            time.ServerTime = time.GetStartTimeOfToday() + 12 * SystemTimeManager.MilliSecondsPerHour;
+            Assert.Equal(TimeSpan.FromHours(15), time.GetNearestTime(new List<TimeSpan> { TimeSpan.FromHours(8), TimeSpan.FromHours(20), TimeSpan.FromHours(15) }));
+            Assert.Equal(TimeSpan.FromHours(8), time.GetNearestTime(new List<TimeSpan> { TimeSpan.FromHours(9), TimeSpan.FromHours(8) }));
+        }
+
+        [Fact]
+        public void An_error_log_past_one_megabyte_moves_to_a_numbered_file()
+        {
+            Assert.NotNull(Singleton<LogManager>.Instance);
+            var dir = Path.Combine(Application.persistentDataPath, "log");
+            Directory.CreateDirectory(dir);
+            foreach (var old in Directory.GetFiles(dir, "Error*.log"))
+            {
+                File.Delete(old);
+            }
+            File.WriteAllText(Path.Combine(dir, "Error.log"), new string('x', 1048577));
+
+            Debug.LogError("one more line");
+
+            var rotated = Directory.GetFiles(dir, "Error_*.log");
+            Assert.Single(rotated);
+            Assert.Contains("one more line", File.ReadAllText(rotated[0]));
+        }
+
+        [Fact]
+        public void An_app_list_without_this_package_answers_the_defaults()
+        {
+            foreach (var config in new[] { new AppInfoConfig(), JsonUtility.FromJson<AppInfoConfig>("{\"_appMap\":[{\"BundleID\":\"other.app\"}]}") })
+            {
+                config.Init();
+                Assert.Equal(0, config.GetAppRedTime());
+                Assert.Equal(string.Empty, config.Parameters());
+                Assert.False(config.IsUpdateByBrowser());
+                Assert.False(config.IsForceUpdate());
+            }
         }
     }
 }
