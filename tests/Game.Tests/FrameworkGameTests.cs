@@ -2,6 +2,7 @@ using com.bribevex;
 using com.bribevex.Common;
 using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.Context.UI;
+using com.bribevex.GameLogic.Group;
 using com.bribevex.SDK;
 using com.bribevex.SDK.Audio;
 using UnityEngine;
@@ -81,6 +82,23 @@ namespace Game.Tests
             signals.CloseUISignal.Dispatch(UIDefine.Name.Hall);
             _game.RunUntil(() => UIModel.Instance.IsUIActive(UIDefine.Name.Main));
             Assert.True(_game.View<MainUIView>(UIDefine.Name.Main).IsBackOpen);
+        }
+
+        [Fact]
+        public void A_tween_group_added_to_a_started_view_joins_its_own_types_list_beside_the_groups_it_has()
+        {
+            var view = new GameObject("View").AddComponent<UIView>();
+            var first = new GameObject("Default").AddComponent<TweenGroup>();
+            var shown = new GameObject("Show").AddComponent<TweenGroup>();
+            shown.UiActorGroupType = UIActorGroupType.Show;
+            view.RefreshUIActorGroup(first);
+            view.RefreshUIActorGroup(shown);
+            Assert.Equal(new[] { first }, view.UIActorGroups[(int)UIActorGroupType.Default].UIActorGroups);
+            Assert.Equal(new[] { shown }, view.UIActorGroups[(int)UIActorGroupType.Show].UIActorGroups);
+            foreach (var go in new[] { view.gameObject, first.gameObject, shown.gameObject })
+            {
+                Object.Destroy(go);
+            }
         }
 
         [Fact]

@@ -403,10 +403,6 @@ namespace com.bribevex.Context.UI
                     UIActorGroups.Add(null);
             }
 
-            foreach (var activorGroup in UIActorGroups)
-                if (null != activorGroup)
-                    activorGroup.Clear();
-
             if (null != newGroup)
             {
                 if (newGroup.UiActorGroupType < 0 || (int) newGroup.UiActorGroupType >= UIActorGroups.Count)
@@ -416,9 +412,9 @@ namespace com.bribevex.Context.UI
                     return;
                 }
 
-                if (null == UIActorGroups[0])
-                    UIActorGroups[0] = new UIActorGroupList();
-                UIActorGroups[0].UIActorGroups.Add(newGroup);
+                if (null == UIActorGroups[(int) newGroup.UiActorGroupType])
+                    UIActorGroups[(int) newGroup.UiActorGroupType] = new UIActorGroupList();
+                UIActorGroups[(int) newGroup.UiActorGroupType].UIActorGroups.Add(newGroup);
                 return;
             }
 
@@ -631,7 +627,7 @@ namespace com.bribevex.Context.UI
 
             public bool IsTargetType<T>(int index)
             {
-                return _params[index] is T;
+                return 0 <= index && index < _params.Count && _params[index] is T;
             }
 
             public T GetParam<T>(int index = 0, T defaultValue = default(T))
