@@ -86,6 +86,8 @@ namespace Game.Tests
             Assert.False(view.DailySignQianDao.gameObject.activeInHierarchy);
             Assert.True(view.YiQianDao.activeInHierarchy);
             Assert.Contains(model.PhoneChip + "/", view.ProgressText.text);
+            var config = ManagerMediator.DataManager.ConfigManager.GameConstantsConfig;
+            Assert.Equal(318f / config.PHONE_FRAGMENT_EXCHANGE_MAX_NUM * model.PhoneChip, view.Progress.sizeDelta.x, 3);
             UISignalManager.Instance.CloseUISignal.Dispatch(UIDefine.Name.GetSomethingSuccess);
             _game.RunSeconds(0.5f);
 

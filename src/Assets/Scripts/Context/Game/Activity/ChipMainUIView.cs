@@ -142,7 +142,7 @@ namespace com.bribevex.Context.Game.Activity
         public void RefershPhone()
         {
             ProgressText.text = ManagerMediator.TextDict.GetString(TextDictType.PhoneProgressExchangeDes, Model.PhoneChip,_config.PHONE_FRAGMENT_EXCHANGE_MAX_NUM);
-            RectTransformHelper.SetProgress(Progress, Model.PhoneChip, _config.PHONE_FRAGMENT_EXCHANGE_MAX_NUM, _redProgressWidth);
+            RectTransformHelper.SetProgress(Progress, Model.PhoneChip, _config.PHONE_FRAGMENT_EXCHANGE_MAX_NUM, _phoneProgressWidth);
         }
 
         void SetDaily(int index,int signDay)
@@ -226,7 +226,7 @@ namespace com.bribevex.Context.Game.Activity
                 }
                 if (IdiomSDKManager.isVideoReady())
                 {
-                    IdiomSDKManager.showVideo(ShowVideoChouJiangReward, ShowVideoFail);
+                    IdiomSDKManager.showVideo(ShowVideoChouJiang, ShowVideoFail);
                 }
                 else
                 {
