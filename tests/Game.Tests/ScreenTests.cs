@@ -181,6 +181,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Spending_extra_stamina_leaves_the_normal_stamina_recovering_as_before()
+        {
+            var max = ManagerMediator.ConfigManager.GameConstantsConfig.MaxTiLiCount;
+            SetStamina(max);
+            SetStamina(max - 2);
+            var end = Model.Role.RecoverTiLiEndTime;
+            Model.Role.ExtraTiLi = 1;
+            Model.SetTiLi(-1);
+            Assert.Equal(0, Model.Role.ExtraTiLi);
+            Assert.Equal(end, Model.Role.RecoverTiLiEndTime);
+            Model.SetTiLiAndStartRecoverTime();
+            Assert.Equal(max - 2, Model.Role.TiLi);
+        }
+
+        [Fact]
         public void Theme_applies_an_unlocked_scene_or_skin_at_once_and_saves_it_refuses_one_locked_by_level_and_Quit_resumes_Main()
         {
             // A skin picked on Main's start panel, before any board is loaded, is the one StartGame lays.
@@ -343,6 +358,19 @@ namespace Game.Tests
             _game.RunSeconds(1);
             Assert.False(IsOpen(UIDefine.Name.Pause));
             Assert.False(IsOpen(UIDefine.Name.Main));
+        }
+
+        [Fact]
+        public void Pause_closed_before_its_native_ad_shows_leaves_none_over_the_game()
+        {
+            var main = _game.PlayLevel(1);
+            _game.Tap(main.Home);
+            _game.RunUntil(() => IsOpen(UIDefine.Name.Pause));
+            _game.RunSeconds(0.2f);
+            _game.Tap(_game.View<PauseUIView>(UIDefine.Name.Pause).Home);
+            _game.RunSeconds(1);
+            Assert.False(IsOpen(UIDefine.Name.Pause));
+            Assert.False(IdiomSDKManager.isShowNative);
         }
 
         [Fact]

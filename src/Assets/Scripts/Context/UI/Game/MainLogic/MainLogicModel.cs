@@ -282,7 +282,8 @@ namespace com.bribevex.Context.Game.MainLogic
         public LevelData EditorLevelData = new LevelData();
         public void SetTiLi(int changeCount)
         {
-            if (changeCount < 0 && Role.ExtraTiLi > 0)
+            var isExtraTiLi = changeCount < 0 && Role.ExtraTiLi > 0;
+            if (isExtraTiLi)
             {
                 Role.ExtraTiLi += changeCount;
             }
@@ -294,7 +295,7 @@ namespace com.bribevex.Context.Game.MainLogic
             {
                 Role.RecoverTiLiEndTime = 0;
             }
-            else
+            else if (!isExtraTiLi)
             {
                 if (Role.RecoverTiLiEndTime <= ManagerMediator.SystemTimeManager.ServerTime)
                 {

@@ -125,7 +125,7 @@ namespace com.bribevex.Context.Game.MainLogic
                         //直接关闭Native
                         View.SetNative(false);
                         ManagerMediator.AudioManager.PlayAudio(AudioId.Button);
-                        if (String.IsNullOrEmpty(View.LevelInputField.text))
+                        if (String.IsNullOrEmpty(View.LevelInputField.text) || View.LevelInputField.text.ToInt() < 1)
                         {
                             Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("请输入关卡！");
                             return;

@@ -50,7 +50,7 @@ namespace com.bribevex.Context.Game.MainLogic
             ManagerMediator.TaskQueueManager.DelayAction(() =>
             {               
               SetNative(true);
-            }, 0.5f);
+            }, 0.5f, "PauseUIView");
 
             ManagerMediator.TaskQueueManager.LoopAction(() =>
             {
@@ -100,7 +100,7 @@ namespace com.bribevex.Context.Game.MainLogic
                     {
                         IdiomSDKManager.isShowNative = true;
                         IdiomSDKManager.showNative((int)BannerLocation.Center);
-                    },0.5f);
+                    },0.5f, "PauseUIView");
                     
                 }
             }
