@@ -5,6 +5,7 @@ using System.Linq;
 using com.bribevex;
 using com.bribevex.Context.Game.MainLogic;
 using com.bribevex.Context.UI;
+using com.bribevex.SDK.RedPacket;
 using UnityEngine;
 using Xunit;
 using GameRecord = com.bribevex.Common.GameRecord;
@@ -236,6 +237,11 @@ namespace Game.Tests
                 Assert.Equal(oneOfEach.Take(6).Select(c => c.SpriteIndex), Tray(main));
                 Assert.False(main.IsPause);
                 Assert.False(main.Mask.activeSelf);
+                // A red packet that a tap brought pauses the timer until it is closed.
+                if (RedPacketManager.Instance.mask.activeSelf)
+                {
+                    RedPacketManager.Instance.CloseRedEnvelope();
+                }
                 _game.RunSeconds(1);
                 Assert.True(main.RemainTime < time - 0.5f);
             });
@@ -362,6 +368,19 @@ namespace Game.Tests
             try
             {
                 _game.Tap(main.StartGame);
+                _game.RunSeconds(0.3f);
+                // A tile tapped before the guide is laid out is refused.
+                var early = Board()[0];
+                var exceptions = new List<string>();
+                Application.LogCallback onLog = (condition, stack, type) =>
+                {
+                    if (type == LogType.Exception) exceptions.Add(condition);
+                };
+                Application.logMessageReceived += onLog;
+                Take(early);
+                Application.logMessageReceived -= onLog;
+                Assert.Empty(exceptions);
+                Assert.False(early.IsUsed);
                 _game.RunSeconds(3);
                 Assert.True(main.BeginnerGuid.gameObject.activeSelf);
                 Assert.Equal("点击三种相同的图案的方块至下方横槽处", main.BeginnerGuidHint.text);

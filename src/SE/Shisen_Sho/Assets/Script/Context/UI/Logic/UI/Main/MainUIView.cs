@@ -212,6 +212,8 @@ namespace com.bribevex.Context.Game.MainLogic
             base.OnHide();
             Destroy();
             RefreshBannerAd(false);
+            ClearRedPacketAnimationDaoJiShi();
+            Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc("StartRedPackageCountDown");
         }
 
         protected override void UpdateView(float deltaTimeInSecond)
@@ -890,7 +892,7 @@ namespace com.bribevex.Context.Game.MainLogic
         //跳关卡
         public void GoToLevelEvent()
         {
-            if (string.IsNullOrEmpty(this.LevelInputField.text))
+            if (string.IsNullOrEmpty(this.LevelInputField.text) || StringUtils.ToInt(this.LevelInputField.text) < 1)
             {
                 Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("请输入关卡！");
                 return;
@@ -940,7 +942,7 @@ namespace com.bribevex.Context.Game.MainLogic
             if (Model.BeginnerGuidFirstPlayGame == true)
             {
                 if (_stepNumber <= 3 &&
-                    _selectedCellElementView != _beginnerCellElementViews[_stepNumber - 1])
+                    (_stepNumber < 1 || _selectedCellElementView != _beginnerCellElementViews[_stepNumber - 1]))
                 {
                     _selectedCellElementView.Event.OnExitDelegate.Invoke(null, null);
                     _selectedCellElementView = null;
