@@ -82,5 +82,28 @@ namespace Game.Tests
                 LoginModel.Instance.Init();
             }
         }
+
+        [Fact]
+        public void Without_the_broadcast_file_and_only_governed_broadcasts_the_column_stays_hidden()
+        {
+            var infos = GuangBoModel.Instance.DefaultChannelGuangBoInfos;
+            var saved = new List<GuangBoInfo>(infos);
+            var shown = LoginModel.Instance.IsGuangBoShow;
+            try
+            {
+                infos.RemoveAll(info => !info.IsCanControl);
+                LoginModel.Instance.IsGuangBoShow = false;
+                GuangBoModel.Instance.StopGuangBo();
+                GuangBoModel.Instance.PlayGuangBo();
+                Assert.Empty(WatchColumn(10 * 60));
+            }
+            finally
+            {
+                infos.Clear();
+                infos.AddRange(saved);
+                LoginModel.Instance.IsGuangBoShow = shown;
+                GuangBoModel.Instance.PlayGuangBo();
+            }
+        }
     }
 }

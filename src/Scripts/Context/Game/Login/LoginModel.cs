@@ -214,6 +214,7 @@ namespace com.bribevex.Context.Game.Login
             WWW www = new WWW(url);
             yield return www;
             IsGuangBoShow = www.error == null;
+            www.Dispose();
         }
         /// <summary>
         /// 进入Login场景后，任务队列

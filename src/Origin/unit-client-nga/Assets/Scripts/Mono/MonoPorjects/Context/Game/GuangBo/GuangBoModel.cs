@@ -192,8 +192,15 @@ namespace com.bribevex.Context.Game.GuangBo {
                 }
 
                 _currentPlayingGuangBoInfo = DefaultChannelGuangBoInfos[_defaultGuangBoInfoIndex];
+                var skippedCount = 0;
                 while (!Singleton<LoginModel>.Instance.IsGuangBoShow
                        && (_currentPlayingGuangBoInfo.IsClientGuangBo && _currentPlayingGuangBoInfo.IsCanControl)) {
+                    //没有可播放的公告
+                    if (++skippedCount >= DefaultChannelGuangBoInfos.Count) {
+                        _currentPlayingGuangBoInfo = null;
+                        Singleton<CountDownTimeManager>.Instance.RemoveFromTimeCalc(this.ToString());
+                        return;
+                    }
                     _defaultGuangBoInfoIndex++;
                     if (DefaultChannelGuangBoInfos.Count == _defaultGuangBoInfoIndex) {
                         _defaultGuangBoInfoIndex = 0;
