@@ -257,7 +257,7 @@ namespace com.bribevex.Context.UI
             {
                 if (uiLoadState == null || null == uiLoadState.UIView)
                 {
-                    return;
+                    continue;
                 }
                 uiLoadState.UIView.OnTickSignal.Dispatch(deltaTimeInSecond);
             }
@@ -337,6 +337,8 @@ namespace com.bribevex.Context.UI
             if (!instanceUIPrefab.IsSuccess)
             {
                 LogManager.LogError("无法加载预设", uiData.PrefabPath);
+                GameObjectHelper.DestroyImmediate(instanceCanvasGameobject);
+                instanceUIPrefab.Release();
                 yield break;
             }
             instanceUIPrefab.InstanceAsset.SetActive(false);
@@ -346,6 +348,8 @@ namespace com.bribevex.Context.UI
             if (null == uiView)
             {
                 LogManager.LogError("Can not get uiView of ui ", uiName, " of ", uiData.PrefabPath);
+                GameObjectHelper.DestroyImmediate(instanceCanvasGameobject);
+                instanceUIPrefab.Release();
                 yield break;
             }
 

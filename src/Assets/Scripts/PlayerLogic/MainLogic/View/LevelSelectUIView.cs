@@ -56,7 +56,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 UICountSelector.DecreaseSmall.GetComponent<Image>().raycastTarget = UICountSelector.CurrentCount > 1;
                 UICountSelector.IncreaseSmall.GetComponent<Image>().raycastTarget = UICountSelector.CurrentCount < count;
 
-                var targetValue = (UICountSelector.CurrentCount - 1f) * 1f / (count - 1);
+                var targetValue = count > 1 ? (UICountSelector.CurrentCount - 1f) * 1f / (count - 1) : 0f;
 
                 if (StageView.GetScrollbarValue() != targetValue)
                 {

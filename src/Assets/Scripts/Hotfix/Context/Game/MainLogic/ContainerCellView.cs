@@ -67,6 +67,7 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             if (!_isEliminating)
             {
+                _isEliminating = true;
                 SmokePuff.Play();
                 TweenBase.DoValueActing(value =>
                 {
