@@ -130,14 +130,3 @@ namespace Wintellect.PowerCollections
     {
     }
 }
-
-namespace PowerCollections
-{
-    public class OrderedDictionary<TKey, TValue> : Wintellect.PowerCollections.OrderedDictionary<TKey, TValue>
-    {
-    }
-
-    public class Set<T> : Wintellect.PowerCollections.Set<T>
-    {
-    }
-}

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using com.bribevex.Common;
 using com.bribevex.nativecode;
-using PowerCollections;
+using Wintellect.PowerCollections;
 using com.bribevex.Context.UI;
 using System.Web;
 using com.bribevex.Context.Game.Login;

@@ -8,7 +8,7 @@ using System.Text;
 using com.bribevex.Context.UI;
 using com.bribevex.SDK;
 using IFix.Core;
-using PowerCollections;
+using Wintellect.PowerCollections;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

@@ -1,5 +1,5 @@
 using System;
-using PowerCollections;
+using Wintellect.PowerCollections;
 using IFix;
 
 namespace com.bribevex.Common

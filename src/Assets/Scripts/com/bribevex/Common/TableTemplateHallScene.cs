@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PowerCollections;
+using Wintellect.PowerCollections;
 using UnityEngine;
 using IFix;
 

@@ -1,4 +1,4 @@
-using PowerCollections;
+using Wintellect.PowerCollections;
 using UnityEngine;
 using IFix;
 

@@ -1,4 +1,4 @@
-using PowerCollections;
+using Wintellect.PowerCollections;
 using UnityEngine;
 using IFix;
 using com.bribevex.Context.Game.MainLogic;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PowerCollections;
+using Wintellect.PowerCollections;
 using UnityEngine;
 using IFix;
 using static com.bribevex.Context.Game.MainLogic.MainLogicModel;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using com.bribevex.Common;
 using DataPacker;
-using PowerCollections;
+using Wintellect.PowerCollections;
 using DG.Tweening;
 using UnityEngine;
 
