@@ -265,7 +265,7 @@ namespace com.bribevex.Common
 					DirectoryCreate (_logStorePath);
 					FileAppendText (_logFilePath [(int)type], text);
 					var myFile = new FileInfo(_logFilePath[(int)type]);                                     //  读取指定文件
-					if(myFile.Length > 1048576)
+					if(myFile.Length > MathUtils.BytesPerMb)
 					{
 						FileMove (_logFilePath[(int)type], Path.ChangeExtension(String.Format("{0}_{1}", Path.ChangeExtension(_logFilePath[(int)type], null), _logFileCount[(int)type]++), "log"));
 					}

@@ -551,7 +551,7 @@ namespace com.bribevex.Common
         /// <returns></returns>
         public static float Sin(this float value, float angle)
         {
-            double realAngle = Math.PI * angle / 180.0;
+            double realAngle = Math.PI * angle / HalfCircleDegree;
             return (float)(value * Math.Sin(realAngle));
         }
 
@@ -563,7 +563,7 @@ namespace com.bribevex.Common
         /// <returns></returns>
         public static float Cos(this float value, float angle)
         {
-            double realAngle = Math.PI * angle / 180.0;
+            double realAngle = Math.PI * angle / HalfCircleDegree;
             return (float)(value * Math.Cos(realAngle));
         }
 
@@ -575,7 +575,7 @@ namespace com.bribevex.Common
         /// <returns></returns>
         public static double AngleOfPoint( this Vector2 startPos, Vector2 endPos)
         {
-            return -Math.Atan2((endPos.x - startPos.x), (endPos.y - startPos.y)) * 180 / Math.PI;
+            return -Math.Atan2((endPos.x - startPos.x), (endPos.y - startPos.y)) * HalfCircleDegree / Math.PI;
         }
 
         #endregion

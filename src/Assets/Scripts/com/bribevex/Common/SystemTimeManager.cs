@@ -211,7 +211,7 @@ namespace com.bribevex.Common
 		{
 			DateTime time = ConvertUTCDateTime(utc);
 			utc -= time.Hour * SecondsPerHour * MilliSecondsPerSecond;
-			utc -= time.Minute * 60 * MilliSecondsPerSecond;
+			utc -= time.Minute * SecondsPerMinute * MilliSecondsPerSecond;
 			utc -= time.Second * MilliSecondsPerSecond;
 			utc -= time.Millisecond;
             return utc;
@@ -223,7 +223,7 @@ namespace com.bribevex.Common
 			DateTime time = ConvertUTCDateTime(utc);
 			utc -= (GetDayOfWeek(utc) - 1) * SecondsPerDay * MilliSecondsPerSecond;
 			utc -= time.Hour * SecondsPerHour * MilliSecondsPerSecond;
-			utc -= time.Minute * 60 * MilliSecondsPerSecond;
+			utc -= time.Minute * SecondsPerMinute * MilliSecondsPerSecond;
 			utc -= time.Second * MilliSecondsPerSecond;
 			utc -= time.Millisecond;
 			return utc;
@@ -234,7 +234,7 @@ namespace com.bribevex.Common
 			DateTime time = ConvertUTCDateTime(utc);
 			utc -= (time.Day - 1) * SecondsPerDay * MilliSecondsPerSecond;
 			utc -= time.Hour * SecondsPerHour * MilliSecondsPerSecond;
-			utc -= time.Minute * 60 * MilliSecondsPerSecond;
+			utc -= time.Minute * SecondsPerMinute * MilliSecondsPerSecond;
 			utc -= time.Second * MilliSecondsPerSecond;
 			utc -= time.Millisecond;
 			return utc;
@@ -245,7 +245,7 @@ namespace com.bribevex.Common
 			DateTime time = ConvertUTCDateTime(utc);
 			utc -= (time.DayOfYear - 1) * SecondsPerDay * MilliSecondsPerSecond;
 			utc -= time.Hour * SecondsPerHour * MilliSecondsPerSecond;
-			utc -= time.Minute * 60 * MilliSecondsPerSecond;
+			utc -= time.Minute * SecondsPerMinute * MilliSecondsPerSecond;
 			utc -= time.Second * MilliSecondsPerSecond;
 			utc -= time.Millisecond;
 			return utc;
@@ -275,13 +275,13 @@ namespace com.bribevex.Common
         // 获取今天指定的时刻
         public long GetTodayTargerTime(TimeSpan timeSpan)
         {
-            return GetStartTimeOfThisDay(ServerTime) + timeSpan.Hours * SecondsPerHour * MilliSecondsPerSecond + timeSpan.Minutes * 60 * MilliSecondsPerSecond + timeSpan.Seconds * MilliSecondsPerSecond;
+            return GetStartTimeOfThisDay(ServerTime) + timeSpan.Hours * SecondsPerHour * MilliSecondsPerSecond + timeSpan.Minutes * SecondsPerMinute * MilliSecondsPerSecond + timeSpan.Seconds * MilliSecondsPerSecond;
         }
 
         // 获取本周指定的时间
         public long GetThisWeekTargerTime(int weekDay, TimeSpan timeSpan)
         {
-            return GetStartTimeOfThisWeek(ServerTime) + (weekDay - 1) * SecondsPerDay * MilliSecondsPerSecond + timeSpan.Hours * SecondsPerHour * MilliSecondsPerSecond + timeSpan.Minutes * 60 * MilliSecondsPerSecond + timeSpan.Seconds * MilliSecondsPerSecond;
+            return GetStartTimeOfThisWeek(ServerTime) + (weekDay - 1) * SecondsPerDay * MilliSecondsPerSecond + timeSpan.Hours * SecondsPerHour * MilliSecondsPerSecond + timeSpan.Minutes * SecondsPerMinute * MilliSecondsPerSecond + timeSpan.Seconds * MilliSecondsPerSecond;
         }
         // 获取当前距离今天指定时刻的偏移
         public int GetCurrentTimeToTargerTime(string timeSpanStr)
@@ -430,7 +430,7 @@ namespace com.bribevex.Common
         public int GetRemainTimeSeconds(long startTimeMilliseconds, int existTimeMinutes)
         {
             var passTime = ManagerMediator.SystemTimeManager.GetTargetTimeToCurrentTime(startTimeMilliseconds);
-            var targetEndTime = existTimeMinutes * 60 - passTime * SystemTimeManager.SecondsPerMilliSecond;
+            var targetEndTime = existTimeMinutes * SecondsPerMinute - passTime * SystemTimeManager.SecondsPerMilliSecond;
             return (int)Math.Max(0, targetEndTime);
         }
 
