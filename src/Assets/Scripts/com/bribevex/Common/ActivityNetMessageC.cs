@@ -55,10 +55,7 @@ namespace com.bribevex.Common
             gamePackage = Application.identifier;
             level = _level;
             timestamp = MessageManager.GetTimeStamp();
-            var partStr1 = gamePackage + level;
-            var partStr2 = redPackId + timestamp;
-            var md5primal = partStr1 + partStr2 + Md5Key;
-            sign = MessageManager.GetMd5Sign(md5primal);
+            sign = MessageManager.GetMd5Sign(gamePackage + level + redPackId + timestamp + Md5Key);
         }
     }
     /// <summary>
@@ -87,10 +84,7 @@ namespace com.bribevex.Common
             gamePackage = Application.identifier;
             level = _level;
             timestamp = MessageManager.GetTimeStamp();
-            var partStr1 = gamePackage + level;
-            var partStr2 = redPackId + timestamp;
-            var md5primal = partStr1 + partStr2 + Md5Key;
-            sign = MessageManager.GetMd5Sign(md5primal);
+            sign = MessageManager.GetMd5Sign(gamePackage + level + redPackId + timestamp + Md5Key);
         }
     }
     /// <summary>
@@ -115,10 +109,7 @@ namespace com.bribevex.Common
             gamePackage = Application.identifier;
             level = _level;
             timestamp = MessageManager.GetTimeStamp();
-            var partStr1 = gamePackage + level;
-            var partStr2 = redPackId + timestamp;
-            var md5primal = partStr1 + partStr2 + Md5Key;
-            sign = MessageManager.GetMd5Sign(md5primal);
+            sign = MessageManager.GetMd5Sign(gamePackage + level + redPackId + timestamp + Md5Key);
         }
     }
 }

@@ -879,8 +879,7 @@ namespace com.bribevex.Common
 
 		public void GetObjAtlas(GameObject t, UIDefine.Name name)
 		{
-            GameObject go = t;
-            Image[] images = go.GetComponentsInChildren<Image>();
+            Image[] images = t.GetComponentsInChildren<Image>();
             List<string> atlasNameList = new List<string>();
             foreach (Image image in images)
             {
@@ -911,7 +910,7 @@ namespace com.bribevex.Common
             {
                 atlasNametest = atlasNametest + "+++" + atlasName;
             }
-            string test = "预设体名字:" + go + "图集数量:" + atlasNameList.Count + "图集的名字:" + atlasNametest;
+            string test = "预设体名字:" + t + "图集数量:" + atlasNameList.Count + "图集的名字:" + atlasNametest;
             _watchLogList.Add(test);
 		
 

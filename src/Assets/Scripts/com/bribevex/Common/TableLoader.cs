@@ -107,9 +107,7 @@ namespace com.bribevex.Common
                         }
                         else
                         {
-                            KeyValuePair<int, IData> keyHolder = new KeyValuePair<int, IData>(tableTemplate.TemplateId,
-                                tableTemplate as IData);
-                            rowItems.Add(keyHolder);
+                            rowItems.Add(new KeyValuePair<int, IData>(tableTemplate.TemplateId, tableTemplate));
                         }
                     }
 
