@@ -22,7 +22,7 @@ namespace com.bribevex.Common
                 yield break;
             }
 
-            var remoteConfigUrl = PathUtils.LogUploadUrl;
+            var uploadUrl = PathUtils.LogUploadUrl;
             for (int i = uploadFilePaths.Length - 1; i >= 0 && i >= uploadFilePaths.Length - UploadLogMaxNum; --i)
             {
                 var localFilePath = uploadFilePaths[i];
@@ -47,11 +47,11 @@ namespace com.bribevex.Common
                 wwwForm.AddField("udid", UnitySingletonPersistent<PlatformDevice>.Instance.Udid);
                 wwwForm.AddField("user", ManagerMediator.GameRecord.System.LastAccount);
                 wwwForm.AddBinaryData("file", fileBytes.ToArray(), System.IO.Path.GetFileName(localFilePath), "lzma");
-                var request = new WWW(remoteConfigUrl, wwwForm);
+                var request = new WWW(uploadUrl, wwwForm);
                 yield return request;
                 if (null != request.error)
                 {
-                    LogManager.LogError("Failed to upload file[" + localFilePath + "] from [" + remoteConfigUrl + " because " + request.error);
+                    LogManager.LogError("Failed to upload file[" + localFilePath + "] from [" + uploadUrl + " because " + request.error);
                 }
                 else
                 {

@@ -46,10 +46,10 @@ namespace com.bribevex.Common
             get { return s_TableDefines.Keys; }
         }
 
-        public static System.Type TableTemplate(string keys)
+        public static System.Type TableTemplate(string tableName)
         {
             System.Type tableType = null;
-            if (!s_TableDefines.TryGetValue(keys, out tableType))
+            if (!s_TableDefines.TryGetValue(tableName, out tableType))
             {
                 LogManager.LogError("find table error");
             }
