@@ -1,14 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using com.bribevex.SDK.UI;
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.Generic;
-using com.bribevex.SDK.UI;
 using DG.Tweening;
 
 namespace com.bribevex.Context.UI

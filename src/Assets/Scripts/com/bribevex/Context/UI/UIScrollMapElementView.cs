@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using com.bribevex.SDK.UI;
 using UnityEngine;
 
