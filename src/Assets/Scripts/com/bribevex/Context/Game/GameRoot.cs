@@ -148,8 +148,7 @@ namespace com.bribevex.Context.Game
             }
             Singleton<LogManager>.Instance.StartWatch();
 
-            System.DateTime timeNowUTC = System.DateTime.Now;
-            timeNowUTC = timeNowUTC.ToUniversalTime();
+            System.DateTime timeNowUTC = System.DateTime.Now.ToUniversalTime();
             UnityEngine.Random.InitState((int)timeNowUTC.ToBinary());
 
             Singleton<LogManager>.Instance.PrintWatch(nameof(GameRoot) + ":" + nameof(Init));
