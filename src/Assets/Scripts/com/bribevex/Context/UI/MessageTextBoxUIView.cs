@@ -84,15 +84,15 @@ namespace com.bribevex.Context.UI
                 return;
             }
 
-            var lanIds = LanguageManager.ToContent(LanguageIds[type]).Split('|');
+            var contents = LanguageManager.ToContent(LanguageIds[type]).Split('|');
             
             for (int i = 0; i < WarningTipTexts.Length; i++)
             {
-                if (i < lanIds.Length)
+                if (i < contents.Length)
                 {
-                    LanguageManager.SetText(WarningTipTexts[i], lanIds[i]);
+                    LanguageManager.SetText(WarningTipTexts[i], contents[i]);
                 }
-                WarningTipTexts[i].gameObject.SetActiveSilent(i < lanIds.Length);
+                WarningTipTexts[i].gameObject.SetActiveSilent(i < contents.Length);
             }
             
             Content.SortChildrenPositionVertically(true);

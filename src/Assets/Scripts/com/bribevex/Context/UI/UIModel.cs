@@ -360,8 +360,8 @@ namespace com.bribevex.Context.UI
             uiView.UIName = uiName;
             uiView.Canvas = instanceCanvasGameobject.GetComponent<Canvas>();
             //解决了1:刘海屏2A画布带标题的UI的显示问题
-            Transform image = uiView.RectTransform.transform.Find("Quit");
-            if (image == null || image.GetComponent<Button>() != null)
+            Transform quit = uiView.RectTransform.transform.Find("Quit");
+            if (quit == null || quit.GetComponent<Button>() != null)
             {
                 if (ManagerMediator.ScreenDevice.IsNotchInScreen && uiView.RectTransform.anchorMax != Vector2.one * 0.5f && uiView.RectTransform.anchorMin != Vector2.one * 0.5f)
                 {
