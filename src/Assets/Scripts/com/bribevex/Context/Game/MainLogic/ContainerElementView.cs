@@ -56,29 +56,28 @@ namespace com.bribevex.Context.Game.MainLogic
 		{
 			for (int i = 0; i < AllCellViews.Count; i++)
 			{
-				_ = AllCellViews[i].CellData;
 				AllCellViews[i].transform.SetSiblingIndex(i + 2);
 			}
 		}
 
 		public int FreeCount()
 		{
-			int num = 0;
-			foreach (ContainerCellElementView allCellView in AllCellViews)
+			int count = 0;
+			foreach (ContainerCellElementView cellView in AllCellViews)
 			{
-				if (allCellView.CellData == null)
+				if (cellView.CellData == null)
 				{
-					num++;
+					count++;
 				}
 			}
-			return num;
+			return count;
 		}
 
 		public bool IsFull()
 		{
-			foreach (ContainerCellElementView allCellView in AllCellViews)
+			foreach (ContainerCellElementView cellView in AllCellViews)
 			{
-				if (allCellView.CellData == null)
+				if (cellView.CellData == null)
 				{
 					return false;
 				}
@@ -88,9 +87,9 @@ namespace com.bribevex.Context.Game.MainLogic
 
 		public bool IsDead()
 		{
-			foreach (ContainerCellElementView allCellView in AllCellViews)
+			foreach (ContainerCellElementView cellView in AllCellViews)
 			{
-				if (allCellView.CellData == null || allCellView.CellData.IsEliminated)
+				if (cellView.CellData == null || cellView.CellData.IsEliminated)
 				{
 					return false;
 				}
@@ -172,7 +171,7 @@ namespace com.bribevex.Context.Game.MainLogic
 					list.Clear();
 				}
 				list.Add(AllCellViews[i]);
-				if (list.Count >= 3)
+				if (list.Count >= MainLogicModel.EliminateCount)
 				{
 					for (int j = 0; j < list.Count; j++)
 					{
@@ -192,7 +191,7 @@ namespace com.bribevex.Context.Game.MainLogic
 				ManagerMediator.AudioManager.PlayAudio(AudioId.Eliminate);
 				ManagerMediator.UIDynamicEffectManager.Open(UIDynamicEffectName.EliminateGlow, BG.transform).Play(delegate(GameObject go)
 				{
-					if (!(go == null))
+					if (go != null)
 					{
 						go.GetComponent<RectTransform>().anchoredPosition = eliminateCellViews[1].RectTransform.anchoredPosition;
 					}
@@ -219,7 +218,7 @@ namespace com.bribevex.Context.Game.MainLogic
 			}, 0.2f);
 			ManagerMediator.TaskQueueManager.DelayAction(delegate
 			{
-				Move(lastIndex + 1 - 3);
+				Move(lastIndex + 1 - MainLogicModel.EliminateCount);
 			}, 0.4f);
 		}
 
@@ -227,42 +226,42 @@ namespace com.bribevex.Context.Game.MainLogic
 		{
 			if (AllCellViews[0].CellData == null)
 			{
-				Dictionary<int, List<CellData>> dictionary = new Dictionary<int, List<CellData>>();
-				for (int num = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas.Count - 1; num >= 0; num--)
+				Dictionary<int, List<CellData>> spriteCellDatas = new Dictionary<int, List<CellData>>();
+				for (int chunkIndex = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas.Count - 1; chunkIndex >= 0; chunkIndex--)
 				{
-					List<CellData> activeCellDatas = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas[num].GetActiveCellDatas();
+					List<CellData> activeCellDatas = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas[chunkIndex].GetActiveCellDatas();
 					if (activeCellDatas.Count <= 0)
 					{
 						continue;
 					}
-					bool flag = false;
+					bool isFound = false;
 					for (int i = 0; i < activeCellDatas.Count; i++)
 					{
-						if (!dictionary.ContainsKey(activeCellDatas[i].SpriteIndex))
+						if (!spriteCellDatas.ContainsKey(activeCellDatas[i].SpriteIndex))
 						{
-							dictionary.Add(activeCellDatas[i].SpriteIndex, new List<CellData>());
+							spriteCellDatas.Add(activeCellDatas[i].SpriteIndex, new List<CellData>());
 						}
-						if (dictionary.ContainsKey(activeCellDatas[i].SpriteIndex))
+						if (spriteCellDatas.ContainsKey(activeCellDatas[i].SpriteIndex))
 						{
-							dictionary[activeCellDatas[i].SpriteIndex].Add(activeCellDatas[i]);
-							if (dictionary[activeCellDatas[i].SpriteIndex].Count >= 3)
+							spriteCellDatas[activeCellDatas[i].SpriteIndex].Add(activeCellDatas[i]);
+							if (spriteCellDatas[activeCellDatas[i].SpriteIndex].Count >= MainLogicModel.EliminateCount)
 							{
-								HintFly(dictionary[activeCellDatas[i].SpriteIndex]);
-								flag = true;
+								HintFly(spriteCellDatas[activeCellDatas[i].SpriteIndex]);
+								isFound = true;
 								break;
 							}
 						}
 					}
-					if (flag)
+					if (isFound)
 					{
 						break;
 					}
 				}
 				return;
 			}
-			Dictionary<int, List<CellData>> dictionary2 = new Dictionary<int, List<CellData>>();
-			int num2 = -1;
-			int num3 = 0;
+			Dictionary<int, List<CellData>> traySpriteCellDatas = new Dictionary<int, List<CellData>>();
+			int mostSpriteIndex = -1;
+			int mostCount = 0;
 			for (int j = 0; j < AllCellViews.Count; j++)
 			{
 				if (AllCellViews[j].CellData == null || AllCellViews[j].CellData.IsEliminated)
@@ -270,47 +269,47 @@ namespace com.bribevex.Context.Game.MainLogic
 					continue;
 				}
 				int spriteIndex = AllCellViews[j].CellData.SpriteIndex;
-				if (!dictionary2.ContainsKey(spriteIndex))
+				if (!traySpriteCellDatas.ContainsKey(spriteIndex))
 				{
-					dictionary2.Add(spriteIndex, new List<CellData>());
+					traySpriteCellDatas.Add(spriteIndex, new List<CellData>());
 				}
-				dictionary2[spriteIndex].Add(AllCellViews[j].CellData);
-				if (num2 == -1)
+				traySpriteCellDatas[spriteIndex].Add(AllCellViews[j].CellData);
+				if (mostSpriteIndex == -1)
 				{
-					num2 = spriteIndex;
-					num3++;
+					mostSpriteIndex = spriteIndex;
+					mostCount++;
 				}
-				if (dictionary2[spriteIndex].Count > num3)
+				if (traySpriteCellDatas[spriteIndex].Count > mostCount)
 				{
-					num2 = spriteIndex;
-					num3 = dictionary2[spriteIndex].Count;
+					mostSpriteIndex = spriteIndex;
+					mostCount = traySpriteCellDatas[spriteIndex].Count;
 				}
 			}
-			if (dictionary2.Count + 3 - 1 > AllCellViews.Count)
+			if (traySpriteCellDatas.Count + MainLogicModel.EliminateCount - 1 > AllCellViews.Count)
 			{
 				return;
 			}
 			List<CellData> list = new List<CellData>();
-			for (int num4 = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas.Count - 1; num4 >= 0; num4--)
+			for (int chunkIndex = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas.Count - 1; chunkIndex >= 0; chunkIndex--)
 			{
-				List<CellData> activeCellDatas2 = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas[num4].GetActiveCellDatas();
-				if (activeCellDatas2.Count <= 0)
+				List<CellData> activeCellDatas = Singleton<MainLogicModel>.Instance.LevelData.ChunkDatas[chunkIndex].GetActiveCellDatas();
+				if (activeCellDatas.Count <= 0)
 				{
 					continue;
 				}
-				for (int k = 0; k < activeCellDatas2.Count; k++)
+				for (int k = 0; k < activeCellDatas.Count; k++)
 				{
-					if (activeCellDatas2[k].SpriteIndex == num2)
+					if (activeCellDatas[k].SpriteIndex == mostSpriteIndex)
 					{
-						num3++;
-						list.Add(activeCellDatas2[k]);
-						if (num3 >= 3)
+						mostCount++;
+						list.Add(activeCellDatas[k]);
+						if (mostCount >= MainLogicModel.EliminateCount)
 						{
 							break;
 						}
 					}
 				}
-				if (num3 >= 3)
+				if (mostCount >= MainLogicModel.EliminateCount)
 				{
 					HintFly(list);
 					return;
@@ -326,7 +325,7 @@ namespace com.bribevex.Context.Game.MainLogic
 			}
 			int index = Add(cellDatas[0].CellView, false);
 			List<CellData> list = new List<CellData>();
-			for (int num = cellDatas.Count, i = 0; i < num; i++)
+			for (int count = cellDatas.Count, i = 0; i < count; i++)
 			{
 				CellData cellData = cellDatas[0];
 				for (int j = 1; j < cellDatas.Count; j++)
@@ -383,11 +382,11 @@ namespace com.bribevex.Context.Game.MainLogic
 			{
 				return false;
 			}
-			foreach (ContainerCellElementView allCellView in AllCellViews)
+			foreach (ContainerCellElementView cellView in AllCellViews)
 			{
-				if (allCellView.CellData != null)
+				if (cellView.CellData != null)
 				{
-					allCellView.CellData.IsEliminated = false;
+					cellView.CellData.IsEliminated = false;
 				}
 			}
 			containerCellElementView.Fly(-1, isHint: false, null);
