@@ -34,7 +34,7 @@ namespace com.bribevex.Context.Game.MainLogic
                         return;
                     }
 
-                    if (Model.EditorLevelData.CellCount % 3 != 0)
+                    if (Model.EditorLevelData.CellCount % MainLogicModel.EliminateCount != 0)
                     {
                         UISignalManager.ShowPromptSignal.Dispatch(StringUtils.ToInt(View.Level.text)+ " 方块数量不是3的倍数  " + Model.EditorLevelData.CellCount);
                         return;

@@ -63,7 +63,7 @@ namespace com.bribevex.Context.Game.MainLogic
             var cellCount = Model.EditorLevelData.CellCount;
 
             CellCount.text = cellCount.ToString();
-            GameObjectHelper.SetActiveSilent(CellCountHint, cellCount % 3 != 0);
+            GameObjectHelper.SetActiveSilent(CellCountHint, cellCount % MainLogicModel.EliminateCount != 0);
 
             SpriteTypeCount.text = Model.EditorLevelData.TypeCount.ToString();
         }

@@ -49,7 +49,7 @@ namespace com.bribevex.Context.Game.MainLogic
         }
         public List<int> GetDirectionType(int chunkCount)
         {
-            var all = new List<int> { 0, 1, 2, 3 };
+            var all = new List<int> { DirectionEnumKind.Up, DirectionEnumKind.Down, DirectionEnumKind.Left, DirectionEnumKind.Right };
             if (chunkCount <= 4)
                 return MathUtils.Random(all, chunkCount);
             var list = MathUtils.Random(new List<int>(all), 4);
@@ -81,7 +81,7 @@ namespace com.bribevex.Context.Game.MainLogic
 
         public int MaxLevel
         {
-            get { NativeCodeGlobalInterface.IsDebug(); return LevelCount; }
+            get { return LevelCount; }
         }
 
         public bool IsPass => DataLevel > MaxLevel;
@@ -331,10 +331,10 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             switch (id)
             {
-                case 1:
+                case (int)ItemType.TiShi:
                     Role.HintCount += (int)count;
                     break;
-                case 3:
+                case (int)ItemType.ShuaXin:
                     Role.RefreshCount += (int)count;
                     break;
                 case 4:

@@ -610,7 +610,7 @@ namespace com.bribevex.Context.Game.MainLogic
                     {
                         Model.LevelData.Clear();
                     }
-                    RemainTime = 120;
+                    RemainTime = MainLogicModel.LevelTime;
                     Model.LevelData = data;
                     
                     Model.LevelData.Init();
@@ -898,9 +898,9 @@ namespace com.bribevex.Context.Game.MainLogic
                 return;
             }
             var level = StringUtils.ToInt(this.LevelInputField.text);
-            if (level > 600)
+            if (level > MainLogicModel.LevelCount)
             {
-                Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("最大关卡是：" + 600);
+                Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("最大关卡是：" + MainLogicModel.LevelCount);
                 return;
             }
             Model.SelectLevel = 0;
@@ -1011,14 +1011,14 @@ namespace com.bribevex.Context.Game.MainLogic
                         BeginnerGuid4 = () =>
                         {
                             ContainerView.Eliminate(eliminateCellViews);
-                            RemainTime = Math.Min((RemainTime += 20), 120);
+                            RemainTime = Math.Min((RemainTime += MainLogicModel.EliminateAddTime), MainLogicModel.LevelTime);
                             NextBeginnerGuid();
                         };
                     }
                     else
                     {
                         ContainerView.Eliminate(eliminateCellViews);
-                        RemainTime = Math.Min((RemainTime += 20), 120);
+                        RemainTime = Math.Min((RemainTime += MainLogicModel.EliminateAddTime), MainLogicModel.LevelTime);
                     }
                 }
                 //成功

@@ -132,9 +132,9 @@ namespace com.bribevex.Context.Game.MainLogic
                         }
 
                         int level = View.LevelInputField.text.ToInt();
-                        if (level > 600)
+                        if (level > MainLogicModel.LevelCount)
                         {
-                            Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("最大关卡是：" + 600);
+                            Singleton<UISignalManager>.Instance.ShowPromptSignal.Dispatch("最大关卡是：" + MainLogicModel.LevelCount);
                             return;
                         }
 

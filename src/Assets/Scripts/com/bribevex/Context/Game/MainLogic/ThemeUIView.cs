@@ -46,7 +46,7 @@ namespace com.bribevex.Context.Game.MainLogic
             UIMenu.Init(2, (go, toggleIndex) =>
             {
                 ThemeScrollView.Init(this, toggleIndex == 0);
-                RSpriteLoader.SetSprite(Title, (SpriteId)(toggleIndex == 0 ? 937 : 934));
+                RSpriteLoader.SetSprite(Title, toggleIndex == 0 ? SpriteId.Image_HuanBeiJing_Title : SpriteId.Image_HuanZhuTi_Title);
                 if (toggleIndex == 0)
                     _isShowScene = true;
             }, (int)unlockType);
