@@ -32,12 +32,12 @@ namespace com.bribevex.Context.Game.MainLogic
                 }
                 ManagerMediator.AudioManager.PlayAudio(AudioId.DownPart);
                 
-                var superView = Icon.gameObject.GetComponent<Canvas>();
-                if (superView == null)
+                var canvas = Icon.gameObject.GetComponent<Canvas>();
+                if (canvas == null)
                 {
-                    superView = Icon.gameObject.AddComponent<Canvas>();
+                    canvas = Icon.gameObject.AddComponent<Canvas>();
                 }
-                superView.overrideSorting = true;
+                canvas.overrideSorting = true;
                 Icon.rectTransform.localScale = new Vector3(1.1f, 1.1f, 1f);
                 View.ClickElementViewPre(this, _chunkIndex);
             };
@@ -55,12 +55,12 @@ namespace com.bribevex.Context.Game.MainLogic
                 }
                 ManagerMediator.AudioManager.PlayAudio(AudioId.DownPart);
                 
-                var superView = Icon.gameObject.GetComponent<Canvas>();
-                if (superView == null)
+                var canvas = Icon.gameObject.GetComponent<Canvas>();
+                if (canvas == null)
                 {
-                    superView = Icon.gameObject.AddComponent<Canvas>();
+                    canvas = Icon.gameObject.AddComponent<Canvas>();
                 }
-                superView.overrideSorting = true;
+                canvas.overrideSorting = true;
                 Icon.rectTransform.localScale = new Vector3(1.1f, 1.1f, 1f);
                 View.ClickElementViewPre(this, _chunkIndex);
             };

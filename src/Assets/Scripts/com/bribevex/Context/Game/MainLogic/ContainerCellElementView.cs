@@ -43,7 +43,7 @@ namespace com.bribevex.Context.Game.MainLogic
         
         public bool IsReady()
         {
-            return !_isMoving && !_isFlying && !_isEliminating;
+            return !_isMoving && !_isFlyingBack && !_isEliminating;
         }
 
         public void Refresh()
@@ -86,11 +86,11 @@ namespace com.bribevex.Context.Game.MainLogic
         private bool _isMoving;
         private Transform _moveToTransform;
         
-        private bool _isFlying;
+        private bool _isFlyingBack;
         private int _toIndex;
         public void Move(int index)
         {
-            if (isFlying)
+            if (_isFlyingIn)
             {
                 _flyToTransform = View.ContainerView.Points[index].transform;
             }
@@ -101,7 +101,7 @@ namespace com.bribevex.Context.Game.MainLogic
             }
         }
 
-        private bool isFlying;
+        private bool _isFlyingIn;
         private bool _isHint;
         private Action _endAction;
         private Vector3 _flyToPos;
@@ -109,10 +109,10 @@ namespace com.bribevex.Context.Game.MainLogic
         public void Fly(int toIndex = -1, bool isHint = false, Action endAction = null)
         {
             _toIndex = toIndex;
-            var startFly = toIndex == -1;
+            var isFlyBack = toIndex == -1;
             var point = RectTransform.parent.GetComponent<RectTransform>().GetCentrePointInRectangle(FromCellElementView.RectTransform, Singleton<UIModel>.Instance.UI2DCamera);
             
-            if (!startFly && !_isFlying)
+            if (!isFlyBack && !_isFlyingBack)
             {
                 gameObject.SetActiveSilent(true);
                 FromCellElementView.BG.enabled = false;
@@ -120,22 +120,22 @@ namespace com.bribevex.Context.Game.MainLogic
                 RectTransform.anchoredPosition = point;
             }
             
-            if (!startFly)
+            if (!isFlyBack)
             {
                 _isHint = isHint;
                 _flyToTransform = _toIndex == 0 ? View.ContainerView.Points[0].transform : (_isHint ? View.ContainerView.Points[_toIndex] : View.ContainerView.AllCellViews[_toIndex - 1].RightPos.transform);
                 _endAction = endAction;
                 SmokePuff.Clear();
-                isFlying = true;
+                _isFlyingIn = true;
             }
             else
             {
-                isFlying = false;
+                _isFlyingIn = false;
                 _endAction = null;
                 
-                if (!_isFlying)
+                if (!_isFlyingBack)
                 {
-                    _isFlying = true;
+                    _isFlyingBack = true;
                     var formPos = RectTransform.anchoredPosition;
                     var _toPos = point;
                     TweenBase.DoValueActing(value =>
@@ -150,7 +150,7 @@ namespace com.bribevex.Context.Game.MainLogic
                         RectTransform.anchoredPosition = pos;
                     }, 0, 1, 0.4f, Ease.Linear, 0, () =>
                     {
-                        _isFlying = false;
+                        _isFlyingBack = false;
                         if (endAction!=null)
                         {
                             endAction();
@@ -173,7 +173,7 @@ namespace com.bribevex.Context.Game.MainLogic
 
         public void Update()
         {
-            if (isFlying)
+            if (_isFlyingIn)
             {
                 RectTransform.position = Vector3.MoveTowards(RectTransform.position, _flyToTransform.position, Time.deltaTime * 3);
                 if (RectTransform.position == _flyToTransform.position)
@@ -182,7 +182,7 @@ namespace com.bribevex.Context.Game.MainLogic
                     {
                         _endAction();
                         _endAction = null;
-                        isFlying = false;
+                        _isFlyingIn = false;
                     }
                 }
             }

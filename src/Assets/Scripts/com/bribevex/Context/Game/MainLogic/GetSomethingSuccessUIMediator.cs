@@ -21,9 +21,9 @@ namespace com.bribevex.Context.Game.MainLogic
 					delegate
 					{
 						ManagerMediator.AudioManager.PlayAudio(AudioId.Button);
-						if (View.EndAcion != null)
+						if (View.EndAction != null)
 						{
-							View.EndAcion();
+							View.EndAction();
 						}
 						UISignalManager.CloseUISignal.Dispatch(View.UIName);
 					}

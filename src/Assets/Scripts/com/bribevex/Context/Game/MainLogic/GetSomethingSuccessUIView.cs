@@ -18,22 +18,22 @@ namespace com.bribevex.Context.Game.MainLogic
 		[AutoUIInject("Panel/Value")]
 		public Text Value;
 
-		public Action EndAcion;
+		public Action EndAction;
 
 		protected override void InitAfterShow()
 		{
 			base.InitAfterShow();
-			int param = ShowParams.GetParam(0, -1);
-			float param2 = ShowParams.GetParam(1, -1f);
-			bool param3 = ShowParams.GetParam(2, false);
-			EndAcion = ShowParams.GetParam<Action>(3, null);
-			base.Model.AddItem(param, param2, param3);
+			int itemId = ShowParams.GetParam(0, -1);
+			float count = ShowParams.GetParam(1, -1f);
+			bool isExtra = ShowParams.GetParam(2, false);
+			EndAction = ShowParams.GetParam<Action>(3, null);
+			base.Model.AddItem(itemId, count, isExtra);
 			ManagerMediator.AudioManager.PlayAudio(AudioId.ItemGet);
-			TableTemplateItem tableData = ManagerMediator.DataManager.GetTableData<TableTemplateItem>(param);
+			TableTemplateItem tableData = ManagerMediator.DataManager.GetTableData<TableTemplateItem>(itemId);
 			if (tableData != null)
 			{
 				RSpriteLoader.SetSprite(Icon, tableData.BigSpriteId, true, null);
-				LanguageManager.SetText(Value, ManagerMediator.TextDict.GetString(TextDictType.Multiply, param2));
+				LanguageManager.SetText(Value, ManagerMediator.TextDict.GetString(TextDictType.Multiply, count));
 			}
 		}
 	}
