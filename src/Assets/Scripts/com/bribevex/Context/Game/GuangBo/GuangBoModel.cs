@@ -140,7 +140,7 @@ namespace com.bribevex.Context.Game.GuangBo {
         {
         }
 
-        private void InsterGuangBoInfo(ref List<GuangBoInfo> infos, GuangBoInfo newInfo)
+        private void InsertGuangBoInfo(ref List<GuangBoInfo> infos, GuangBoInfo newInfo)
         {
         }
 

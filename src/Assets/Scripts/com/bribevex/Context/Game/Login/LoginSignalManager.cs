@@ -25,7 +25,7 @@ namespace com.bribevex.Context.Game.Login
             public readonly Signal<int> LoginRefreshChooseServerSignal = new Signal<int>();
             public readonly Signal<bool> LoginShowServerInfoSignal = new Signal<bool>();
             public readonly Signal LoginYYBSignal = new Signal();
-            public readonly Signal<bool> LoginJintTouState = new Signal<bool>();
+            public readonly Signal<bool> LoginJingTouState = new Signal<bool>();
             public readonly Signal LoginSetUIState = new Signal();
             public readonly Signal LoginChoseHumanWaitSignal = new Signal();
         }

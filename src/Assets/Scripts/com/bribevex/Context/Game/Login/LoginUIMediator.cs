@@ -34,7 +34,7 @@ namespace com.bribevex.Context.Game.Login
             SignalManager.ViewSignalManager.LoginShowServerInfoSignal.AddListener(View.ServerView.ShowServerInfo);
             SignalManager.ViewSignalManager.LoginYYBSignal.AddListener(View.ShowYYBLogin);
             SignalManager.ViewSignalManager.LoginSetUIState.AddListener(View.SetUIState);
-            SignalManager.ViewSignalManager.LoginJintTouState.AddListener(View.JingTouState);
+            SignalManager.ViewSignalManager.LoginJingTouState.AddListener(View.JingTouState);
 
             ViewEventTriggerActions = new Dictionary<EventTriggerListener, Action>
             {
@@ -63,7 +63,7 @@ namespace com.bribevex.Context.Game.Login
             SignalManager.ViewSignalManager.LoginRefreshChooseServerSignal.RemoveListener(View.ServerView.RefreshInfo);
             SignalManager.ViewSignalManager.LoginShowServerInfoSignal.RemoveListener(View.ServerView.ShowServerInfo);
             SignalManager.ViewSignalManager.LoginYYBSignal.RemoveListener(View.ShowYYBLogin);
-            SignalManager.ViewSignalManager.LoginJintTouState.RemoveListener(View.JingTouState);
+            SignalManager.ViewSignalManager.LoginJingTouState.RemoveListener(View.JingTouState);
             SignalManager.ViewSignalManager.LoginSetUIState.RemoveListener(View.SetUIState);
             View.OnClickSignal.RemoveListener(OnClick);
             ViewEventTriggerActions = null;

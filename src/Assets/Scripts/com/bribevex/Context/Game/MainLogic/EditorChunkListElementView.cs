@@ -70,9 +70,9 @@ namespace com.bribevex.Context.Game.MainLogic
                 _view.Refresh();
             });
 
-            Dropdown.onValueChanged.AddListener(a =>
+            Dropdown.onValueChanged.AddListener(direction =>
             {
-                _chunkData.Direction = a;
+                _chunkData.Direction = direction;
 
                 LogManager.LogError("_chunkData.Direction ",_chunkData.Direction);
             });
@@ -91,10 +91,10 @@ namespace com.bribevex.Context.Game.MainLogic
 
             if (_chunkData.EditorChunkView == null)
             {
-                RInstancePrefabLoader.Load(PathUtils.ChunkEditorPanelResourcePath, true, view.ChunkPanels, (b,o)=> 
+                RInstancePrefabLoader.Load(PathUtils.ChunkEditorPanelResourcePath, true, view.ChunkPanels, (isOk, go)=> 
                 {
-                    if (!b) return;
-                    _chunkData.EditorChunkView = ((GameObject)o).TouchAutoInjectUI<EditorChunkElementView>();
+                    if (!isOk) return;
+                    _chunkData.EditorChunkView = ((GameObject)go).TouchAutoInjectUI<EditorChunkElementView>();
                     _chunkData.EditorChunkView.Init(view, index);
                     _chunkData.EditorChunkView.RectTransform.anchoredPosition = new Vector2(index % 2 == 0 ? 0 : 50, index % 2 == 0 ? 0 : -50);
                     _chunkData.EditorChunkView.Transform.SetSiblingIndex(index);

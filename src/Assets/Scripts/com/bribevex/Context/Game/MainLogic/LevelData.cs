@@ -115,7 +115,7 @@ namespace com.bribevex.Context.Game.MainLogic
         /// 给场上的方块分配图片，每种图片的数量都是3的倍数
         /// </summary>
         /// <param name="isRandom">是：重新随机图片种类和飞入方向；否：只打乱场上方块的图片位置</param>
-        public void RandomGenerateCellDate(bool isRandom = true)
+        public void RandomGenerateCellData(bool isRandom = true)
         {
             var cellDatas = new List<CellData>();
             foreach (var chunkData in ChunkDatas)

@@ -197,12 +197,12 @@ namespace com.bribevex.Context.Game.MainLogic
                 {
                     View.BeginnerGuidClick, () =>
                     {
-                        if (View.BeginnerGuid4 == null)
+                        if (View.BeginnerGuidEliminateAction == null)
                         {
                             return;
                         }
-                        View.BeginnerGuid4();
-                        View.BeginnerGuid4 = null;
+                        View.BeginnerGuidEliminateAction();
+                        View.BeginnerGuidEliminateAction = null;
                     }
                 }
             };

@@ -171,7 +171,7 @@ namespace com.bribevex.Context.Game.MainLogic
         private List<CellElementView> _beginnerCellElementViews;
         private List<CellElementView> _sourceCellElementViews;
         private int _stepNumber;
-        public Action BeginnerGuid4;
+        public Action BeginnerGuidEliminateAction;
         #endregion 字段
         #region 方法
         protected override void InitAfterShow()
@@ -200,7 +200,7 @@ namespace com.bribevex.Context.Game.MainLogic
             GameObjectHelper.SetActiveSilent(RedPacketClose.gameObject, false);
             GameObjectHelper.SetActiveSilent(RevocationHint, false);
             
-            StaticStartCoroutine(ProLoad());
+            StaticStartCoroutine(PreLoad());
 
             CalculateScale();
             AllSDKManager.InitSDK();
@@ -512,7 +512,7 @@ namespace com.bribevex.Context.Game.MainLogic
             this.IsPause = isPause;
         }
 
-        IEnumerator ProLoad()
+        IEnumerator PreLoad()
         {
             yield return new WaitForSeconds(1);
             for (int i = 0; i < 4; i++)
@@ -621,7 +621,7 @@ namespace com.bribevex.Context.Game.MainLogic
                     PointParent.localScale = Model.LevelData.Scale;
                     
 
-                    Model.LevelData.RandomGenerateCellDate();
+                    Model.LevelData.RandomGenerateCellData();
                    
                     ContainerView.Init(this);
                     //提示次数
@@ -638,7 +638,7 @@ namespace com.bribevex.Context.Game.MainLogic
             else
             {
                 //已经在本局游戏随机过了洗牌的方式，之后不用在打乱图片位置了
-                Model.LevelData.RandomGenerateCellDate(false);
+                Model.LevelData.RandomGenerateCellData(false);
                 //洗牌
                 for (int i = 0; i < Model.LevelData.ChunkDatas.Count; i++)
                 {
@@ -1008,7 +1008,7 @@ namespace com.bribevex.Context.Game.MainLogic
                     if (Model.BeginnerGuidFirstPlayGame == true)
                     {
                         ContainerView.PlayEffect(false,true);
-                        BeginnerGuid4 = () =>
+                        BeginnerGuidEliminateAction = () =>
                         {
                             ContainerView.Eliminate(eliminateCellViews);
                             RemainTime = Math.Min((RemainTime += MainLogicModel.EliminateAddTime), MainLogicModel.LevelTime);

@@ -15,7 +15,7 @@ namespace com.bribevex.Context.Game.MainLogic
         public EventTriggerListener Quit;
         
         [AutoUIInject("Panel")]
-        public LevelScrollView LevelView;
+        public RoleTuJianScrollView RoleView;
 
         protected override void InitAfterShow()
         {
@@ -29,10 +29,10 @@ namespace com.bribevex.Context.Game.MainLogic
                     showCount = tableRow.TemplateId;
                 }
             });
-            LevelView.Init(this,showCount);
+            RoleView.Init(this,showCount);
         }
 
-        public class LevelScrollView : UIScrollElementView
+        public class RoleTuJianScrollView : UIScrollElementView
         {
             #region variable
 
@@ -43,7 +43,7 @@ namespace com.bribevex.Context.Game.MainLogic
 
             #region global public
 
-            public LevelScrollView(Transform elementViewTransform, EventTriggerListener.PointerDelegate onClickDelegate) :
+            public RoleTuJianScrollView(Transform elementViewTransform, EventTriggerListener.PointerDelegate onClickDelegate) :
                 base(elementViewTransform, onClickDelegate)
             {
             }

@@ -55,7 +55,7 @@ namespace com.bribevex.Context.Game.MainLogic
                 Model.Role.TurntableCount = 0;
                 Model.SaveData();
 
-                View.RefreshTruntableState(true);
+                View.RefreshTurntableState(true);
             });
 
             base.OnRegister();

@@ -196,13 +196,13 @@ namespace com.bribevex.Context.Game.MainLogic
 
 
 
-                RefreshTruntableState(true);
+                RefreshTurntableState(true);
                 Singleton<MainLogicModel>.Instance.SaveData();
 
             });
 
 
-            RefreshTruntableState(true);
+            RefreshTurntableState(true);
 
 
 
@@ -212,7 +212,7 @@ namespace com.bribevex.Context.Game.MainLogic
 
 
 
-        public void RefreshTruntableState(bool isCanClick)
+        public void RefreshTurntableState(bool isCanClick)
         {
             if(Model.Role.TurntableCount==5)
             {
@@ -259,7 +259,7 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             ChannelSDK.AllSDKManager.RewardReport("rewardSuccess", "turntable");
             StartRotate();
-            RefreshTruntableState(false);
+            RefreshTurntableState(false);
             Model.LastShowInterstitalAdTime = ManagerMediator.SystemTimeManager.ServerTime;
         }
 
