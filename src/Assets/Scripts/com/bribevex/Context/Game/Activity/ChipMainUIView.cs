@@ -136,10 +136,10 @@ namespace com.bribevex.Context.Game.Activity
             GameObjectHelper.SetActiveSilent(YiQianDao, isToday);
             GameObjectHelper.SetActiveSilent(DailySignQianDao.gameObject, !isToday);
 
-            RefershPhone();
+            RefreshPhone();
         }
 
-        public void RefershPhone()
+        public void RefreshPhone()
         {
             ProgressText.text = ManagerMediator.TextDict.GetString(TextDictType.PhoneProgressExchangeDes, Model.PhoneChip,_config.PHONE_FRAGMENT_EXCHANGE_MAX_NUM);
             RectTransformHelper.SetProgress(Progress, Model.PhoneChip, _config.PHONE_FRAGMENT_EXCHANGE_MAX_NUM, _phoneProgressWidth);
@@ -184,7 +184,7 @@ namespace com.bribevex.Context.Game.Activity
                         Model.AddItem(tableData.ItemType, _count);
                         if (tableData.ItemType == ItemType.PHONE_CHIP)
                         {
-                            RefershPhone();
+                            RefreshPhone();
                         }
                         
                     }
@@ -258,20 +258,20 @@ namespace com.bribevex.Context.Game.Activity
 
         public void Test()
         {
-            var itemId = 3;
-            var m = 6;
+            var turnTime = 3;
+            var index = 6;
             _count = 5;
-            Pointer.StartTurn(itemId, m);
+            Pointer.StartTurn(turnTime, index);
         }
 
         public void StartLottery(GCPhoneDraw gcPhoneDraw)
         {
             Model.LastGetChouJiangTime = ManagerMediator.SystemTimeManager.ServerTime;
             Model.SaveData();
-            var itemId = 3;
-            var m = gcPhoneDraw.pos - 1;
+            var turnTime = 3;
+            var index = gcPhoneDraw.pos - 1;
             _count = gcPhoneDraw.rewardNum;
-            Pointer.StartTurn(itemId, m);
+            Pointer.StartTurn(turnTime, index);
         }
 
         void ShowVideoFail()

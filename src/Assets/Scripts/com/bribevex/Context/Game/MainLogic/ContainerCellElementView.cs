@@ -136,17 +136,17 @@ namespace com.bribevex.Context.Game.MainLogic
                 if (!_isFlyingBack)
                 {
                     _isFlyingBack = true;
-                    var formPos = RectTransform.anchoredPosition;
-                    var _toPos = point;
+                    var fromPos = RectTransform.anchoredPosition;
+                    var lastToPos = point;
                     TweenBase.DoValueActing(value =>
                     {
                         var toPos = point;
-                        if (_toPos != toPos)
+                        if (lastToPos != toPos)
                         {
-                            _toPos = toPos;
-                            formPos = RectTransform.anchoredPosition;
+                            lastToPos = toPos;
+                            fromPos = RectTransform.anchoredPosition;
                         }
-                        var pos = Vector2.Lerp(formPos, toPos, value);
+                        var pos = Vector2.Lerp(fromPos, toPos, value);
                         RectTransform.anchoredPosition = pos;
                     }, 0, 1, 0.4f, Ease.Linear, 0, () =>
                     {

@@ -143,7 +143,7 @@ namespace com.bribevex.Context.Game.MainLogic
 	            }
 	            UnlockThemeOrSkinValue.text =UnlockType == MainLogicModel.UnlockType.Scene ? "新场景" : "新皮肤";
                 RSpriteLoader.SetSprite(UnlockThemeOrSkinIcon,
-                    UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing : $"Cell_{maxIndex}_{1}".ToEnum(SpriteId.Image_HuanZhuTi));
+                    UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing : $"Cell_{maxIndex}_1".ToEnum(SpriteId.Image_HuanZhuTi));
 	            if (!Model.Role.BeginnerGuidFirstGetSkinDone && (Model.Role.CurrentMaxSkinIndex == 1 ))
 	            {
 		            GameObjectHelper.SetActiveSilent(BeginnerGuids[0],true);
@@ -188,7 +188,7 @@ namespace com.bribevex.Context.Game.MainLogic
 	            
 	            Hint.text = ManagerMediator.TextDict.GetString(TextDictType.DiffLevelUpgrade, table.Level - Model.Role.Level,
 		            ManagerMediator.TextDict.GetString((TextDictType)(table.UnlockType == MainLogicModel.UnlockType.Scene? 10028 : 10029)));
-	            RSpriteLoader.SetSprite(Icons[0],table.UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing : $"Cell_{table.Index}_{1}".ToEnum(SpriteId.Image_HuanZhuTi));
+	            RSpriteLoader.SetSprite(Icons[0],table.UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing : $"Cell_{table.Index}_1".ToEnum(SpriteId.Image_HuanZhuTi));
                 Levels[0].text = ManagerMediator.TextDict.GetString(TextDictType.LevelCount, table.Level);
 
                 if ( table.TemplateId == ManagerMediator.DataManager.GetTableRowCount<TableTemplateRole>())
@@ -199,7 +199,7 @@ namespace com.bribevex.Context.Game.MainLogic
 	                {
 		                TweenBase.DoValueActing(v => { TextSlider.value = v; }, 0.7f, 0.8f, 1, Ease.OutQuad);
 	                },1);
-	                RSpriteLoader.SetSprite(Icons[1],table.UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing :  $"Cell_{table.Index}_{1}".ToEnum(SpriteId.Image_HuanZhuTi));
+	                RSpriteLoader.SetSprite(Icons[1],table.UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing :  $"Cell_{table.Index}_1".ToEnum(SpriteId.Image_HuanZhuTi));
 	                Levels[1].text = ManagerMediator.TextDict.GetString(TextDictType.LevelCount, table.Level);
 	                return;
                 }
@@ -218,7 +218,7 @@ namespace com.bribevex.Context.Game.MainLogic
 		            TweenBase.DoValueActing(v=>{TextSlider.value = v;},
 			            value - 0.02f, value, 1, Ease.OutQuad);
 	            },1);
-	            RSpriteLoader.SetSprite(Icons[1],nextTable.UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing :  $"Cell_{nextTable.Index}_{1}".ToEnum(SpriteId.Image_HuanZhuTi));
+	            RSpriteLoader.SetSprite(Icons[1],nextTable.UnlockType == MainLogicModel.UnlockType.Scene ? SpriteId.Image_HuanBeiJing :  $"Cell_{nextTable.Index}_1".ToEnum(SpriteId.Image_HuanZhuTi));
 	            Levels[1].text = ManagerMediator.TextDict.GetString(TextDictType.LevelCount, nextTable.Level);
             }
         }
