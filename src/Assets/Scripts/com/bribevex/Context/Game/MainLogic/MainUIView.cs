@@ -162,7 +162,7 @@ namespace com.bribevex.Context.Game.MainLogic
         private float _eliminateInterval = 5;
 
         //连续消除次数
-        private int _evenEliminateTimes = 0;
+        private int _comboEliminateTimes = 0;
         private DG.Tweening.Sequence getADAnim = null;//红包砸中动画
 
         private const float animEuler = 30;
@@ -756,7 +756,7 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             IsGameOver = true;
 
-            _evenEliminateTimes = 0;
+            _comboEliminateTimes = 0;
             _lastEliminateTime = 0;
             //计算星星
             int star = StarCount();
@@ -1049,15 +1049,15 @@ namespace com.bribevex.Context.Game.MainLogic
         {
             if (SystemTimeManager.GetTimeDistanceAfterTimestampBySeconds(_lastEliminateTime) > _eliminateInterval)
             {
-                _evenEliminateTimes = 1;
+                _comboEliminateTimes = 1;
                 _lastEliminateTime = ManagerMediator.SystemTimeManager.ServerTime;
             }
             else
             {
-                _evenEliminateTimes++;
+                _comboEliminateTimes++;
                 _lastEliminateTime = ManagerMediator.SystemTimeManager.ServerTime;
                 var spriteId = SpriteId.Image_GuanQia_Good;
-                switch (_evenEliminateTimes)
+                switch (_comboEliminateTimes)
                 {
                     case 2:
                         spriteId = SpriteId.Image_GuanQia_Good;
@@ -1087,8 +1087,8 @@ namespace com.bribevex.Context.Game.MainLogic
                                  return;
                              RSpriteLoader.SetSprite(go.transform.Find("Icon").GetComponent<Image>(), spriteId);
                              var lianJiRect =go.transform.Find("LianJi").GetComponent<RectTransform>();
-                             go.transform.Find("LianJi/Text").GetComponent<Text>().text = _evenEliminateTimes.ToString();
-                             if (_evenEliminateTimes < 10)
+                             go.transform.Find("LianJi/Text").GetComponent<Text>().text = _comboEliminateTimes.ToString();
+                             if (_comboEliminateTimes < 10)
                              {
                                  lianJiRect.anchoredPosition = new Vector2(-60, 19);
                              }
