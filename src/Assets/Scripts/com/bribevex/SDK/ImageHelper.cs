@@ -23,13 +23,13 @@ namespace com.bribevex.SDK
 				GameObjectHelper.TouchComponent<ScreenMonoBehaviourHelper>(ContextEntranceUtils.EntranceRoot.gameObject).CalcScreenShotWithBlur(delegate(Texture2D texture2D)
 				{
 					GameObjectHelper.SetActiveSilent(hiden.gameObject, true);
-					Sprite sprite2 = texture2D.ToSprite();
-					if (null != sprite2)
+					Sprite sprite = texture2D.ToSprite();
+					if (null != sprite)
 					{
 						image.rectTransform.SetAnchor(RectTransformHelper.HorizontalAnchorType.Center, RectTransformHelper.VerticalAnchorType.Middle);
 						image.rectTransform.sizeDelta = ManagerMediator.ScreenDevice.CurrentResolution * ManagerMediator.ScreenDevice.UIScreenScale;
-						sprite2.name = "BlurScreenShot";
-						image.sprite = sprite2;
+						sprite.name = "BlurScreenShot";
+						image.sprite = sprite;
 					}
 					image.color = Color.white;
 				});
@@ -60,11 +60,10 @@ namespace com.bribevex.SDK
 					image.material = _uiGreyMaterial1Loader.Asset;
 				else
 				{
-					var localImage = image;
 					if (Math.Abs(time) < 0.01f)
-						_uiGreyMaterial1Loader = RSimpleResourceLoader<RMaterialLoader, Material>.Load(PathUtils.UIGrey1MaterialResourcePath, (isOK, material) => localImage.material = material, false);
+						_uiGreyMaterial1Loader = RSimpleResourceLoader<RMaterialLoader, Material>.Load(PathUtils.UIGrey1MaterialResourcePath, (isOK, material) => image.material = material, false);
 					else
-						_uiGreyMaterialLoader = RSimpleResourceLoader<RMaterialLoader, Material>.Load(PathUtils.UIGreyMaterialResourcePath, (isOK, material) => localImage.material = material, false);
+						_uiGreyMaterialLoader = RSimpleResourceLoader<RMaterialLoader, Material>.Load(PathUtils.UIGreyMaterialResourcePath, (isOK, material) => image.material = material, false);
 				}
 				UIGrayTimeHelper helper = image.GetComponent<UIGrayTimeHelper>();
 				if (helper == null)
