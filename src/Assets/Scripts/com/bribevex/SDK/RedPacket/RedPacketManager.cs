@@ -425,7 +425,7 @@ namespace com.bribevex.SDK.RedPacket
                         lastCashRecord = new CashRecord();
                     }
                     DateTime dateTime = new DateTime(1970, 1, 1, 8, 0, 0);
-                    dateTime = dateTime.AddMilliseconds((double)drawRecord.createTime);
+                    dateTime = dateTime.AddMilliseconds(drawRecord.createTime);
                     lastCashRecord.cashDate = dateTime.ToString();
                     lastCashRecord.cashNum = drawRecord.amount;
                     lastCashRecord.cashID = drawRecord.orderId;
