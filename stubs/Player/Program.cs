@@ -119,7 +119,7 @@ namespace Player
         {
             try
             {
-                GameServers servers = new GameServers(seed);
+                GameServers servers = new GameServers(seed, Path.Combine(Application.persistentDataPath, "servers.json"));
                 servers.Start();
                 s_Servers = servers;
             }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -9,7 +10,8 @@ using System.Text.Json;
 namespace Player.Server
 {
     /// <summary>
-    /// Keeps every player in memory and computes the answers from the requests, as the client code reads them.
+    /// Keeps every player in memory, and in a JSON file when it is given one (the player's servers.json), and
+    /// computes the answers from the requests, as the client code reads them.
     /// Signs use the client's own keys; a withdrawal (redPackDraw) is always refused and moves no money.
     /// Amounts are in cents (fen), times in milliseconds since 1970 (UTC), days counted in local time.
     /// </summary>
@@ -47,10 +49,24 @@ namespace Player.Server
         private readonly Dictionary<string, PlayerState> _byDevice = new Dictionary<string, PlayerState>();
         private readonly Dictionary<string, PlayerState> _byId = new Dictionary<string, PlayerState>();
         private int _nextId = 10001;
+        private readonly string _file;
 
-        public GameServerState(int seed)
+        /// <summary>With a file, reads the players from it (when it exists) and writes them back after each request.</summary>
+        public GameServerState(int seed, string file = null)
         {
             _random = new Random(seed);
+            _file = file;
+            if (file != null && File.Exists(file))
+            {
+                SavedState saved = JsonSerializer.Deserialize<SavedState>(File.ReadAllText(file), SavedState.Options);
+                _nextId = saved.NextId;
+                foreach (KeyValuePair<string, PlayerState> pair in saved.Players)
+                {
+                    pair.Value.DeviceId = pair.Key;
+                    _byDevice[pair.Key] = pair.Value;
+                    _byId[pair.Value.Id] = pair.Value;
+                }
+            }
         }
 
         /// <summary>Shifts the servers' clock (e.g. a day on, for the next sign day).</summary>
@@ -133,6 +149,11 @@ namespace Player.Server
         // ---- red-packet API (RedPacketManager.CGRedPack* → GCRedPack*) ----
 
         public Reply HandleRedPack(string path, JsonElement body)
+        {
+            return Saved(RedPack(path, body));
+        }
+
+        private Reply RedPack(string path, JsonElement body)
         {
             string id = Str(body, "id");
             string gamePackage = Str(body, "gamePackage");
@@ -217,6 +238,11 @@ namespace Player.Server
         // ---- activity API (commonTool.htm?action=PHONE_*: CGPhone* → GCPhone*) ----
 
         public Reply HandleActivity(string action, JsonElement body)
+        {
+            return Saved(Activity(action, body));
+        }
+
+        private Reply Activity(string action, JsonElement body)
         {
             string redPackId = Str(body, "redPackId");
             string gamePackage = Str(body, "gamePackage");
@@ -324,6 +350,19 @@ namespace Player.Server
 
         // ---- helpers ----
 
+        private Reply Saved(Reply reply)
+        {
+            if (_file != null)
+            {
+                lock (_lock)
+                {
+                    SavedState saved = new SavedState { NextId = _nextId, Players = _byDevice };
+                    File.WriteAllText(_file, JsonSerializer.Serialize(saved, SavedState.Options));
+                }
+            }
+            return reply;
+        }
+
         private PlayerState ByDevice(string deviceId)
         {
             PlayerState p;
@@ -371,6 +410,20 @@ namespace Player.Server
         {
             return Str(body, name) ?? "";
         }
+    }
+
+    /// <summary>The servers.json file: the next player id and the players by device id.</summary>
+    public sealed class SavedState
+    {
+        public static readonly JsonSerializerOptions Options = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            PropertyNamingPolicy = JsonNamingPolicy.CamelCase,
+            WriteIndented = true,
+        };
+
+        public int NextId;
+        public Dictionary<string, PlayerState> Players = new Dictionary<string, PlayerState>();
     }
 
     public sealed class PlayerState

@@ -29,9 +29,10 @@ namespace Player.Server
         private HttpListener _listener;
         private Thread _loop;
 
-        public GameServers(int seed = 1)
+        /// <summary>stateFile: where the players are kept from one start to the next (null: in memory only).</summary>
+        public GameServers(int seed = 1, string stateFile = null)
         {
-            _state = new GameServerState(seed);
+            _state = new GameServerState(seed, stateFile);
             GuangBoJson = "{\"guangbo\":[{\"id\":1,\"content\":\"欢迎来到游戏\",\"weight\":1}]}";
         }
 
